@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to InventoryLeftPanelInfo.
+/// </summary>
+public class CharacterLeftPanelInfo : InventoryLeftPanelInfo
+{
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Com.LuisPedroFonseca.ProCamera2D
+{
+	[System.Serializable]
+	public struct ShakePreset
+	{
+		/// <summary>
+		/// A default ShakePreset has a null Name and zero Duration and Vibrato.
+		/// </summary>
+		public string Name;
+		public Vector3 Strength;
+		public float Duration;
+		public int Vibrato;
+		public float Randomness;
+		public float Smoothness;
+		public float InitialAngle;
+		public Vector3 Rotation;
+		public bool IgnoreTimeScale;
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StoryMapBossItem : StoryMapNormalItem
+{
+    [SerializeField] private GameObject bossIcon;
+    public override void SetSelected(Transform currentCharacter)
+    {
+        base.SetSelected(currentCharacter);
+        ShowBossIcon(false);
+    }
+
+    /// <summary>
+    /// Does nothing when there is no icon or when it is already active, so an icon already showing
+    /// is not hidden by this call.
+    /// </summary>
+    public void ShowBossIcon(bool show)
+    {
+        if (bossIcon == null || bossIcon.activeSelf)
+        {
+            return;
+        }
+
+        bossIcon.SetActive(show);
+        SetGrayButton(!show);
+    }
+
+    public void SetGrayButton(bool grayEnable)
+    {
+        // Material index 1 gives the gray look and 0 gives the normal look.
+        this.GetComponent<Image>().material = Global.Instance.PrefabCache.GetMaterialColor(grayEnable?1:0);
+    }
+
+    public void SetReferenceObjectBoss(GameObject bossIcon, GameObject[] stars, GameObject mainBtn, GameObject lockGr, GameObject unlockGr)
+    {
+        this.bossIcon = bossIcon;
+        // Passes a null level text, so the boss item keeps whatever txtLevel it already had.
+        SetReferenceObject1(null, stars, mainBtn, lockGr, unlockGr);
+    }
+}

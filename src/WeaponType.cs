@@ -1,0 +1,7 @@
+[System.Flags]
+public enum WeaponType
+{
+	Melee,
+	Range,
+	Special
+}
