@@ -1,5 +1,4 @@
 using UnityEngine;
-using Quatalio;
 using DG.Tweening;
 
 /// <summary>

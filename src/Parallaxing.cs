@@ -1,4 +1,3 @@
-using CYBERIO.Devtools;
 using UnityEngine;
 
 public class Parallaxing : MonoBehaviour

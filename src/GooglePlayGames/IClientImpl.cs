@@ -3,8 +3,6 @@ namespace GooglePlayGames
     using System;
     using GooglePlayGames.BasicApi;
     using GooglePlayGames.BasicApi.Multiplayer;
-    using GooglePlayGames.BasicApi.Nearby;
-    using GooglePlayGames.BasicApi.SavedGame;
     using GooglePlayGames.Native.PInvoke;
 
     /// <summary>

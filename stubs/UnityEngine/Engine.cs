@@ -47,11 +47,13 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 RunStarts();
+                float frameDelta = Time.SwapDelta(Time.fixedDeltaTime);
                 foreach (MonoBehaviour b in Live())
                 {
                     Call(b, "FixedUpdate");
                 }
                 Physics2D.Simulate(Time.fixedDeltaTime);
+                Time.SwapDelta(frameDelta);
             }
             RunStarts();
             foreach (MonoBehaviour b in Live())
@@ -106,12 +108,14 @@ namespace UnityEngine
             Cleared?.Invoke();
         }
 
-        private static List<MonoBehaviour> Live() => behaviours.Where(b => b.started && b.isActiveAndEnabled).ToList();
+        private static List<MonoBehaviour> Live() => behaviours.Where(b => b.started && b.isActiveAndEnabled && !Doomed(b)).ToList();
+
+        private static bool Doomed(Component c) => c.doomed || c.owner.doomed;
 
         private static void RunStarts()
         {
             List<MonoBehaviour> pending;
-            while ((pending = behaviours.Where(b => !b.started && b.awoken && b.isActiveAndEnabled).ToList()).Count > 0)
+            while ((pending = behaviours.Where(b => !b.started && b.awoken && b.isActiveAndEnabled && !Doomed(b)).ToList()).Count > 0)
             {
                 foreach (MonoBehaviour b in pending)
                 {
@@ -298,6 +302,7 @@ namespace UnityEngine
             }
             else if (!destroyQueue.Contains(obj))
             {
+                obj.doomed = true;
                 destroyQueue.Add(obj);
             }
         }

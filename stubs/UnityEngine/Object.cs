@@ -10,6 +10,7 @@ namespace UnityEngine
 
         [NonSerialized] private readonly int instanceId = nextId++;
         [NonSerialized] internal bool destroyed;
+        [NonSerialized] internal bool doomed;
 
         [SerializeField] private string m_Name;
 

@@ -22,6 +22,14 @@ namespace UnityEngine
             time += deltaTime;
         }
 
+        /// <summary>Inside FixedUpdate the engine reports the fixed step as deltaTime.</summary>
+        internal static float SwapDelta(float dt)
+        {
+            float old = deltaTime;
+            deltaTime = dt;
+            return old;
+        }
+
         internal static void Reset()
         {
             deltaTime = unscaledDeltaTime = time = unscaledTime = 0;

@@ -1,0 +1,57 @@
+// Stand-in for the DOTween plug-in (DG.Tweening): the ease, loop and rotation enums and the callback
+// delegate. Every Ease is run as a linear ease here.
+namespace DG.Tweening
+{
+    public enum Ease
+    {
+        Unset,
+        Linear,
+        InSine,
+        OutSine,
+        InOutSine,
+        InQuad,
+        OutQuad,
+        InOutQuad,
+        InCubic,
+        OutCubic,
+        InOutCubic,
+        InQuart,
+        OutQuart,
+        InOutQuart,
+        InQuint,
+        OutQuint,
+        InOutQuint,
+        InExpo,
+        OutExpo,
+        InOutExpo,
+        InCirc,
+        OutCirc,
+        InOutCirc,
+        InElastic,
+        OutElastic,
+        InOutElastic,
+        InBack,
+        OutBack,
+        InOutBack,
+        InBounce,
+        OutBounce,
+        InOutBounce
+    }
+
+    public enum LoopType
+    {
+        Restart,
+        Yoyo,
+        Incremental
+    }
+
+    public enum RotateMode
+    {
+        Fast,
+        FastBeyond360,
+        WorldAxisAdd,
+        LocalAxisAdd
+    }
+
+    public delegate void TweenCallback();
+}

@@ -1,0 +1,47 @@
+// Stand-in for the Spine runtime's Spine.ExposedList: a list whose backing array (Items) and Count
+// are open fields.
+using System;
+
+namespace Spine
+{
+    public class ExposedList<T>
+    {
+        public T[] Items = new T[4];
+        public int Count;
+
+        public T this[int index]
+        {
+            get
+            {
+                if (index < 0 || index >= Count)
+                {
+                    throw new ArgumentOutOfRangeException(nameof(index));
+                }
+                return Items[index];
+            }
+            set
+            {
+                if (index < 0 || index >= Count)
+                {
+                    throw new ArgumentOutOfRangeException(nameof(index));
+                }
+                Items[index] = value;
+            }
+        }
+
+        public void Add(T item)
+        {
+            if (Count == Items.Length)
+            {
+                Array.Resize(ref Items, Math.Max(4, Items.Length * 2));
+            }
+            Items[Count++] = item;
+        }
+
+        public void Clear()
+        {
+            Array.Clear(Items, 0, Count);
+            Count = 0;
+        }
+    }
+}

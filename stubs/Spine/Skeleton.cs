@@ -1,0 +1,9 @@
+// Stand-in for the Spine runtime's Spine.Skeleton: only the flip flags (nothing is drawn).
+namespace Spine
+{
+    public class Skeleton
+    {
+        public bool flipX;
+        public bool flipY;
+    }
+}

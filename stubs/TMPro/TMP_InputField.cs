@@ -1,0 +1,48 @@
+// Stand-in for the TextMesh Pro plug-in's TMP_InputField: keeps the text; setting a different text
+// sends onValueChanged, and EndEdit (the player leaving the field) sends onEndEdit.
+using System;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    public class TMP_InputField : Selectable
+    {
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
+        [SerializeField] private string m_Text = "";
+
+        public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+
+        /// <summary>The field's text; never null (null is kept as ""). A change sends onValueChanged.</summary>
+        public string text
+        {
+            get => m_Text;
+            set
+            {
+                string v = value ?? "";
+                if (v != m_Text)
+                {
+                    m_Text = v;
+                    onValueChanged.Invoke(v);
+                }
+            }
+        }
+
+        /// <summary>The player finishes editing (the field loses focus or is submitted): sends onEndEdit with the text.</summary>
+        public void EndEdit()
+        {
+            onEndEdit.Invoke(m_Text);
+        }
+    }
+}

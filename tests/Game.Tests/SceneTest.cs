@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Each test starts on an empty scene with its own, empty player data.</summary>
+    public abstract class SceneTest : IDisposable
+    {
+        protected SceneTest()
+        {
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+            Engine.Clear();
+        }
+
+        public virtual void Dispose()
+        {
+            Engine.Clear();
+        }
+
+        protected static void Set(object target, string field, object value)
+        {
+            FieldInfo f = null;
+            for (Type t = target.GetType(); f == null && t != null; t = t.BaseType)
+            {
+                f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            }
+            f.SetValue(target, value);
+        }
+
+        protected static GameObject MainCamera()
+        {
+            GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+            cam.AddComponent<Camera>();
+            return cam;
+        }
+    }
+}
