@@ -1,7 +1,5 @@
-using CYBERIO.Devtools;
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Spawns one background prefab under this transform for the current game mode and zone or level.

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Quatalio;
 
 /// <summary>
 /// Deals damage at fixed intervals to the Enemy on this object, showing a particle, then removes

@@ -226,7 +226,7 @@ public class Boss : MonoBehaviour
     {
         // Stops in paused, game-over and initialized states, and when no animation is assigned.
         if ((GameManager.Instance.gameState == GameState.Pausing || GameManager.Instance.gameState == GameState.GameOver ||
-             GameManager.Instance.gameState == GameState.Initialized) || !_animation || isDead)
+             GameManager.Instance.gameState == GameState.HomeUIs) || !_animation || isDead)
         {
             return;
         }

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using UniRx;
 
 /// <summary>
 /// Shows the daily reward items and maps reward types to sprites.

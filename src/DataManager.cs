@@ -5,7 +5,6 @@ using System.Linq;
 using Sydelio;
 using Sydelio.CloudData;
 using Sydelio.Common;
-using Sydelio.Common.StateMachine;
 using Sydelio.SwordMan.UI;
 using UnityEngine;
 

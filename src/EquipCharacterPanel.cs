@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UniRx;
 using DG.Tweening;
 using Sydelio.Common;
-using Debug = Sydelio.Common.Debug;
 
 /// <summary>
 /// Lists owned, visible characters and moves a shared border to the one that is selected.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Framework.Modularity;
 using Sydelio.Common;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Framework.Modularity;
 using Sydelio.Common;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Framework.Modularity;
 using Sydelio.Common;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Sydelio.Common;
-using Quatalio;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

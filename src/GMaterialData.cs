@@ -155,7 +155,7 @@ public class MaterialInfor : MaterialSimpleInfo
         }
     }
 
-    public MaterialInfor CloneWithCount(int count)
+    public MaterialInfor CloneWithCount(int count = 0)
     {
         // Deep copy, so changing the clone's count leaves the asset entry untouched.
         var res = ObjectCopier.Clone(this);

@@ -641,8 +641,8 @@ public class WeaponInfor : WeaponBaseInfo
 
     public bool CheckCraftable()
     {
-        // && binds tighter than ||: weapon 1 is never craftable, weapon 6 only in Normal mode.
-        if (n_Id == 1 || n_Id == 6 && GameManager.Instance.gameMode != GameMode.Normal ||
+        // && binds tighter than ||: weapon 1 is never craftable, weapon 6 only in Tutorial mode.
+        if (n_Id == 1 || n_Id == 6 && GameManager.Instance.gameMode != GameMode.Tutorial ||
             Opened == false || UnlockType == WeaponUnlockType.ComingSoon)
         {
             return false;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Sydelio.Common;
-using PathologicalGames;
 using System.Linq;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Sydelio.Common;
 using DG.Tweening;
-using TinyTeam.UI;
 using Com.LuisPedroFonseca.ProCamera2D;
 
 public class Global : MonoBehaviour

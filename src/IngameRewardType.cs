@@ -8,5 +8,6 @@ public enum IngameRewardType
 	WoodenBox,
 	IronBox,
 	GoldBox,
-	HPPotion
+	HPPotion,
+	Gift
 }

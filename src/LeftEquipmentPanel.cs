@@ -1,4 +1,3 @@
-using Formulas;
 using TMPro;
 using UnityEngine;
 

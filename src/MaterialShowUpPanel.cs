@@ -2,13 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Sydelio.Common;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 
-using SydeLio;
 
 /// <summary>
 /// Lists owned materials as bag items, keeps a per-id remaining count separate from the stored

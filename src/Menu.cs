@@ -65,7 +65,7 @@ public class Menu : HUD
     {
         // Escape opens the quit popup only when no frame is open, the game is in the menu state
         // and Popup reports no update in progress.
-        if (Input.GetKeyUp(KeyCode.Escape) && CurrentFrame == null && Global.Instance.GameState == GameState.Menu && !Popup.Instance.Updated)
+        if (Input.GetKeyUp(KeyCode.Escape) && CurrentFrame == null && Global.Instance.GameState == GameState.HomeUIs && !Popup.Instance.Updated)
         {
             Popup.Instance.ShowQuitGamePopup();
         }

@@ -1,5 +1,4 @@
 using Sydelio.Common;
-using Sydelio.Common.Sound;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -32,7 +32,7 @@ public class OwnedMaterialData
 
         SortByType();
         Save();
-        EventDispatcher.Dispatch(EventKey.GetMaterialResource);
+        EventDispatcher.Dispatch(EventKey.OnMaterialChange);
     }
 
     public void AddItem(MaterialInfor item, int amount)
@@ -51,7 +51,7 @@ public class OwnedMaterialData
 
         SortByType();
         Save();
-        EventDispatcher.Dispatch(EventKey.GetMaterialResource);
+        EventDispatcher.Dispatch(EventKey.OnMaterialChange);
     }
 
     public void AddItem(string id, int count)
@@ -76,7 +76,7 @@ public class OwnedMaterialData
 
         SortByType();
         Save();
-        EventDispatcher.Dispatch(EventKey.GetMaterialResource);
+        EventDispatcher.Dispatch(EventKey.OnMaterialChange);
     }
 
     public void AddItems(List<MaterialInfor> list)
@@ -103,7 +103,7 @@ public class OwnedMaterialData
 
         SortByType();
         Save();
-        EventDispatcher.Dispatch(EventKey.GetMaterialResource);
+        EventDispatcher.Dispatch(EventKey.OnMaterialChange);
     }
 
     /// <summary>
@@ -176,7 +176,7 @@ public class OwnedMaterialData
                 items.Remove(find);
             }
 
-            EventDispatcher.Dispatch(EventKey.GetMaterialResource);
+            EventDispatcher.Dispatch(EventKey.OnMaterialChange);
         }
         else
         {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Sydelio;
 using Sydelio.Common;
-using Sydelio.Core;
 using Sydelio.SwordMan;
-using Sydelio.SwordMan.Achievement;
 using Sydelio.SwordMan.UI;
 using UnityEngine;
 
@@ -323,7 +321,7 @@ public class PrefData
 
         if (dispatchEvent)
         {
-            EventDispatcher.Dispatch(EventKey.ON_UPDATE_COIN, value);
+            EventDispatcher.Dispatch(EventKey.OnCoinChange, value);
         }
     }
 
@@ -353,7 +351,7 @@ public class PrefData
 
         if (dispatchEvent)
         {
-            EventDispatcher.Dispatch(EventKey.ON_UPDATE_GEM, value);
+            EventDispatcher.Dispatch(EventKey.OnGemChange, value);
         }
     }
 
@@ -374,7 +372,7 @@ public class PrefData
 
         if (dispatchEvent)
         {
-            EventDispatcher.Dispatch(EventKey.ON_UPDATE_SPELLS_SWORD, value);
+            EventDispatcher.Dispatch(EventKey.OnSpellsSwordChange, value);
         }
     }
 
@@ -395,7 +393,7 @@ public class PrefData
 
         if (dispatchEvent)
         {
-            EventDispatcher.Dispatch(EventKey.ON_UPDATE_SPELLS_HERO, value);
+            EventDispatcher.Dispatch(EventKey.OnSpellsHeroChange, value);
         }
     }
 
@@ -416,7 +414,7 @@ public class PrefData
 
         if (dispatchEvent)
         {
-            EventDispatcher.Dispatch(EventKey.ON_UPDATE_SPELLS_PET, value);
+            EventDispatcher.Dispatch(EventKey.OnSpellsPetChange, value);
         }
     }
 

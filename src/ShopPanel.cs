@@ -150,7 +150,7 @@ public class ShopPanel : MonoFrame
         {
             var info = listData[i];
             // Event packs and packs switched off are left out of the regular list.
-            if (info.EventType != EventType.None ||  !info.isOn)
+            if (info.EventType != SMEventType.Normal ||  !info.isOn)
             {
                 continue;
             }

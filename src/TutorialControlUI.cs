@@ -171,8 +171,6 @@ public class TutorialControlUI : Singleton<TutorialControlUI>
 
         switch (CurrentStep)
         {
-            case TutorialStep.None:
-                break;
             case TutorialStep.DirectMailBox:
                 DirectMailBox();
                 break;

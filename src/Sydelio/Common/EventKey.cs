@@ -47,6 +47,9 @@ namespace Sydelio.Common
         OnReplayGame,
         OnButtonStepClicked,
         OnUpdateAchievement,
-        OnGotNewMessage
+        OnGotNewMessage,
+        OnUpdateCharacterData,
+        OnChangeSkinInventory,
+        OnMissionComplete
     }
 }

@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Sydelio.Common;
+using Sydelio.SwordMan.UI;
+
+public class CharacterSimpleInfo
+{
+    public int ID;
+    public int SkinID;
+    public int CurrentLevel;
+}

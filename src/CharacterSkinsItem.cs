@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Sydelio.Common;
+using Sydelio.SwordMan.UI;
+
+public class CharacterSkinsItem : UnityEngine.MonoBehaviour
+{
+    public CharacterSkin Data;
+    public void UpdateStateButton(CharacterSkin skin, bool isOwn, bool flag, string name) { }
+    public void SelectButton(bool selected) { }
+}

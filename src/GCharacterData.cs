@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Sydelio.Common;
+using Sydelio.SwordMan.UI;
+
+public class GCharacterData : UnityEngine.ScriptableObject
+{
+    public GListCharacterData ListData;
+}

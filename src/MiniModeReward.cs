@@ -1,0 +1,14 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Sydelio.Common;
+using Sydelio.SwordMan.UI;
+
+public class MiniModeReward
+{
+    public RewardType Type;
+    public int RewardId;
+}

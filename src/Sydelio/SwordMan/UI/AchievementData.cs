@@ -1,0 +1,16 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using Sydelio.Common;
+using Sydelio.SwordMan.UI;
+
+namespace Sydelio.SwordMan.UI
+{
+    public class AchievementData : UnityEngine.ScriptableObject
+    {
+        public List<AchievementInfor> lsAchievementInfor;
+    }
+}
