@@ -1,19 +1,298 @@
-// Builds the game scene in code, as the engine would load it from the scene file: the roots and the
-// objects the scene holds. Tests build the same scene.
+// Builds the game scene in code, as the engine would load it from the scene file: the roots, the
+// objects the scene holds, and their serialized fields filled as the scene fills them. Tests build
+// the same scene.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
     public static class SceneBuilder
     {
+        /// <summary>Objects of the scene: path under its root, its components, and whether it starts active.</summary>
+        private static readonly (string path, Type[] components, bool active)[] Layout =
+        {
+            ("Main Camera", new[] { typeof(Camera), typeof(ProCamera2D), typeof(ProCamera2DTransitionsFX) }, true),
+            ("Global", new[] { typeof(Global), typeof(SpriteCache), typeof(PrefabCache) }, true),
+            ("DataManager", new[] { typeof(DataManager) }, true),
+            ("SoundManager", new[] { typeof(SoundManager) }, true),
+            ("Ingame", new Type[0], true),
+            ("Ingame/GameManager", new[] { typeof(GameManager) }, true),
+            ("UI", new Type[0], true),
+            ("UI/Menu", new[] { typeof(Menu) }, true),
+            ("UI/HomeScene", new[] { typeof(HomeScene) }, true),
+            ("UI/Popup", new[] { typeof(Popup) }, true),
+            ("UI/MenuEndGame", new[] { typeof(MenuEndGame) }, true),
+            ("UI/NotificationText", new[] { typeof(NotificationText) }, true),
+            ("UI/LoadingIcon", new[] { typeof(LoadingIcon) }, true),
+            ("UI/CanvasLoading", new[] { typeof(CanvasLoading) }, true),
+            ("UI/CanvasIntro", new[] { typeof(CanvasIntro) }, false),
+            ("GameLoader", new[] { typeof(GameLoader) }, true),
+        };
+
+        /// <summary>Prefab fields (Type.field): a template out of the scene carrying these components.</summary>
+        private static readonly Dictionary<string, Type[]> Prefabs = new Dictionary<string, Type[]>
+        {
+            ["AchievementPanel.itemPrefab"] = new[] { typeof(Sydelio.SwordMan.UI.AchievementItem) },
+            ["AdsBox._eggPrefab"] = new[] { typeof(AdsEgg), typeof(Rigidbody2D), typeof(BoxCollider2D) },
+            ["Barrel.BrokeEffect"] = new[] { typeof(BrokeEffect) },
+            ["BigGold.smallGoldPrefab"] = new[] { typeof(BoxCollider2D) },
+            ["Boss2Ball._brokenEF"] = new[] { typeof(BrokeEffect) },
+            ["DailyRewardPanel.rewardPrefab"] = new[] { typeof(DailyRewardItem) },
+            ["DebugLogPanel._txtNotice"] = new[] { typeof(TMPro.TextMeshProUGUI) },
+            ["EquipCharacterPanel.itemPrefab"] = new[] { typeof(EquipCharacterItem) },
+            ["EquipPetPanel.itemPrefab"] = new[] { typeof(EquipPetItem) },
+            ["EquipWeaponPanel.itemPrefab"] = new[] { typeof(EquipWeaponItem) },
+            ["GamePausePanel.missionItemPrefab"] = new[] { typeof(MissionItem) },
+            ["GameWinPanel.missionItemPrefab"] = new[] { typeof(MissionItem) },
+            ["GameWinPanel.rewardItemPrefab"] = new[] { typeof(MaterialRewardItem) },
+            ["GiftCodeRewardPopup.characterCell"] = new[] { typeof(EquipCharacterItem) },
+            ["GiftCodeRewardPopup.materialCell"] = new[] { typeof(MaterialBagItem) },
+            ["GiftCodeRewardPopup.swordCell"] = new[] { typeof(EquipWeaponItem) },
+            ["MailContentPanel.mailBoxItem"] = new[] { typeof(MailBoxItem) },
+            ["MaterialShowUpPanel.materialItemPrefab"] = new[] { typeof(MaterialBagItem) },
+            ["PetBase.bullet2"] = new[] { typeof(Bullet2Pet) },
+            ["PrefabCache.BleedingDebuff"] = new[] { typeof(BleedingDebuff), typeof(ParticleSystem) },
+            ["PrefabCache.BurnDebuff"] = new[] { typeof(BurnDebuff) },
+            ["PrefabCache.IceDebuff"] = new[] { typeof(FreezeDebuff), typeof(ParticleSystem) },
+            ["PrefabCache.DebugLogPanel"] = new[] { typeof(DebugLogPanel) },
+            ["PrefabCache.EnemyDamageTextEffect"] = new[] { typeof(TextDamage) },
+            ["PrefabCache.EnemyDamageCritTextEffect"] = new[] { typeof(TextDamage) },
+            ["PrefabCache.EnemyDamagePassiveTextEffect"] = new[] { typeof(TextDamage) },
+            ["PrefabCache.OpenChestPopup"] = new[] { typeof(OpenChestPopup) },
+            ["PrefabCache.RatePopup"] = new[] { typeof(RatePopup) },
+            ["ScrollListWeapon.btnInventory"] = new[] { typeof(ButtonBase), typeof(InventoryWeaponItem) },
+            ["ShopPanel.characterItemPrefab"] = new[] { typeof(CharacterItem) },
+            ["ShopPanel.chestItemPrefab"] = new[] { typeof(ChestItem) },
+            ["ShopPanel.gemCoinItemPrefab"] = new[] { typeof(GemCoinItem) },
+            ["ShopPanel.noAdsItemPrefab"] = new[] { typeof(NoAdsCell) },
+            ["WeaponStatsContent.btnSupportPassive"] = new[] { typeof(ButtonBase), typeof(WeaponPassiveItem) },
+        };
+
+        /// <summary>Scene objects (Type.field) that carry more than the field's own component.</summary>
+        private static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
+        {
+            ["ShopPanel.chestGroup"] = new[] { typeof(ScrollRect) },
+            ["ShopPanel.gemCoinGroup"] = new[] { typeof(ScrollRect) },
+        };
+
+        /// <summary>The art models named after each hero's and pet's skins (PrefabCache looks them up by name).</summary>
+        private static GameObject[] Models(string field)
+        {
+            switch (field)
+            {
+                case "characterUIs":
+                    return Resources.Load<GCharacterData>("Data/CharacterData").ListData.Datas
+                        .SelectMany(h => h.ListSkin.Select(k => Template($"character_{h.ID}_{k.Id}", new[] { typeof(Spine.Unity.SkeletonGraphic) }, typeof(GameObject)))).Cast<GameObject>().ToArray();
+                case "petUIs":
+                case "petIngames":
+                    Type model = field == "petUIs" ? typeof(Spine.Unity.SkeletonGraphic) : typeof(Spine.Unity.SkeletonAnimation);
+                    return Resources.Load<GPetData>("Data/PetData").ListData.Datas
+                        .SelectMany(p => p.ListSkin.Select(k => Template($"pet_{p.ID}_{k.ID}", new[] { model }, typeof(GameObject)))).Cast<GameObject>().ToArray();
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>Data assets the code loads itself by path when its field is empty: the scene leaves those fields empty.</summary>
+        private static readonly Type[] LoadedByCode =
+        {
+            typeof(SMMapSelectionData), typeof(SMMapMissionData), typeof(GWeaponData), typeof(Sydelio.SwordMan.UI.AchievementData), typeof(GCharacterData), typeof(GPetData)
+        };
+
+        private static readonly Type[] Widgets = { typeof(Graphic), typeof(Selectable), typeof(Transform), typeof(Canvas), typeof(Renderer), typeof(Collider2D), typeof(Rigidbody2D) };
+
         public static void Build()
         {
             Engine.Clear();
-            GameObject camera = new GameObject("Main Camera");
-            camera.tag = "MainCamera";
-            camera.AddComponent<Camera>();
-            new GameObject("UI").tag = "UI";
-            new GameObject("Ingame").tag = "Ingame";
+            Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+            List<GameObject> roots = new List<GameObject>();
+            foreach (var (path, components, active) in Layout)
+            {
+                int slash = path.LastIndexOf('/');
+                GameObject g = new GameObject(path.Substring(slash + 1));
+                g.SetActive(false);
+                if (slash < 0)
+                {
+                    roots.Add(g);
+                }
+                else
+                {
+                    g.transform.SetParent(made[path.Substring(0, slash)].transform, false);
+                    if (active)
+                    {
+                        g.SetActive(true);
+                    }
+                }
+                made[path] = g;
+                foreach (Type t in components)
+                {
+                    g.AddComponent(t);
+                }
+            }
+            made["Main Camera"].tag = "MainCamera";
+            made["UI"].tag = "UI";
+            made["Ingame"].tag = "Ingame";
+            Fill(roots);
+            foreach (GameObject root in roots)
+            {
+                root.SetActive(Layout.First(l => l.path == root.name).active);
+            }
+        }
+
+        /// <summary>Fills every null serialized field of every component under the roots, as the scene file would.</summary>
+        private static void Fill(List<GameObject> roots)
+        {
+            HashSet<Component> done = new HashSet<Component>();
+            bool more = true;
+            while (more)
+            {
+                more = false;
+                foreach (Component c in roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).ToList())
+                {
+                    if (done.Add(c))
+                    {
+                        more = true;
+                        FillFields(c, roots);
+                    }
+                }
+            }
+        }
+
+        private static void FillFields(object target, List<GameObject> roots)
+        {
+            Component owner = target as Component;
+            for (Type t = target.GetType(); t != null && (t.Namespace == null || t.Namespace.StartsWith("Sydelio")); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField))))
+                    {
+                        continue;
+                    }
+                    object value = f.GetValue(target);
+                    if (value is UnityEngine.Object o ? o : value != null)
+                    {
+                        continue;
+                    }
+                    object filled = Make(f, owner, roots);
+                    if (filled != null)
+                    {
+                        f.SetValue(target, filled);
+                    }
+                }
+            }
+        }
+
+        private static object Make(FieldInfo f, Component owner, List<GameObject> roots)
+        {
+            Type type = f.FieldType;
+            string key = f.DeclaringType.Name + "." + f.Name;
+            if (Prefabs.TryGetValue(key, out Type[] parts))
+            {
+                return Template(f.Name, parts, type);
+            }
+            if (owner is PrefabCache && Models(f.Name) is GameObject[] models)
+            {
+                return models;
+            }
+            if (typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                return LoadedByCode.Contains(type) ? null : Resources.Load("Data/" + type.Name, type);
+            }
+            if (type == typeof(LayerMask))
+            {
+                return null;
+            }
+            if (typeof(Camera).IsAssignableFrom(type))
+            {
+                return roots[0].GetComponent<Camera>();
+            }
+            if (type == typeof(GameObject))
+            {
+                return owner == null ? null : WithParts(Child(owner, f.Name).gameObject, key);
+            }
+            if (typeof(Component).IsAssignableFrom(type) && owner != null)
+            {
+                if (!Widgets.Any(w => w.IsAssignableFrom(type)) && !type.IsAbstract)
+                {
+                    Component[] existing = roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).Where(type.IsInstanceOfType).ToArray();
+                    if (existing.Length == 1)
+                    {
+                        return existing[0];
+                    }
+                }
+                if (type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour))
+                {
+                    return null;
+                }
+                GameObject child = WithParts(Child(owner, f.Name).gameObject, key);
+                if (typeof(Sydelio.Common.MonoFrame).IsAssignableFrom(type))
+                {
+                    child.SetActive(false);
+                }
+                return type == typeof(Transform) || type == typeof(RectTransform) ? child.transform : child.GetComponent(type) ?? child.AddComponent(type);
+            }
+            if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+            {
+                UnityEngine.Object art = (UnityEngine.Object)Activator.CreateInstance(type, true);
+                art.name = f.Name;
+                return art;
+            }
+            if (type.IsArray)
+            {
+                return Array.CreateInstance(type.GetElementType(), 0);
+            }
+            if (typeof(IList).IsAssignableFrom(type) && type.IsGenericType)
+            {
+                return Activator.CreateInstance(type);
+            }
+            return null;
+        }
+
+        private static GameObject WithParts(GameObject g, string key)
+        {
+            if (Parts.TryGetValue(key, out Type[] parts))
+            {
+                foreach (Type t in parts.Where(t => g.GetComponent(t) == null))
+                {
+                    g.AddComponent(t);
+                }
+            }
+            return g;
+        }
+
+        private static Transform Child(Component owner, string name)
+        {
+            Transform found = owner.transform.Find(name);
+            if (found != null)
+            {
+                return found;
+            }
+            GameObject child = new GameObject(name);
+            child.transform.SetParent(owner.transform, false);
+            return child.transform;
+        }
+
+        /// <summary>A prefab: an object out of the scene, never run, that Instantiate and Spawn copy.</summary>
+        private static object Template(string name, Type[] parts, Type fieldType)
+        {
+            GameObject g = new GameObject(name);
+            Engine.Unregister(g);
+            foreach (Type t in parts)
+            {
+                g.AddComponent(t);
+            }
+            foreach (Component c in g.GetComponents<Component>())
+            {
+                FillFields(c, new List<GameObject> { g });
+            }
+            return fieldType == typeof(GameObject) ? g : (object)g.GetComponent(fieldType);
         }
     }
 }

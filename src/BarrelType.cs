@@ -1,13 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
-
+/// <summary>
+/// Kind of breakable: a barrel wobbles when hit, a chest does not, and each has its own sound.
+/// </summary>
+[System.Serializable]
 public enum BarrelType
 {
-    Chest,
+    Barrel,
+    Chest
 }

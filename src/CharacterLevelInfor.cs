@@ -1,15 +1,21 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// Stats of one hero level and what reaching it costs; level 0's prices are the unlock prices.
+/// </summary>
+[Serializable]
 public class CharacterLevelInfor
 {
     public int Dmg;
     public int HP;
-    public CharacterLevelPrice GetPrice(SMCurreny currency) { return default; }
+    public List<CharacterLevelPrice> Prices = new List<CharacterLevelPrice>();
+
+    /// <summary>
+    /// Null when this level is not sold for that currency.
+    /// </summary>
+    public CharacterLevelPrice GetPrice(SMCurreny currency)
+    {
+        return Prices.Find(p => p.Currency == currency);
+    }
 }

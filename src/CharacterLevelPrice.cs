@@ -1,13 +1,11 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// The price of one hero level in one currency.
+/// </summary>
+[Serializable]
 public class CharacterLevelPrice
 {
+    public SMCurreny Currency;
     public int Cost;
 }

@@ -1,15 +1,9 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class CharacterSimpleInfo
+/// <summary>
+/// A hero given by a gift code or a mail: the same {ID, SkinID, CurrentLevel} as a given sword.
+/// </summary>
+[Serializable]
+public class CharacterSimpleInfo : WeaponSimpleInfo
 {
-    public int ID;
-    public int SkinID;
-    public int CurrentLevel;
 }

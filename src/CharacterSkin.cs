@@ -1,19 +1,14 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class CharacterSkin
+/// <summary>
+/// One skin of a hero, bought with Cost of currency unless it is the default skin.
+/// </summary>
+[Serializable]
+public class CharacterSkin : SkinBaseInfo
 {
-    public int Id;
     public string Name;
-    public bool IsOwn;
     public int Cost;
+    public SMCurreny currency;
     public string ImageName;
     public bool IsDefaultSkin;
-    public SMCurreny currency;
 }

@@ -1,12 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class ConversationStory : UnityEngine.ScriptableObject
+/// <summary>
+/// The story dialog asset held by DataManager; no script reads it yet.
+/// </summary>
+[CreateAssetMenu(fileName = "ConversationStory", menuName = "GameData/ConversationStory", order = 6)]
+public class ConversationStory : ScriptableObject
 {
 }

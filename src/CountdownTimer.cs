@@ -1,14 +1,49 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
 using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
+using UnityEngine;
 
-public class CountdownTimer : UnityEngine.MonoBehaviour
+/// <summary>
+/// The mini-mode countdown of the in-game panel: counts down in game time (it stops while the game
+/// is paused) and shows "mm:ss". When it runs out, the run ends with the time-up result.
+/// </summary>
+public class CountdownTimer : MonoBehaviour
 {
-    public void Init(float seconds) { }
-    public void Reset() { }
+    [SerializeField] private TMP_Text txtTime;
+
+    private float remaining;
+    private bool running;
+
+    private void Update()
+    {
+        if (!running)
+        {
+            return;
+        }
+        remaining = Mathf.Max(0f, remaining - Time.deltaTime);
+        ShowTime();
+        if (remaining <= 0f)
+        {
+            running = false;
+            MenuEndGame.Instance.ShowMiniResultPanel(MiniResultPanel.ShowType.UnComplete);
+        }
+    }
+
+    public void Init(float seconds)
+    {
+        remaining = Mathf.Max(0f, seconds);
+        running = true;
+        ShowTime();
+    }
+
+    public void Reset()
+    {
+        running = false;
+        remaining = 0f;
+        ShowTime();
+    }
+
+    private void ShowTime()
+    {
+        int seconds = Mathf.CeilToInt(remaining);
+        txtTime.text = $"{seconds / 60:00}:{seconds % 60:00}";
+    }
 }

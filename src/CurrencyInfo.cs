@@ -1,19 +1,52 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
 using Sydelio.Common;
-using Sydelio.SwordMan.UI;
+using TMPro;
+using UnityEngine;
 
-public abstract class CurrencyInfo : UnityEngine.MonoBehaviour
+/// <summary>
+/// Base of the currency counters: shows CurrentValue and refreshes it on the change event of its
+/// currency (KeyEvent, set by SetUpKeyEvent).
+/// </summary>
+public abstract class CurrencyInfo : MonoBehaviour
 {
     public enum KeyEventType
     {
-        Coin,
+        Coin
     }
+
+    private static readonly Dictionary<KeyEventType, EventKey> ChangeEvents = new Dictionary<KeyEventType, EventKey>
+    {
+        { KeyEventType.Coin, EventKey.OnCoinChange }
+    };
+
+    [SerializeField] private TMP_Text txtValue;
+
     protected KeyEventType KeyEvent;
-    protected abstract int CurrentValue {get;}
-    protected virtual void SetUpKeyEvent() { }
+
+    protected abstract int CurrentValue { get; }
+
+    private void Awake()
+    {
+        SetUpKeyEvent();
+    }
+
+    private void OnEnable()
+    {
+        EventDispatcher.AddListener(ChangeEvents[KeyEvent], UpdateValue);
+        UpdateValue();
+    }
+
+    private void OnDisable()
+    {
+        EventDispatcher.RemoveListener(ChangeEvents[KeyEvent], UpdateValue);
+    }
+
+    protected virtual void SetUpKeyEvent()
+    {
+    }
+
+    private void UpdateValue()
+    {
+        txtValue.text = CurrentValue.ToString();
+    }
 }

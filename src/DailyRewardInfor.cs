@@ -1,14 +1,12 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// One day of the daily login table.
+/// </summary>
+[Serializable]
 public class DailyRewardInfor
 {
     public int day;
-    public List<DailyRewardReward> lsReward;
+    public List<DailyRewardReward> lsReward = new List<DailyRewardReward>();
 }

@@ -1,12 +1,9 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// One reward: an amount of coins or gems, or a chest id for CHEST.
+/// </summary>
+[Serializable]
 public class DailyRewardReward
 {
     public RewardType type;

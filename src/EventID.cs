@@ -1,12 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
-
+/// <summary>
+/// Event ids of the equipment, crafting and battle screens for EventDispatcher. They are dispatched
+/// either as EventID or cast to int; both reach the same listeners.
+/// </summary>
 public enum EventID
 {
     CharacterChange,
@@ -26,5 +21,5 @@ public enum EventID
     OnPreStartBattle,
     OnTouchedEnemy,
     OnUpdateBossHandle,
-    SkillUnlocked,
+    SkillUnlocked
 }

@@ -1,13 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class GCharacterData : UnityEngine.ScriptableObject
+[CreateAssetMenu(fileName = "CharacterData", menuName = "GameData/GCharacterData", order = 2)]
+public class GCharacterData : ScriptableObject
 {
-    public GListCharacterData ListData;
+    public GListCharacterData ListData = new GListCharacterData();
 }

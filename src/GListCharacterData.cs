@@ -1,14 +1,17 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// The hero roster: the base list in GCharacterData, and the player's copy saved with JsonUtility
+/// into PrefData.OwnedCharacterData.
+/// </summary>
+[Serializable]
 public class GListCharacterData
 {
-    public List<CharacterInfor> Datas;
-    public CharacterInfor GetCharacter(int id) { return default; }
+    public List<CharacterInfor> Datas = new List<CharacterInfor>();
+
+    public CharacterInfor GetCharacter(int id)
+    {
+        return Datas.Find(c => c.ID == id);
+    }
 }

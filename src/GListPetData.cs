@@ -1,14 +1,17 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// The pet list: the base list in GPetData, and the player's copy saved with JsonUtility into
+/// PrefData.OwnedPetData.
+/// </summary>
+[Serializable]
 public class GListPetData
 {
-    public List<PetInfor> Datas;
-    public PetInfor GetPetInfor(int id) { return default; }
+    public List<PetInfor> Datas = new List<PetInfor>();
+
+    public PetInfor GetPetInfor(int id)
+    {
+        return Datas.Find(p => p.ID == id);
+    }
 }

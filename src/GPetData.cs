@@ -1,13 +1,7 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class GPetData : UnityEngine.ScriptableObject
+[CreateAssetMenu(fileName = "PetData", menuName = "GameData/GPetData", order = 3)]
+public class GPetData : ScriptableObject
 {
-    public GListPetData ListData;
+    public GListPetData ListData = new GListPetData();
 }

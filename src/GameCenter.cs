@@ -1,14 +1,33 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+using GooglePlayGames;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class GameCenter
+/// <summary>
+/// Signs the player in to the platform's game service when the service starts and gives the
+/// player's id, the identity the game servers know the player by.
+/// </summary>
+public class GameCenter : MonoService<GameCenter>
 {
-    public static GameCenter Instance { get; set; }
-    public string GetUserId() { return default; }
+    private PlayGamesPlatform platform;
+
+    /// <summary>
+    /// Signed in at once, so the id is the same from the first call on.
+    /// </summary>
+    private void Awake()
+    {
+        platform = PlayGamesPlatform.Activate();
+        platform.Authenticate(success =>
+        {
+            Utilities.Log(success ? "[GameCenter] Signed in: " + platform.GetUserId() : "[GameCenter] Sign-in failed");
+        });
+    }
+
+    /// <summary>
+    /// The signed-in player's id; without a sign-in, the device's id.
+    /// </summary>
+    public string GetUserId()
+    {
+        if (platform != null && platform.IsAuthenticated())
+            return platform.GetUserId();
+        return SystemInfo.deviceUniqueIdentifier;
+    }
 }

@@ -1,15 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
-
+/// <summary>
+/// Event ids of the data layer, always dispatched cast to int or ushort.
+/// </summary>
 public enum GameEvent
 {
-    INVENTORY_MATERIAL_SELECTED,
+    // Numbered from 1000 so that a (int)GameEvent never equals a (int)EventID: both go through the
+    // int overloads of EventDispatcher.
+    INVENTORY_MATERIAL_SELECTED = 1000,
     MATERIAL_RELOAD_DATA,
     OnUnlockNewLevel,
     PetCrafted,
@@ -17,5 +13,5 @@ public enum GameEvent
     SaveCharacter,
     UnlockCharacter,
     UnlockNewWeapon,
-    UnlockPet,
+    UnlockPet
 }

@@ -21,6 +21,12 @@ public class GameManager : UnityEngine.MonoBehaviour
     public ButtonController ButtonController;
     public int CurrentZone;
     public int CurrentLevel;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
     public void ShakeCamera(int level = 0) { }
     public string GetCurrentLevelName() { return default; }
     public void GoHome(bool showPrebattle) { }

@@ -1,13 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
-
+/// <summary>
+/// Amounts the game gives away.
+/// </summary>
 public static class GiveawayItemId
 {
-    public const int GiveGemWhenDone = 0;
+    /// <summary>
+    /// Gems for rating the game.
+    /// </summary>
+    public const int GiveGemWhenDone = 10;
 }

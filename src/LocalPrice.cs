@@ -1,14 +1,14 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
-
+/// <summary>
+/// A product's price as the store shows it to the player: the amount and the currency symbol.
+/// </summary>
 public class LocalPrice
 {
     public decimal localizedPrice;
     public string symbol;
+
+    public LocalPrice(decimal localizedPrice, string symbol)
+    {
+        this.localizedPrice = localizedPrice;
+        this.symbol = symbol;
+    }
 }

@@ -1,13 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// The game's logger.
+/// </summary>
 public static class Logs
 {
-    public static void LogError(object message) { }
+    public static void LogError(object message)
+    {
+        Debug.LogError(message);
+    }
 }

@@ -1,13 +1,12 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class MapInformation : UnityEngine.ScriptableObject
+/// <summary>
+/// Layout of one story level, stored in Resources as "Data/MapData/level{zone}-{level}"; each
+/// section lists its enemies and, on a boss level, its boss.
+/// </summary>
+[CreateAssetMenu(fileName = "MapInformation", menuName = "MapData/MapInformation", order = 2)]
+public class MapInformation : ScriptableObject
 {
-    public List<MapSection> Sections;
+    public List<MapSection> Sections = new List<MapSection>();
 }

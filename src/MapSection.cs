@@ -1,14 +1,12 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// One stretch of a level. A section without a boss holds EnemyTypeID.E0 (or 0) in Boss.
+/// </summary>
+[Serializable]
 public class MapSection
 {
-    public List<MapEnemy> Enemies;
-    public MapEnemy Boss;
+    public List<MapEnemy> Enemies = new List<MapEnemy>();
+    public MapEnemy Boss = new MapEnemy { Id = EnemyTypeID.E0 };
 }

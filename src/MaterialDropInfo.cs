@@ -1,12 +1,15 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// One material drop of a boss (Boss.DropInfo): Count materials of rank Type, dropped with a
+/// chance of DropRate percent.
+/// </summary>
+[Serializable]
 public class MaterialDropInfo
 {
+    public MaterialType Type;
+    public int Count;
+    [Range(0, 100)]
+    public int DropRate;
 }

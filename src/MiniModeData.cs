@@ -1,13 +1,8 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class MiniModeData
+[CreateAssetMenu(fileName = "MiniModeData", menuName = "GameData/MiniModeData", order = 5)]
+public class MiniModeData : ScriptableObject
 {
-    public List<MiniModeSeason> ListSeason;
+    public List<MiniModeSeason> ListSeason = new List<MiniModeSeason>();
 }

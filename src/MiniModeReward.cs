@@ -1,12 +1,10 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// What a mini-mode season gives when its three targets are met; RewardId is the chest id for
+/// CHEST.
+/// </summary>
+[Serializable]
 public class MiniModeReward
 {
     public RewardType Type;

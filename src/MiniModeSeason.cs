@@ -1,12 +1,10 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// One mini-mode season: its dates (read with Convert.ToDateTime, so written as "yyyy-MM-dd
+/// HH:mm:ss"), the three targets, the play time of each mode in seconds and the reward.
+/// </summary>
+[Serializable]
 public class MiniModeSeason
 {
     public int SeasonId;

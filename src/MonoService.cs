@@ -1,13 +1,22 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
 using Sydelio.Common;
-using Sydelio.SwordMan.UI;
+using UnityEngine;
 
-public class MonoService<T> : UnityEngine.MonoBehaviour where T : MonoBehaviour
+/// <summary>
+/// Base of the game's services (billing, ads, sign-in, cloud save, remote config): one object each,
+/// found in the scene or made on first use through Instance (Singleton). OnAwake runs at Start,
+/// after every object present at load has had its Awake, so a service looks up the others there.
+/// </summary>
+public abstract class MonoService<T> : Singleton<T>, IService where T : MonoBehaviour
 {
-    public static T Instance { get; set; }
+    private void Start()
+    {
+        OnAwake();
+    }
+
+    /// <summary>
+    /// A service that needs no other service has nothing to do here.
+    /// </summary>
+    public virtual void OnAwake()
+    {
+    }
 }

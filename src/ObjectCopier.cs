@@ -1,13 +1,17 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// Deep copies of serializable objects.
+/// </summary>
 public static class ObjectCopier
 {
-    public static T Clone<T>(T source) { return default; }
+    /// <summary>A deep copy of the serialized fields of a [Serializable] object (null stays null).</summary>
+    public static T Clone<T>(T source)
+    {
+        if (source == null)
+        {
+            return default;
+        }
+        return (T)JsonUtility.FromJson(JsonUtility.ToJson(source), source.GetType());
+    }
 }

@@ -1,12 +1,9 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// Stats of one pet level; Cost is the price of reaching it, in pet spells.
+/// </summary>
+[Serializable]
 public class PetLevelInfor
 {
     public int HP;
@@ -16,5 +13,8 @@ public class PetLevelInfor
     public int ExtraCharDmg;
     public int Cost;
     public float AttackRange;
+    /// <summary>
+    /// Seconds between attacks.
+    /// </summary>
     public float AttackRate;
 }

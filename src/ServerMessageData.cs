@@ -1,13 +1,11 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// A list of mails: the server's answer, the unread mail and the mailbox cache (PrefData).
+/// </summary>
+[Serializable]
 public class ServerMessageData
 {
-    public List<MessageInfo> Data;
+    public List<MessageInfo> Data = new List<MessageInfo>();
 }

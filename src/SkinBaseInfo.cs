@@ -1,12 +1,10 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// Something the player can own, by id: the base of the hero and weapon skins (and of the older
+/// SMCharacterInfo).
+/// </summary>
+[Serializable]
 public class SkinBaseInfo
 {
     public int Id;

@@ -1,14 +1,12 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
+/// <summary>
+/// A sound effect with the volume it is played at.
+/// </summary>
+[Serializable]
 public class SoundClip
 {
     public AudioClip Clip;
-    public float Volume;
+    public float Volume = 1f;
 }

@@ -1,13 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
+using Spine.Unity;
 
+/// <summary>
+/// Spine helpers.
+/// </summary>
 public static class SpineExtensions
 {
-    public static void SetAnimation(this Spine.Unity.SkeletonAnimation anim, string name, float timeScale, bool loop) { }
+    /// <summary>Plays the named animation on track 0 with the given speed and looping.</summary>
+    public static void SetAnimation(this SkeletonAnimation anim, string name, float timeScale, bool loop)
+    {
+        anim.loop = loop;
+        anim.timeScale = timeScale;
+        anim.AnimationName = name;
+    }
 }

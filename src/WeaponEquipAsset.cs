@@ -1,12 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class WeaponEquipAsset
+/// <summary>
+/// An in-game asset of an equipped weapon, listed in DataManager.WeaponEquipAssetData; no script
+/// reads it yet.
+/// </summary>
+[CreateAssetMenu(fileName = "WeaponEquipAsset", menuName = "GameData/WeaponEquipAsset", order = 7)]
+public class WeaponEquipAsset : ScriptableObject
 {
 }

@@ -1,15 +1,11 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class WeaponSkin
+/// <summary>
+/// One skin of a weapon (element of WeaponInfor.ListWeaponSkin); Cost is paid in the currency
+/// that DataManager.UnlockWeaponSkin is given.
+/// </summary>
+[Serializable]
+public class WeaponSkin : SkinBaseInfo
 {
-    public int Id;
-    public bool IsOwn;
     public int Cost;
 }

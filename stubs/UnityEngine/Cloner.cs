@@ -96,6 +96,14 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A new object as the engine makes it: by its parameterless constructor, else uninitialized.</summary>
+        internal static object New(Type t)
+        {
+            return t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true)
+                : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+        }
+
         internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute)))
@@ -158,7 +166,7 @@ namespace UnityEngine
             {
                 return value;
             }
-            object copy = vt.IsValueType ? value : Activator.CreateInstance(vt, true);
+            object copy = vt.IsValueType ? value : New(vt);
             if (vt.IsValueType)
             {
                 return value;

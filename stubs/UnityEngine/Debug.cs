@@ -1,4 +1,4 @@
-// Stand-in for the engine's UnityEngine.Debug: logs go to Debug.Logged; errors are also written to the console.
+// Stand-in for the engine's UnityEngine.Debug: logs go to Debug.Logged; errors go to the console when nobody listens.
 using System;
 
 namespace UnityEngine
@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             string text = message?.ToString() ?? "Null";
             Logged?.Invoke(type, text);
-            if (type == LogType.Error || type == LogType.Exception)
+            if ((type == LogType.Error || type == LogType.Exception) && Logged == null)
             {
                 Console.Error.WriteLine($"[{type}] {text}");
             }

@@ -49,7 +49,7 @@ namespace UnityEngine
                 JsonObjectContract c = base.CreateObjectContract(objectType);
                 if (c.DefaultCreator == null && !objectType.IsAbstract)
                 {
-                    c.DefaultCreator = () => Activator.CreateInstance(objectType, true);
+                    c.DefaultCreator = () => Cloner.New(objectType);
                 }
                 return c;
             }
@@ -142,7 +142,7 @@ namespace UnityEngine
                     object v = f.GetValue(obj);
                     if (v == null)
                     {
-                        v = f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType, true);
+                        v = f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Cloner.New(f.FieldType);
                         f.SetValue(obj, v);
                     }
                     if (!(v is string) && !f.FieldType.IsValueType)

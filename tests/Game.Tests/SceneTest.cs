@@ -22,6 +22,13 @@ namespace Game.Tests
             Engine.Clear();
         }
 
+        /// <summary>Starts the game as the player would: the scene is built and its boot runs.</summary>
+        protected static void StartGame(float seconds = 1f)
+        {
+            Host.SceneBuilder.Build();
+            Engine.Run(seconds, Host.Session.Frame);
+        }
+
         protected static void Set(object target, string field, object value)
         {
             FieldInfo f = null;

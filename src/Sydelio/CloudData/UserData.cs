@@ -1,32 +1,35 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
 namespace Sydelio.CloudData
 {
+    /// <summary>
+    /// The player's progress as the cloud keeps it: built by PrefData.SaveLocalToCloud, applied by
+    /// PrefData.SyncCloudToLocal. DVerion is the data version; the newer record wins.
+    /// </summary>
+    [Serializable]
     public class UserData
     {
-        [Serializable] public class WeaponCraftingData
+        [Serializable]
+        public class WeaponCraftingData
         {
             public int ID;
             public int CurrentTime;
             public int ReduceTime;
         }
+
         public string Time;
         public string Platf;
         public int DVerion;
         public string AppVersion;
         public string LastOpenTime;
+
         public int Coin;
         public int Gem;
         public int WSpell;
         public int CSpell;
         public int PSpell;
+
         public int CurrentWeapon1;
         public int CurrentWeapon2;
         public int CurrentCharacter;
@@ -35,14 +38,17 @@ namespace Sydelio.CloudData
         public string MData;
         public string CData;
         public string PData;
+
         public bool NoAds;
         public string OwnedPack;
         public string MailBoxCache;
         public string PushedTriggers;
+
         public int[] SpecialGiveTicket;
         public int[] SpecialPurcharseTicket;
         public int[] SpecialPurcharsedTimesToday;
         public List<WeaponCraftingData> WeaponCrafting;
+
         public int UnlockedZone;
         public int UnlockedLevel;
         public int CurrentZone;
@@ -50,6 +56,7 @@ namespace Sydelio.CloudData
         public string[] MissionData;
         public string MageStatueUsed;
         public bool PlayedTut;
+
         public string Achievements;
         public string PassedAchievements;
         public int DailyRewardChecked;

@@ -1,16 +1,11 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
 namespace Sydelio.SwordMan.UI
 {
-    public class AchievementData : UnityEngine.ScriptableObject
+    [CreateAssetMenu(fileName = "AchievementData", menuName = "GameData/AchievementData", order = 4)]
+    public class AchievementData : ScriptableObject
     {
-        public List<AchievementInfor> lsAchievementInfor;
+        public List<AchievementInfor> lsAchievementInfor = new List<AchievementInfor>();
     }
 }

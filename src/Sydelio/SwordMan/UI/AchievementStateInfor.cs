@@ -1,14 +1,12 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
 namespace Sydelio.SwordMan.UI
 {
+    /// <summary>
+    /// One step of an achievement: reached when its counter gets to neededValue, then claimed once.
+    /// </summary>
+    [Serializable]
     public class AchievementStateInfor
     {
         public int Id;
@@ -16,6 +14,6 @@ namespace Sydelio.SwordMan.UI
         public string description;
         public string iconId;
         public int neededValue;
-        public List<DailyRewardReward> lsReward;
+        public List<DailyRewardReward> lsReward = new List<DailyRewardReward>();
     }
 }
