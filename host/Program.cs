@@ -8,6 +8,8 @@ namespace Host
     {
         public static int Main(string[] args)
         {
+            string server = GameServer.Start(int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out int port) ? port : 0);
+            Console.WriteLine($"Game server stand-in at {server}");
             Console.WriteLine("Game started. Commands: tap NAME | type NAME TEXT | key KEYCODE | wait SECONDS | screen | quit");
             Session session = new Session(Console.Out);
             session.Start();
@@ -20,6 +22,7 @@ namespace Host
                 }
             }
             session.Stop();
+            GameServer.Stop();
             return 0;
         }
     }

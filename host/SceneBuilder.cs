@@ -81,6 +81,12 @@ namespace Host
             ["ShopPanel.gemCoinGroup"] = new[] { typeof(ScrollRect) },
         };
 
+        /// <summary>Scene objects (Type.field) that sit inside a parent object of their own, with its components.</summary>
+        private static readonly Dictionary<string, (string name, Type[] components)> Nested = new Dictionary<string, (string, Type[])>
+        {
+            ["GemCoinItem.txtTag"] = ("tag", new[] { typeof(Image) }),
+        };
+
         /// <summary>The art models named after each hero's and pet's skins (PrefabCache looks them up by name).</summary>
         private static GameObject[] Models(string field)
         {
@@ -215,7 +221,7 @@ namespace Host
             }
             if (type == typeof(GameObject))
             {
-                return owner == null ? null : WithParts(Child(owner, f.Name).gameObject, key);
+                return owner == null ? null : WithParts(Child(owner, f.Name, key).gameObject, key);
             }
             if (typeof(Component).IsAssignableFrom(type) && owner != null)
             {
@@ -231,7 +237,7 @@ namespace Host
                 {
                     return null;
                 }
-                GameObject child = WithParts(Child(owner, f.Name).gameObject, key);
+                GameObject child = WithParts(Child(owner, f.Name, key).gameObject, key);
                 if (typeof(Sydelio.Common.MonoFrame).IsAssignableFrom(type))
                 {
                     child.SetActive(false);
@@ -257,25 +263,33 @@ namespace Host
 
         private static GameObject WithParts(GameObject g, string key)
         {
-            if (Parts.TryGetValue(key, out Type[] parts))
+            return Parts.TryGetValue(key, out Type[] parts) ? WithComponents(g, parts) : g;
+        }
+
+        private static GameObject WithComponents(GameObject g, Type[] parts)
+        {
+            foreach (Type t in parts.Where(t => g.GetComponent(t) == null))
             {
-                foreach (Type t in parts.Where(t => g.GetComponent(t) == null))
-                {
-                    g.AddComponent(t);
-                }
+                g.AddComponent(t);
             }
             return g;
         }
 
-        private static Transform Child(Component owner, string name)
+        private static Transform Child(Component owner, string name, string key)
         {
-            Transform found = owner.transform.Find(name);
+            Transform parent = owner.transform;
+            if (Nested.TryGetValue(key, out var outer))
+            {
+                parent = Child(owner, outer.name, "").transform;
+                WithComponents(parent.gameObject, outer.components);
+            }
+            Transform found = parent.Find(name);
             if (found != null)
             {
                 return found;
             }
             GameObject child = new GameObject(name);
-            child.transform.SetParent(owner.transform, false);
+            child.transform.SetParent(parent, false);
             return child.transform;
         }
 

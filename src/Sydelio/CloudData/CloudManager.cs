@@ -21,7 +21,8 @@ namespace Sydelio.CloudData
         public override void OnAwake()
         {
             gameCenter = GameCenter.Instance;
-            LoadDataFromCloud();
+            if (!cloudLoaded)
+                LoadDataFromCloud();
         }
 
         private string EscapedUserId

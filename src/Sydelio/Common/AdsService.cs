@@ -20,6 +20,7 @@ namespace Sydelio.Common
         private bool requesting;
         private bool closed;
         private bool completed;
+        private bool isShowing;
         private Coroutine showing;
 
         public override void OnAwake()
@@ -42,22 +43,22 @@ namespace Sydelio.Common
         /// </summary>
         public void Close()
         {
-            if (showing != null)
-            {
+            if (isShowing && showing != null)
                 StopCoroutine(showing);
-                showing = null;
-            }
+            isShowing = false;
+            showing = null;
         }
 
         public void Show(string position, Action onAdCompleted, Action onSkipOrFailed, double delayOpen, double delayAction)
         {
-            if (showing != null)
+            if (isShowing)
             {
                 Utilities.Log(string.Format("[Ads] {0}: another ad is showing", position));
                 onSkipOrFailed?.Invoke();
                 return;
             }
-            showing = StartCoroutine(IEShow(position, onAdCompleted, onSkipOrFailed, delayOpen, delayAction));
+            isShowing = true;
+            showing = StartCoroutine(IEShow(onAdCompleted, onSkipOrFailed, delayOpen, delayAction));
         }
 
         public bool IsLoaded(bool logIfNotLoaded = false)
@@ -77,7 +78,7 @@ namespace Sydelio.Common
 
         #endregion
 
-        private IEnumerator IEShow(string position, Action onAdCompleted, Action onSkipOrFailed, double delayOpen, double delayAction)
+        private IEnumerator IEShow(Action onAdCompleted, Action onSkipOrFailed, double delayOpen, double delayAction)
         {
             if (delayOpen > 0)
                 yield return new WaitForSecondsRealtime((float) delayOpen);
@@ -94,7 +95,6 @@ namespace Sydelio.Common
             var shown = IsLoaded(true);
             if (shown)
             {
-                Utilities.Log(string.Format("[Ads] {0}: {1}", GetType().Name, position));
                 closed = false;
                 completed = false;
                 ShowAd();
@@ -105,6 +105,7 @@ namespace Sydelio.Common
             if (delayAction > 0)
                 yield return new WaitForSecondsRealtime((float) delayAction);
 
+            isShowing = false;
             showing = null;
             Request();
             if (shown && completed)

@@ -8,6 +8,7 @@ namespace Sydelio.Common
     /// </summary>
     public class InterstitialAds : AdsService<InterstitialAds>
     {
+        // AdMob's published sample unit, which serves test ads only.
         private const string AdUnitId = "ca-app-pub-3940256099942544/1033173712";
 
         private InterstitialAd interstitial;

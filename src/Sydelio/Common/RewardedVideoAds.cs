@@ -8,6 +8,7 @@ namespace Sydelio.Common
     /// </summary>
     public class RewardedVideoAds : AdsService<RewardedVideoAds>
     {
+        // AdMob's published sample unit, which serves test ads only.
         private const string AdUnitId = "ca-app-pub-3940256099942544/5224354917";
 
         private RewardBasedVideoAd video;
