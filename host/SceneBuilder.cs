@@ -105,7 +105,7 @@ namespace Host
             }
         }
 
-        /// <summary>Data assets the code loads itself by path when its field is empty: the scene leaves those fields empty.</summary>
+        /// <summary>Data assets DataManager loads itself by path when its field is empty: the scene leaves those fields empty.</summary>
         private static readonly Type[] LoadedByCode =
         {
             typeof(SMMapSelectionData), typeof(SMMapMissionData), typeof(GWeaponData), typeof(Sydelio.SwordMan.UI.AchievementData), typeof(GCharacterData), typeof(GPetData)
@@ -209,7 +209,7 @@ namespace Host
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
-                return LoadedByCode.Contains(type) ? null : Resources.Load("Data/" + type.Name, type);
+                return owner is DataManager && LoadedByCode.Contains(type) ? null : Resources.Load("Data/" + type.Name, type);
             }
             if (type == typeof(LayerMask))
             {

@@ -1,14 +1,11 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class InventoryItem<T> : UnityEngine.MonoBehaviour
+/// <summary>
+/// Base of a bag cell: the item's icon, and a dark mask over it while the item is not owned.
+/// </summary>
+public class InventoryItem<T> : MonoBehaviour
 {
-    protected Image mainIcon;
-    protected Image blackMaskIcon;
+    [SerializeField] protected Image mainIcon;
+    [SerializeField] protected Image blackMaskIcon;
 }

@@ -29,6 +29,18 @@ namespace Game.Tests
             Engine.Run(seconds, Host.Session.Frame);
         }
 
+        /// <summary>Runs frames until the condition holds (the server stand-in answers over real HTTP), at most for the given real seconds.</summary>
+        protected static bool RunUntil(Func<bool> condition, float seconds = 5f)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition() && DateTime.UtcNow < end)
+            {
+                Engine.Step(Host.Session.Frame);
+                System.Threading.Thread.Sleep(2);
+            }
+            return condition();
+        }
+
         protected static void Set(object target, string field, object value)
         {
             FieldInfo f = null;

@@ -11,14 +11,13 @@ namespace Sydelio.Common
         [SerializeField] protected bool tapGroundToHide;
         [SerializeField] protected ButtonBase closeButton;
 
-        private bool shown;
         private bool closing;
 
         /// <summary>Set when the frame is a clone of a prefab (Popup.Clone): it is destroyed when it hides.</summary>
         public bool IsInstance { get; set; }
 
         /// <summary>True while the frame is shown.</summary>
-        public bool IsActive => shown && gameObject.activeSelf;
+        public bool IsActive => gameObject.activeSelf;
 
         /// <summary>The HUD that showed the frame and hears its Show, Hide and Resume.</summary>
         internal IFrameListener Listener { get; set; }
@@ -33,7 +32,6 @@ namespace Sydelio.Common
 
         public virtual void Show(object data = null, bool animated = true)
         {
-            shown = true;
             gameObject.SetActive(true);
             if (Listener != null)
             {
@@ -43,7 +41,6 @@ namespace Sydelio.Common
 
         public virtual void Hide(bool animated = true)
         {
-            shown = false;
             gameObject.SetActive(false);
             if (IsInstance)
             {

@@ -1,0 +1,79 @@
+using System.IO;
+using Host;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class HomeScreenTests : SceneTest
+    {
+        private readonly StringWriter output = new StringWriter();
+        private readonly Session game;
+
+        public HomeScreenTests()
+        {
+            GameServer.Start();
+            PrefData.PlayedTutorial = true;
+            game = new Session(output);
+            game.Start();
+        }
+
+        public override void Dispose()
+        {
+            game.Stop();
+            base.Dispose();
+            GameServer.Stop();
+        }
+
+        [Fact]
+        public void AReturningPlayerReachesTheHomeScreen()
+        {
+            Assert.Equal(GameState.HomeUIs, Global.Instance.GameState);
+            Assert.Contains("btnShop [button]", Session.Screen());
+            Assert.Null(Menu.Instance.CurrentFrame);
+            Assert.DoesNotContain("error", output.ToString());
+        }
+
+        [Theory]
+        [InlineData("btnSetting", typeof(SettingPanel))]
+        [InlineData("btnMailBox", typeof(MailBoxPanel))]
+        [InlineData("btnAchievement", typeof(AchievementPanel))]
+        [InlineData("btnDailyReward", typeof(DailyRewardPanel))]
+        [InlineData("btnSwordBag", typeof(WeaponBagPanel))]
+        [InlineData("btnMaterialBag", typeof(MaterialBagPanel))]
+        [InlineData("btnCharacterBag", typeof(CharacterBagPanel))]
+        [InlineData("btnShop", typeof(ShopPanel))]
+        [InlineData("btnMinimodePanel", typeof(MinimodePanel))]
+        public void EachHomeButtonOpensItsPanelAndEscapeClosesIt(string button, System.Type panel)
+        {
+            game.Execute("tap " + button);
+            Assert.IsType(panel, Menu.Instance.CurrentFrame);
+            Assert.True(Menu.Instance.CurrentFrame.gameObject.activeInHierarchy);
+
+            game.Execute("key Escape");
+            Assert.Null(Menu.Instance.CurrentFrame);
+            Assert.Null(Popup.Instance.CurrentFrame);
+            Assert.DoesNotContain("error", output.ToString());
+        }
+
+        [Theory]
+        [InlineData("btnMonsterPedia")]
+        [InlineData("btnPetBag")]
+        [InlineData("btnEvent")]
+        public void UnfinishedFeaturesSayComingSoon(string button)
+        {
+            game.Execute("tap " + button);
+
+            Assert.Contains("Coming Soon", Session.Screen());
+            Assert.Null(Menu.Instance.CurrentFrame);
+        }
+
+        [Fact]
+        public void EscapeOnTheBareHomeScreenAsksToQuit()
+        {
+            game.Execute("key Escape");
+
+            Assert.IsType<ConfirmPopup>(Popup.Instance.CurrentFrame);
+            Assert.Contains("Are you sure?", Session.Screen());
+        }
+    }
+}
