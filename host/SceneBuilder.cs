@@ -26,6 +26,7 @@ namespace Host
             ("UI", new Type[0], true),
             ("UI/Menu", new[] { typeof(Menu) }, true),
             ("UI/HomeScene", new[] { typeof(HomeScene) }, true),
+            ("UI/HomeScene/CoinInfo", new[] { typeof(ButtonBase), typeof(CoinInfo) }, true),
             ("UI/Popup", new[] { typeof(Popup) }, true),
             ("UI/MenuEndGame", new[] { typeof(MenuEndGame) }, true),
             ("UI/NotificationText", new[] { typeof(NotificationText) }, true),
@@ -85,6 +86,12 @@ namespace Host
         private static readonly Dictionary<string, (string name, Type[] components)> Nested = new Dictionary<string, (string, Type[])>
         {
             ["GemCoinItem.txtTag"] = ("tag", new[] { typeof(Image) }),
+        };
+
+        /// <summary>Scene objects (Type.field) that the scene holds hidden until the code shows them.</summary>
+        private static readonly HashSet<string> Hidden = new HashSet<string>
+        {
+            "ButtonBase.notification", "ButtonBase.txtNotification",
         };
 
         /// <summary>The art models named after each hero's and pet's skins (PrefabCache looks them up by name).</summary>
@@ -221,7 +228,13 @@ namespace Host
             }
             if (type == typeof(GameObject))
             {
-                return owner == null ? null : WithParts(Child(owner, f.Name, key).gameObject, key);
+                if (owner == null)
+                {
+                    return null;
+                }
+                GameObject g = WithParts(Child(owner, f.Name, key).gameObject, key);
+                g.SetActive(!Hidden.Contains(key));
+                return g;
             }
             if (typeof(Component).IsAssignableFrom(type) && owner != null)
             {
@@ -238,7 +251,7 @@ namespace Host
                     return null;
                 }
                 GameObject child = WithParts(Child(owner, f.Name, key).gameObject, key);
-                if (typeof(Sydelio.Common.MonoFrame).IsAssignableFrom(type))
+                if (typeof(Sydelio.Common.MonoFrame).IsAssignableFrom(type) || Hidden.Contains(key))
                 {
                     child.SetActive(false);
                 }

@@ -185,16 +185,12 @@ namespace Host
             {
                 facts.Add($"[{sl.value:0.##}]");
             }
-            bool shown = facts.Count > 0 || t.childCount > 0;
-            if (shown)
+            sb.Append(' ', depth * 2).Append(t.name);
+            if (facts.Count > 0)
             {
-                sb.Append(' ', depth * 2).Append(t.name);
-                if (facts.Count > 0)
-                {
-                    sb.Append(' ').Append(string.Join(' ', facts));
-                }
-                sb.AppendLine();
+                sb.Append(' ').Append(string.Join(' ', facts));
             }
+            sb.AppendLine();
             for (int i = 0; i < t.childCount; i++)
             {
                 Describe(t.GetChild(i), depth + 1, sb);

@@ -97,6 +97,13 @@ public class MaterialLeftExtractPanel : MonoBehaviour
         extractMaterials.Remove(id);
         Destroy(slots[id].gameObject);
         slots.Remove(id);
+        if (showUpPanel.GetMaterialInfor(id) == null)
+        {
+            // The bag no longer lists it (the rest was sold): it is rebuilt from the stored
+            // materials, which still hold what was in the extractor.
+            EventDispatcher.Dispatch((ushort)GameEvent.MATERIAL_RELOAD_DATA);
+            return;
+        }
         showUpPanel.RelocateItem(id, quantity);
         UpdateSpellsValue();
     }
@@ -127,10 +134,10 @@ public class MaterialLeftExtractPanel : MonoBehaviour
                 break;
         }
 
+        ReloadAll();
         txtRefund.text = string.Format("+{0} {1} SPELLS", spells, SpellsName(currentTab));
         refundPanel.SetActive(true);
         EventDispatcher.Dispatch((ushort)GameEvent.SPELLS_UPDATED);
-        // The bag rebuilds from the stored materials, which empties the extractor.
         EventDispatcher.Dispatch((ushort)GameEvent.MATERIAL_RELOAD_DATA);
     }
 

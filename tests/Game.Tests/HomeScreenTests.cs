@@ -68,6 +68,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CoinCounterFollowsTheWalletAndOpensTheShopsCoinTab()
+        {
+            PrefData.UpdateCoin(250);
+            Assert.Contains("txtValue \"250\"", Session.Screen());
+
+            game.Execute("tap CoinInfo");
+
+            Assert.IsType<ShopPanel>(Menu.Instance.CurrentFrame);
+            Assert.Equal(0.79f, Session.Find("gemCoinGroup").GetComponent<UnityEngine.UI.ScrollRect>().horizontalNormalizedPosition, 3);
+        }
+
+        [Fact]
+        public void MailBadgeFollowsUnreadMail()
+        {
+            Assert.Null(Session.Find("btnMailBox/notification"));
+
+            PrefData.UnreadMail = "1";
+            Sydelio.Common.EventDispatcher.Dispatch(Sydelio.Common.EventKey.OnGotNewMessage);
+
+            Assert.NotNull(Session.Find("btnMailBox/notification"));
+        }
+
+        [Fact]
         public void EscapeOnTheBareHomeScreenAsksToQuit()
         {
             game.Execute("key Escape");
