@@ -27,7 +27,7 @@ namespace Host
             ("UI/Menu", new[] { typeof(Menu) }, true),
             ("UI/HomeScene", new[] { typeof(HomeScene) }, true),
             ("UI/HomeScene/CoinInfo", new[] { typeof(ButtonBase), typeof(CoinInfo) }, true),
-            ("UI/Popup", new[] { typeof(Popup) }, true),
+            ("UI/Popup", new[] { typeof(Popup), typeof(Canvas) }, true),
             ("UI/MenuEndGame", new[] { typeof(MenuEndGame) }, true),
             ("UI/NotificationText", new[] { typeof(NotificationText) }, true),
             ("UI/LoadingIcon", new[] { typeof(LoadingIcon) }, true),
@@ -49,6 +49,10 @@ namespace Host
             ["EquipCharacterPanel.itemPrefab"] = new[] { typeof(EquipCharacterItem) },
             ["EquipPetPanel.itemPrefab"] = new[] { typeof(EquipPetItem) },
             ["EquipWeaponPanel.itemPrefab"] = new[] { typeof(EquipWeaponItem) },
+            ["InventorySkinsContent.btnSkinItem"] = new[] { typeof(ButtonBase), typeof(CharacterSkinsItem), typeof(PetSkinsItem) },
+            ["InventoryStatsContent`1.btnSupportPassive"] = new[] { typeof(ButtonBase), typeof(WeaponPassiveItem) },
+            ["MaterialLeftExtractPanel.extractSlotPrefab"] = new[] { typeof(ButtonBase) },
+            ["ScrollListInventory`1.btnInventory"] = new[] { typeof(ButtonBase), typeof(InventoryWeaponItem) },
             ["GamePausePanel.missionItemPrefab"] = new[] { typeof(MissionItem) },
             ["GameWinPanel.missionItemPrefab"] = new[] { typeof(MissionItem) },
             ["GameWinPanel.rewardItemPrefab"] = new[] { typeof(MaterialRewardItem) },
@@ -67,17 +71,17 @@ namespace Host
             ["PrefabCache.EnemyDamagePassiveTextEffect"] = new[] { typeof(TextDamage) },
             ["PrefabCache.OpenChestPopup"] = new[] { typeof(OpenChestPopup) },
             ["PrefabCache.RatePopup"] = new[] { typeof(RatePopup) },
-            ["ScrollListWeapon.btnInventory"] = new[] { typeof(ButtonBase), typeof(InventoryWeaponItem) },
             ["ShopPanel.characterItemPrefab"] = new[] { typeof(CharacterItem) },
             ["ShopPanel.chestItemPrefab"] = new[] { typeof(ChestItem) },
             ["ShopPanel.gemCoinItemPrefab"] = new[] { typeof(GemCoinItem) },
             ["ShopPanel.noAdsItemPrefab"] = new[] { typeof(NoAdsCell) },
-            ["WeaponStatsContent.btnSupportPassive"] = new[] { typeof(ButtonBase), typeof(WeaponPassiveItem) },
         };
 
         /// <summary>Scene objects (Type.field) that carry more than the field's own component.</summary>
         private static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
         {
+            ["PetCraftContent.successPanel"] = new[] { typeof(AudioSource) },
+            ["WeaponCraftContent.successPanel"] = new[] { typeof(AudioSource) },
             ["ShopPanel.chestGroup"] = new[] { typeof(ScrollRect) },
             ["ShopPanel.gemCoinGroup"] = new[] { typeof(ScrollRect) },
         };
@@ -86,6 +90,35 @@ namespace Host
         private static readonly Dictionary<string, (string name, Type[] components)> Nested = new Dictionary<string, (string, Type[])>
         {
             ["GemCoinItem.txtTag"] = ("tag", new[] { typeof(Image) }),
+            ["MaterialLeftExtractPanel.txtRefund"] = ("refundPanel", new Type[0]),
+            ["MaterialLeftExtractPanel.btnCloseRefund"] = ("refundPanel", new Type[0]),
+        };
+
+        /// <summary>Scene objects (Type.field) whose first child is a marker the code shows and hides (a tab's highlight).</summary>
+        private static readonly Dictionary<string, string> Marked = new Dictionary<string, string>
+        {
+            ["MaterialShowUpPanel.btnMaterialTab_All"] = "Selected",
+            ["MaterialShowUpPanel.btnMaterialTab_B"] = "Selected",
+            ["MaterialShowUpPanel.btnMaterialTab_A"] = "Selected",
+            ["MaterialShowUpPanel.btnMaterialTab_S"] = "Selected",
+        };
+
+        /// <summary>Fields (Type.field) of a component type that have their own object, though the scene holds one of that type elsewhere.</summary>
+        private static readonly HashSet<string> OwnChild = new HashSet<string>
+        {
+            "DetailWeaponPanel.upgradeMaterials", "WeaponCraftContent.materialPackContent", "PetCraftContent.materialPackContent",
+            "PetStatsContent.materialPackContent", "WeaponBagPanel.InventoryLeftPanelInfo", "PetBagPanel.InventoryLeftPanelInfo",
+        };
+
+        /// <summary>Array fields (Type.field) that the scene fills: one child per name, and a text label inside each where one is named.</summary>
+        private static readonly Dictionary<string, (string[] names, string label)> ArrayChildren = new Dictionary<string, (string[], string)>
+        {
+            ["WeaponExtendContent.btnTabs"] = (new[] { "TabStats", "TabSkins", "TabPath" }, null),
+            ["PetExtendContent.btnTabs"] = (new[] { "TabStats", "TabSkins" }, null),
+            ["CharacterExtendContent.btnTabs"] = (new[] { "TabStats", "TabSkins", "TabStory" }, null),
+            ["PetStatsContent.petSkinsImg"] = (new[] { "skin1", "skin2", "skin3" }, null),
+            ["PetStatsContent.petSkinsNames"] = (new[] { "skinName1", "skinName2", "skinName3" }, null),
+            ["PetStatsContent.incrementDetail"] = (new[] { "HP", "CritPercent", "CritDmg", "ExtraDmg", "Dmg" }, "Value"),
         };
 
         /// <summary>Scene objects (Type.field) that the scene holds hidden until the code shows them.</summary>
@@ -238,13 +271,17 @@ namespace Host
             }
             if (typeof(Component).IsAssignableFrom(type) && owner != null)
             {
-                if (!Widgets.Any(w => w.IsAssignableFrom(type)) && !type.IsAbstract)
+                if (!OwnChild.Contains(key) && !Widgets.Any(w => w.IsAssignableFrom(type)) && !type.IsAbstract)
                 {
                     Component[] existing = roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).Where(type.IsInstanceOfType).ToArray();
                     if (existing.Length == 1)
                     {
                         return existing[0];
                     }
+                }
+                if (type == typeof(TMPro.TMP_Text))
+                {
+                    type = typeof(TMPro.TextMeshProUGUI);
                 }
                 if (type.IsAbstract || type == typeof(Component) || type == typeof(MonoBehaviour))
                 {
@@ -263,6 +300,21 @@ namespace Host
                 art.name = f.Name;
                 return art;
             }
+            if (type.IsArray && owner != null && ArrayChildren.TryGetValue(owner.GetType().Name + "." + f.Name, out var array))
+            {
+                Type element = type.GetElementType();
+                Array items = Array.CreateInstance(element, array.names.Length);
+                for (int i = 0; i < items.Length; i++)
+                {
+                    GameObject c = Child(owner, array.names[i], "").gameObject;
+                    if (array.label != null)
+                    {
+                        WithComponents(Child(c.transform, array.label, "").gameObject, new[] { typeof(TMPro.TextMeshProUGUI) });
+                    }
+                    items.SetValue(typeof(Transform).IsAssignableFrom(element) ? c.transform : (object)(c.GetComponent(element) ?? c.AddComponent(element)), i);
+                }
+                return items;
+            }
             if (type.IsArray)
             {
                 return Array.CreateInstance(type.GetElementType(), 0);
@@ -276,6 +328,10 @@ namespace Host
 
         private static GameObject WithParts(GameObject g, string key)
         {
+            if (Marked.TryGetValue(key, out string marker) && g.transform.childCount == 0)
+            {
+                Child(g.transform, marker, "");
+            }
             return Parts.TryGetValue(key, out Type[] parts) ? WithComponents(g, parts) : g;
         }
 

@@ -1346,8 +1346,7 @@ public class DataManager : MonoBehaviour {
         var spellPrice = userWeapon.LevelInfors[userWeapon.currentLevel + 1].Cost;
         if (spellPrice > PrefData.CurrentSpellsSword)
         {
-            Utilities.Log("not enough coin");
-            NotificationText.Instance.Show("YOU HAVEN'T GOT ENOUGH COINS!",NotificationText.NoticeType.Error);
+            Utilities.Log("not enough spells");
             notify = "Not enough Spells Sword";
             return false;
         }

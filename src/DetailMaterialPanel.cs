@@ -36,6 +36,8 @@ public class DetailMaterialPanel : MonoBehaviour
         btnMax.onClick.AddListener(() => SetQuantity(maxQuantity));
         btnExtract.onClick.AddListener(() => onExtract?.Invoke(material.Id, quantity));
         btnSell.onClick.AddListener(() => onSell?.Invoke(material.Id, quantity));
+        // Shown once a material is selected.
+        gameObject.SetActive(false);
     }
 
     /// <param name="quantity">The amount the bag shows, the most that can be chosen.</param>

@@ -1,15 +1,65 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
-using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class GameStats : UnityEngine.MonoBehaviour
+/// <summary>
+/// Kill statistics of the current run: how many of each enemy (by its "E{ID}" id) were killed, and
+/// how many died to the first hit they took. GameManager clears them when a level starts.
+/// </summary>
+public class GameStats : MonoBehaviour
 {
     public static GameStats instance;
-    public void AddEnemy(EnemyInfor info) { }
-    public int GetKillNumber(string enemyId) { return default; }
+
+    private readonly Dictionary<string, int> kills = new Dictionary<string, int>();
+
+    public int TotalKills { get; private set; }
+
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    public void ResetStats()
+    {
+        kills.Clear();
+        TotalKills = 0;
+    }
+
+    public void AddEnemy(EnemyInfor info)
+    {
+        if (info == null)
+        {
+            return;
+        }
+        kills.TryGetValue(info.SID, out int count);
+        kills[info.SID] = count + 1;
+        TotalKills++;
+    }
+
+    /// <summary>
+    /// An enemy that died to the first hit it took (the "one hit, one kill" achievement).
+    /// </summary>
+    public void AddOneHitKill()
+    {
+        PrefData.PlayerOneHit1Times++;
+    }
+
+    /// <summary>
+    /// Kills of the enemy with that id this run; the id is the mission's TargetId, e.g. "E1".
+    /// </summary>
+    public int GetKillNumber(string enemyId)
+    {
+        if (string.IsNullOrEmpty(enemyId))
+        {
+            return 0;
+        }
+        foreach (var pair in kills)
+        {
+            if (string.Equals(pair.Key, enemyId, StringComparison.OrdinalIgnoreCase))
+            {
+                return pair.Value;
+            }
+        }
+        return 0;
+    }
 }

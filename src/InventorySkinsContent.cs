@@ -44,6 +44,8 @@ public class InventorySkinsContent : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             ButtonBase btnSkin = Instantiate(btnSkinItem, skinContainer).GetComponent<ButtonBase>();
+            // Numbered in the order of the skins they show.
+            btnSkin.name = "SkinItem" + (listBtnSkinItem.Count + 1);
             btnSkin.transform.localScale = Vector3.one;
             btnSkin.onClick.AddListener(() => SelectCard(btnSkin));
             listBtnSkinItem.Add(btnSkin);

@@ -1,12 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using TMPro;
 using Sydelio.Common;
-using Sydelio.SwordMan.UI;
 
-public class MonsterPediaPanel : Sydelio.Common.MonoFrame
+/// <summary>
+/// The monster encyclopedia frame that Menu.ShowMonsterPediaPanel shows. The home button only says
+/// "Coming Soon" instead of opening it, so the frame holds nothing but its close button.
+/// </summary>
+public class MonsterPediaPanel : MonoFrame
 {
 }

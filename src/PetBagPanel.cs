@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The pet bag: one pet at a time, browsed with the arrows of the left panel. An owned pet shows

@@ -122,7 +122,7 @@ public class PetStatsContent : MonoBehaviour
     {
         // Zero or negative values hide their row.
         element.gameObject.SetActive(value > 0);
-        element.GetComponentInChildren<TextMeshProUGUI>().text = addChar + value;
+        element.GetComponentInChildren<TextMeshProUGUI>(true).text = addChar + value;
     }
 
     IEnumerator InovateBar(RectTransform progress, Vector2 targetOffsetMax, float time)

@@ -100,7 +100,7 @@ public class WeaponSkinsContent : InventorySkinsContent
         ButtonBase btnBuy = inCoins ? btnUnlockCoin : btnUnlockGem;
         btnUnlockCoin.gameObject.SetActive(inCoins);
         btnUnlockGem.gameObject.SetActive(!inCoins);
-        TextMeshProUGUI txtPrice = btnBuy.GetComponentInChildren<TextMeshProUGUI>();
+        TMP_Text txtPrice = btnBuy.GetComponentInChildren<TMP_Text>();
         txtPrice.text = inCoins ? (skin.Cost / 1000f) + "K" : skin.Cost.ToString();
         int balance = inCoins ? PrefData.CurrentCoin : PrefData.CurrentGem;
         txtPrice.color = balance >= skin.Cost ? Color.white : colorNotEnough;

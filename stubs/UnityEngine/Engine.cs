@@ -257,12 +257,12 @@ namespace UnityEngine
             {
                 return;
             }
-            Propagate(g.transform, now);
+            Propagate(g.transform, now, true);
         }
 
-        private static void Propagate(Transform t, bool active)
+        private static void Propagate(Transform t, bool active, bool root = false)
         {
-            if (!t.gameObject.activeSelf || t.gameObject.destroyed)
+            if ((!root && !t.gameObject.activeSelf) || t.gameObject.destroyed)
             {
                 return;
             }
