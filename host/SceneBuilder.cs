@@ -61,6 +61,11 @@ namespace Host
             ["GiftCodeRewardPopup.swordCell"] = new[] { typeof(EquipWeaponItem) },
             ["MailContentPanel.mailBoxItem"] = new[] { typeof(MailBoxItem) },
             ["MaterialShowUpPanel.materialItemPrefab"] = new[] { typeof(MaterialBagItem) },
+            ["OpenChestPopup.rewardItemPrefab"] = new[] { typeof(MaterialRewardItem) },
+            ["PanelGiftCode.rewardPrefab"] = new[] { typeof(GiftCodeRewardPopup) },
+            ["StoryMapSelection.normalItemPrefab"] = new[] { typeof(StoryMapNormalItem) },
+            ["StoryMapSelection.bossItemPrefab"] = new[] { typeof(StoryMapBossItem), typeof(Image) },
+            ["StoryMapSelection.specialItemPrefab"] = new[] { typeof(StoryMapSpecialItem) },
             ["PetBase.bullet2"] = new[] { typeof(Bullet2Pet) },
             ["PrefabCache.BleedingDebuff"] = new[] { typeof(BleedingDebuff), typeof(ParticleSystem) },
             ["PrefabCache.BurnDebuff"] = new[] { typeof(BurnDebuff) },
@@ -80,6 +85,10 @@ namespace Host
         /// <summary>Scene objects (Type.field) that carry more than the field's own component.</summary>
         private static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
         {
+            ["EquipmentPanel.imgSword1"] = new[] { typeof(FitSizeTool) },
+            ["EquipmentPanel.imgSword2"] = new[] { typeof(FitSizeTool) },
+            ["MonsterItemEquipment.monsterIcon"] = new[] { typeof(FitSizeTool) },
+            ["ShopPanel.giftCodeGroup"] = new[] { typeof(PanelGiftCode) },
             ["PetCraftContent.successPanel"] = new[] { typeof(AudioSource) },
             ["WeaponCraftContent.successPanel"] = new[] { typeof(AudioSource) },
             ["ShopPanel.chestGroup"] = new[] { typeof(ScrollRect) },
@@ -118,6 +127,7 @@ namespace Host
             ["CharacterExtendContent.btnTabs"] = (new[] { "TabStats", "TabSkins", "TabStory" }, null),
             ["PetStatsContent.petSkinsImg"] = (new[] { "skin1", "skin2", "skin3" }, null),
             ["PetStatsContent.petSkinsNames"] = (new[] { "skinName1", "skinName2", "skinName3" }, null),
+            ["LeftEquipmentPanel.monsters"] = (new[] { "Monster1", "Monster2", "Monster3" }, null),
             ["PetStatsContent.incrementDetail"] = (new[] { "HP", "CritPercent", "CritDmg", "ExtraDmg", "Dmg" }, "Value"),
         };
 

@@ -296,7 +296,12 @@ public class GameManager : MonoBehaviour
         box.size = new Vector2(2f, 3f);
         box.isTrigger = true;
 
-        if (gate.GetInsideButton && type == GateType.ChangeArea)
+        if (gate.GetInsideButton && type != GateType.ChangeArea)
+        {
+            // Only a gate that is entered by its button shows one.
+            gate.GetInsideButton.SetActive(false);
+        }
+        else if (gate.GetInsideButton)
         {
             // The enter button: the engine's tap on its collider (GateButton) or a tap on its button.
             var enter = gate.GetInsideButton;

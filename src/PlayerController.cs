@@ -34,6 +34,7 @@ public class PlayerController : MonoBehaviour
     [SerializeField] private float invulnerableTime = 1f;
     [SerializeField] private float reviveOfferDelay = 1f;
 
+    private PetBase pet;
     private WeaponInfor sword1;
     private WeaponInfor sword2;
     private WeaponInfor activeSword;
@@ -282,6 +283,7 @@ public class PlayerController : MonoBehaviour
         MoveDirection = 0;
         transform.DOMove(new Vector3(gate.transform.position.x, transform.position.y, transform.position.z), 0.3f);
         yield return new WaitForSeconds(0.3f);
+        transform.DOKill();
 
         var next = gate._nextGate;
         GameManager.Instance.EnterSection(next.transform);
@@ -289,9 +291,9 @@ public class PlayerController : MonoBehaviour
         float y = GameManager.Instance.GetGroundTop(x, next.transform.position.y + 1f, 50f) ?? next.transform.position.y;
         transform.position = new Vector3(x, y, transform.position.z);
         verticalVelocity = 0f;
-        if (PetBase.Instance && PetBase.Instance.Active)
+        if (pet && pet.Active)
         {
-            PetBase.Instance.DoTeleport(petFollowPoint.position);
+            pet.DoTeleport(petFollowPoint.position);
         }
         goingThroughGate = false;
     }
@@ -423,6 +425,7 @@ public class PlayerController : MonoBehaviour
 
     private void SpawnPet(Transform parent)
     {
+        pet = null;
         if (PrefData.CurrentPetID == 0)
         {
             return;
@@ -432,7 +435,7 @@ public class PlayerController : MonoBehaviour
         {
             return;
         }
-        var pet = petPrefab.Spawn(parent).GetComponent<PetBase>();
+        pet = petPrefab.Spawn(parent).GetComponent<PetBase>();
         pet.TargetFollow = petFollowPoint;
         pet.AllowableAttacking = true;
         pet.GetComponent<SmoothFollow>().Target = petFollowPoint;
