@@ -127,6 +127,7 @@ namespace Host
             ["CharacterExtendContent.btnTabs"] = (new[] { "TabStats", "TabSkins", "TabStory" }, null),
             ["PetStatsContent.petSkinsImg"] = (new[] { "skin1", "skin2", "skin3" }, null),
             ["PetStatsContent.petSkinsNames"] = (new[] { "skinName1", "skinName2", "skinName3" }, null),
+            ["CanvasIntro.images"] = (new[] { "Intro1", "Intro2", "Intro3" }, null),
             ["LeftEquipmentPanel.monsters"] = (new[] { "Monster1", "Monster2", "Monster3" }, null),
             ["PetStatsContent.incrementDetail"] = (new[] { "HP", "CritPercent", "CritDmg", "ExtraDmg", "Dmg" }, "Value"),
         };

@@ -26,6 +26,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewPlayerSeesTheIntroThenEntersTheTutorial()
+        {
+            StartGame();
+            Assert.True(Object.FindObjectOfType<CanvasIntro>() != null);
+
+            Engine.Run(8f, Host.Session.Frame);
+
+            Assert.Equal(GameMode.Tutorial, Global.Instance.GameMode);
+            Assert.Equal(GameState.Playing, Global.Instance.GameState);
+        }
+
+        [Fact]
         public void FreshProfileThatPlayedTheTutorialAlsoOwnsSwordSix()
         {
             PrefData.PlayedTutorial = true;
