@@ -87,6 +87,8 @@ namespace Host
         {
             ["EquipmentPanel.imgSword1"] = new[] { typeof(FitSizeTool) },
             ["EquipmentPanel.imgSword2"] = new[] { typeof(FitSizeTool) },
+            ["EquipWeaponItem.imgSword"] = new[] { typeof(FitSizeTool) },
+            ["Menu.EquipmentPanel"] = new[] { typeof(EquipmentMinimodePanel) },
             ["MonsterItemEquipment.monsterIcon"] = new[] { typeof(FitSizeTool) },
             ["ShopPanel.giftCodeGroup"] = new[] { typeof(PanelGiftCode) },
             ["PetCraftContent.successPanel"] = new[] { typeof(AudioSource) },
@@ -98,7 +100,11 @@ namespace Host
         /// <summary>Scene objects (Type.field) that sit inside a parent object of their own, with its components.</summary>
         private static readonly Dictionary<string, (string name, Type[] components)> Nested = new Dictionary<string, (string, Type[])>
         {
+            ["EquipmentPanel.leftEquipmentPanel"] = ("leftPanel", new Type[0]),
             ["GemCoinItem.txtTag"] = ("tag", new[] { typeof(Image) }),
+            ["ShopPanel.chestContainer"] = ("chestGroup", new Type[0]),
+            ["ShopPanel.gemCoinContainer"] = ("gemCoinGroup", new Type[0]),
+            ["ShopPanel.characterContainer"] = ("characterGroup", new Type[0]),
             ["MaterialLeftExtractPanel.txtRefund"] = ("refundPanel", new Type[0]),
             ["MaterialLeftExtractPanel.btnCloseRefund"] = ("refundPanel", new Type[0]),
         };

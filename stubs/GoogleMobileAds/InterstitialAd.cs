@@ -22,7 +22,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            AdCallbacks.Post(() =>
+            Engine.Post(() =>
             {
                 if (destroyed)
                 {
@@ -43,7 +43,7 @@ namespace GoogleMobileAds.Api
             }
             loaded = false;
             Debug.Log($"[ads] interstitial shown ({adUnitId})");
-            AdCallbacks.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            Engine.Post(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
 
         public void Destroy()

@@ -24,7 +24,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            AdCallbacks.Post(() =>
+            Engine.Post(() =>
             {
                 loaded = true;
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -41,7 +41,7 @@ namespace GoogleMobileAds.Api
             }
             loaded = false;
             Debug.Log("[ads] rewarded video played");
-            AdCallbacks.Post(() =>
+            Engine.Post(() =>
             {
                 OnAdRewarded?.Invoke(this, new Reward());
                 OnAdClosed?.Invoke(this, EventArgs.Empty);

@@ -67,7 +67,7 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(Product product)
             {
-                StandIn.Post(() =>
+                Engine.Post(() =>
                 {
                     if (StandIn.TakeApproval())
                     {
@@ -86,7 +86,7 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             List<Product> products = builder.products.Select(d => new Product(d)).ToList();
-            StandIn.Post(() =>
+            Engine.Post(() =>
             {
                 if (products.Count == 0)
                 {
@@ -105,17 +105,11 @@ namespace UnityEngine.Purchasing
     /// </summary>
     public static class StandIn
     {
-        private static readonly List<Action> pending = new List<Action>();
         private static int approvals;
 
         static StandIn()
         {
-            Engine.FrameUpdated += RunPending;
-            Engine.Cleared += () =>
-            {
-                pending.Clear();
-                approvals = 0;
-            };
+            Engine.Cleared += () => approvals = 0;
         }
 
         public static void ApproveNextPurchase()
@@ -131,28 +125,6 @@ namespace UnityEngine.Purchasing
             }
             approvals--;
             return true;
-        }
-
-        internal static void Post(Action action)
-        {
-            pending.Add(action);
-        }
-
-        private static void RunPending()
-        {
-            List<Action> due = pending.ToList();
-            pending.Clear();
-            foreach (Action action in due)
-            {
-                try
-                {
-                    action();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
     }
 }

@@ -80,16 +80,7 @@ namespace UnityEngine
 
         private static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
-            for (Type t = from.GetType(); t != null && t != typeof(object); t = t.BaseType)
-            {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (IsSerialized(f))
-                    {
-                        f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map));
-                    }
-                }
-            }
+            CopyPlain(from, to, map);
             if (to is Component comp)
             {
                 Engine.ComponentAdded(comp);

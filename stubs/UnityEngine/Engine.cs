@@ -26,6 +26,7 @@ namespace UnityEngine
         private static readonly List<(Object obj, float due)> timedDestroys = new List<(Object, float)>();
         private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        private static readonly List<Action> posted = new List<Action>();
         private static float fixedAccumulator;
 
         /// <summary>Runs once a frame after the scripts' Update and coroutines (plug-in stand-ins: tweens, animations).</summary>
@@ -63,6 +64,7 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             FrameUpdated?.Invoke();
+            RunPosted();
             foreach (MonoBehaviour b in Live())
             {
                 Call(b, "LateUpdate");
@@ -103,9 +105,33 @@ namespace UnityEngine
             invocations.Clear();
             timedDestroys.Clear();
             destroyQueue.Clear();
+            posted.Clear();
             fixedAccumulator = 0;
             Time.Reset();
             Cleared?.Invoke();
+        }
+
+        /// <summary>Runs an action on the next frame (a service stand-in answering later, on the main thread).</summary>
+        public static void Post(Action action)
+        {
+            posted.Add(action);
+        }
+
+        private static void RunPosted()
+        {
+            List<Action> due = posted.ToList();
+            posted.Clear();
+            foreach (Action action in due)
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
         }
 
         private static List<MonoBehaviour> Live() => behaviours.Where(b => b.started && b.isActiveAndEnabled && !Doomed(b)).ToList();
