@@ -59,7 +59,7 @@ namespace Host
             ["GiftCodeRewardPopup.characterCell"] = new[] { typeof(EquipCharacterItem) },
             ["GiftCodeRewardPopup.materialCell"] = new[] { typeof(MaterialBagItem) },
             ["GiftCodeRewardPopup.swordCell"] = new[] { typeof(EquipWeaponItem) },
-            ["MailContentPanel.mailBoxItem"] = new[] { typeof(MailBoxItem) },
+            ["MailContentPanel.mailBoxItem"] = new[] { typeof(ButtonBase), typeof(MailBoxItem) },
             ["MaterialShowUpPanel.materialItemPrefab"] = new[] { typeof(MaterialBagItem) },
             ["OpenChestPopup.rewardItemPrefab"] = new[] { typeof(MaterialRewardItem) },
             ["PanelGiftCode.rewardPrefab"] = new[] { typeof(GiftCodeRewardPopup) },
@@ -90,6 +90,7 @@ namespace Host
             ["EquipWeaponItem.imgSword"] = new[] { typeof(FitSizeTool) },
             ["Menu.EquipmentPanel"] = new[] { typeof(EquipmentMinimodePanel) },
             ["MonsterItemEquipment.monsterIcon"] = new[] { typeof(FitSizeTool) },
+            ["MailBoxItem.icon"] = new[] { typeof(FitSizeTool) },
             ["ShopPanel.giftCodeGroup"] = new[] { typeof(PanelGiftCode) },
             ["PetCraftContent.successPanel"] = new[] { typeof(AudioSource) },
             ["WeaponCraftContent.successPanel"] = new[] { typeof(AudioSource) },
@@ -101,6 +102,10 @@ namespace Host
         private static readonly Dictionary<string, (string name, Type[] components)> Nested = new Dictionary<string, (string, Type[])>
         {
             ["EquipmentPanel.leftEquipmentPanel"] = ("leftPanel", new Type[0]),
+            ["EquipmentMinimodePanel.miniModeScrollRect"] = ("miniModeDescription", new Type[0]),
+            ["EquipmentMinimodePanel.txtName"] = ("miniModeDescription", new Type[0]),
+            ["EquipmentMinimodePanel.txtLevel"] = ("miniModeDescription", new Type[0]),
+            ["EquipmentMinimodePanel.txtMiniModeContent"] = ("miniModeDescription", new Type[0]),
             ["GemCoinItem.txtTag"] = ("tag", new[] { typeof(Image) }),
             ["ShopPanel.chestContainer"] = ("chestGroup", new Type[0]),
             ["ShopPanel.gemCoinContainer"] = ("gemCoinGroup", new Type[0]),
@@ -142,6 +147,7 @@ namespace Host
         private static readonly HashSet<string> Hidden = new HashSet<string>
         {
             "ButtonBase.notification", "ButtonBase.txtNotification",
+            "EquipmentMinimodePanel.miniModeDescription",
         };
 
         /// <summary>The art models named after each hero's and pet's skins (PrefabCache looks them up by name).</summary>

@@ -880,18 +880,16 @@ public class DataManager : MonoBehaviour {
         var canBuildThirdMat = true;
         if (matNeed.FirstMatId != string.Empty)
         {
-            // Needs strictly more than the required quantity, unlike the weapon check, which
-            // accepts equal amounts.
-            canBuildFistMat = GetOwnedMaterialCount(matNeed.FirstMatId) > matNeed.FirstMatQuantity;
+            canBuildFistMat = GetOwnedMaterialCount(matNeed.FirstMatId) >= matNeed.FirstMatQuantity;
         }
 
         if (matNeed.SecondMatId != string.Empty)
         {
-            canBuildSecondMat = GetOwnedMaterialCount(matNeed.SecondMatId) > matNeed.SecondMatQuantity;
+            canBuildSecondMat = GetOwnedMaterialCount(matNeed.SecondMatId) >= matNeed.SecondMatQuantity;
         }
         if (matNeed.ThirdMatId != string.Empty)
         {
-            canBuildThirdMat = GetOwnedMaterialCount(matNeed.ThirdMatId) > matNeed.ThirdMatQuantity;
+            canBuildThirdMat = GetOwnedMaterialCount(matNeed.ThirdMatId) >= matNeed.ThirdMatQuantity;
         }
         if(!(canBuildFistMat && canBuildSecondMat && canBuildThirdMat))
         {
@@ -1139,7 +1137,8 @@ public class DataManager : MonoBehaviour {
             else
             {
                 queueTriggers = new List<TriggerQueue>();
-                queueTriggers.Add(new TriggerQueue(GameCenter.Instance.GetUserId(), key));
+                if (pushedTriggers.Find(i => i.TriggerKey.Equals(key)) == null)
+                    queueTriggers.Add(new TriggerQueue(GameCenter.Instance.GetUserId(), key));
             }
         }
         PushQueueTrigger();

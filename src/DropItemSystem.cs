@@ -315,7 +315,7 @@ public class DropItemSystem : MonoBehaviour
         drop.velocity.y -= gravity * dt;
         Vector3 next = t.position + (Vector3)(drop.velocity * dt);
         // Sideways it stops at the edge of the ground.
-        if (GameManager.Instance.GetGroundTop(next.x, t.position.y + 0.5f, 50f) == null)
+        if (GameManager.Instance.GetGroundTop(next.x, t.position.y + 0.5f, 10f) == null)
         {
             next.x = t.position.x;
             drop.velocity.x = 0;

@@ -39,7 +39,7 @@ public class EquipCharacterPanel : MonoFrame
     {
         base.Start();
         RegisterButtonListener();
-        EventDispatcher.AddListener((int)EventID.OnCharacterSelectedChanged, OnCharacterSelectedChange);
+        EventDispatcher.AddListener((int)EventID.OnEquippedCharacter, OnCharacterSelectedChange);
         // A character or skill change rebuilds the whole list from the data.
         EventDispatcher.AddListener((int)EventID.CharacterChange, LoadItems);
         EventDispatcher.AddListener((int)EventID.SkillUnlocked, LoadItems);
@@ -57,7 +57,7 @@ public class EquipCharacterPanel : MonoFrame
 
     private void OnDestroy()
     {
-        EventDispatcher.RemoveListener((int)EventID.OnCharacterSelectedChanged, OnCharacterSelectedChange);
+        EventDispatcher.RemoveListener((int)EventID.OnEquippedCharacter, OnCharacterSelectedChange);
         EventDispatcher.RemoveListener((int)EventID.CharacterChange, LoadItems);
         EventDispatcher.RemoveListener((int)EventID.SkillUnlocked, LoadItems);
     }

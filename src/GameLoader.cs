@@ -1,11 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Starts the game scene: loads the player's data, then opens the intro for a player who has not
-/// played the tutorial, else the home screen behind the loading curtain.
+/// Starts the game scene: loads the player's data and counts the start, then opens the intro for a
+/// player who has not played the tutorial, else the home screen behind the loading curtain. A
+/// returning player's start also reports the tutorial trigger, fetches new mail and shows the
+/// server's notice or update prompt.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
+    /// <summary>
+    /// Pushed once, at the first start after the tutorial; the server sends the mail it unlocks.
+    /// </summary>
+    private const string TutorialDoneTrigger = "tutorial_done";
+
     [SerializeField] private CanvasIntro canvasIntro;
 
     private void Awake()
@@ -15,11 +22,18 @@ public class GameLoader : MonoBehaviour
 
     private void OnDataLoaded()
     {
+        PrefData.OpenTimes++;
         if (!PrefData.PlayedTutorial)
         {
             canvasIntro.gameObject.SetActive(true);
             return;
         }
-        CanvasLoading.Instance.LoadingIn(Global.Instance.GoHomeScene);
+        DataManager.instance.PushTrigger(TutorialDoneTrigger);
+        DataManager.instance.FetchNewMessage();
+        CanvasLoading.Instance.LoadingIn(() =>
+        {
+            Global.Instance.GoHomeScene();
+            DataManager.instance.ShowServerMessage();
+        });
     }
 }

@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour
     private int runCandies;
     private int runMiniModeItems;
     private bool runSaved;
+    private bool tutorialLevelPlayed;
     private Vector3 shakeOffset;
     private Color cameraColor;
     private bool cameraGray;
@@ -147,8 +148,18 @@ public class GameManager : MonoBehaviour
         StartGame(GameMode.MiniMode, 1, (int)Menu.Instance.MinimodePanel.currentMode + 1);
     }
 
+    /// <summary>
+    /// The tutorial level, on level 1-1's map. Back home the mode stays Tutorial through the guided
+    /// steps (weapon 6 is crafted only then); their last step, Play on level 1-1, starts that story
+    /// level.
+    /// </summary>
     public void GoTutorialGamePlay()
     {
+        if (tutorialLevelPlayed)
+        {
+            StartGame(GameMode.StoryMode, PrefData.CurrentZone, PrefData.CurrentLevel);
+            return;
+        }
         StartGame(GameMode.Tutorial, 1, 1);
     }
 
@@ -655,7 +666,8 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Leaves the run for the home screen behind the loading curtain, keeping what was collected.
     /// With showPrebattle the equipment panel of the same level or mini mode opens again (replay,
-    /// next). After the tutorial level, play returns to story mode and the guided steps begin.
+    /// next) and the mode is kept; otherwise play returns to story mode. After the tutorial level
+    /// the guided steps begin, still in tutorial mode.
     /// </summary>
     public void GoHome(bool showPrebattle)
     {
@@ -663,26 +675,43 @@ public class GameManager : MonoBehaviour
         SaveDataIngame();
         ButtonController.Hide();
         GameMode mode = gameMode;
+        ClearLevel();
+        backgroundManager.ReleaseBackground();
+        MenuEndGame.Instance.HideAll();
+        Global.Instance.GoHomeScene();
+        // The home screen plays story mode; a replay keeps the mode for its pre-battle panel, and the
+        // tutorial's guided steps keep theirs.
+        if (mode == GameMode.Tutorial)
+        {
+            tutorialLevelPlayed = true;
+        }
+        else if (!showPrebattle)
+        {
+            gameMode = GameMode.StoryMode;
+        }
         CanvasLoading.Instance.LoadingIn(() =>
         {
-            ClearLevel();
-            backgroundManager.ReleaseBackground();
-            MenuEndGame.Instance.HideAll();
-            Global.Instance.GoHomeScene();
             if (mode == GameMode.Tutorial)
             {
-                gameMode = GameMode.StoryMode;
-                var tutorial = FindObjectOfType<TutorialControlUI>();
-                if (!PrefData.PlayedTutorial && tutorial)
-                {
-                    tutorial.UpdateStep(TutorialStep.DirectMailBox);
-                }
+                StartTutorialSteps();
             }
             else if (showPrebattle)
             {
                 ShowPrebattle(mode);
             }
         });
+    }
+
+    /// <summary>
+    /// The guided steps of the home screen, for a player who has not finished the tutorial.
+    /// </summary>
+    private static void StartTutorialSteps()
+    {
+        var tutorial = FindObjectOfType<TutorialControlUI>();
+        if (!PrefData.PlayedTutorial && tutorial)
+        {
+            tutorial.UpdateStep(TutorialStep.DirectMailBox);
+        }
     }
 
     private static void ShowPrebattle(GameMode mode)

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Kill statistics of the current run: how many of each enemy (by its "E{ID}" id) were killed, and
-/// how many died to the first hit they took. GameManager clears them when a level starts.
+/// Kill statistics of the current run: how many of each enemy (by its "E{ID}" id) were killed.
+/// GameManager clears them when a level starts.
 /// </summary>
 public class GameStats : MonoBehaviour
 {
     public static GameStats instance;
 
-    private readonly Dictionary<string, int> kills = new Dictionary<string, int>();
+    private readonly Dictionary<string, int> kills = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
 
     public int TotalKills { get; private set; }
 
@@ -49,17 +49,6 @@ public class GameStats : MonoBehaviour
     /// </summary>
     public int GetKillNumber(string enemyId)
     {
-        if (string.IsNullOrEmpty(enemyId))
-        {
-            return 0;
-        }
-        foreach (var pair in kills)
-        {
-            if (string.Equals(pair.Key, enemyId, StringComparison.OrdinalIgnoreCase))
-            {
-                return pair.Value;
-            }
-        }
-        return 0;
+        return !string.IsNullOrEmpty(enemyId) && kills.TryGetValue(enemyId, out int count) ? count : 0;
     }
 }

@@ -60,7 +60,7 @@ public class MailContentPanel : MonoBehaviour
     /// </summary>
     [SerializeField]
     [Range(1, 2)]
-    private int sortType;
+    private int sortType = 1;
 
     [SerializeField]
     private ButtonBase currentSelected; //The MailBoxItem has been selected.

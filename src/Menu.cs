@@ -124,6 +124,7 @@ public class Menu : HUD
     //click btn select Minimode hệ công việc trên tab 1, đi tới tab 2 "EquipmentPanel"
     public void ShowEquipmentMiniMode(MiniModeType type)
     {
+        Global.Instance.SetGameMode(GameMode.MiniMode);
         ShowEquipmentPanel(type);
     }
 

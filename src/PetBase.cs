@@ -318,6 +318,6 @@ public class PetBase : Singleton<PetBase> {
         if (enemy != null) enemy.TakeDamage(petInfor.CurrentLevelInfor.Dmg);
 
         Boss boss = target.GetComponent<Boss>();
-        if (boss != null) boss.TakeDamage(petInfor.CurrentLevelInfor.Dmg);
+        if (boss != null && enemy == null) boss.TakeDamage(petInfor.CurrentLevelInfor.Dmg);
     }
 }

@@ -437,6 +437,7 @@ public class PlayerController : MonoBehaviour
         }
         pet = petPrefab.Spawn(parent).GetComponent<PetBase>();
         pet.TargetFollow = petFollowPoint;
+        pet.TargetBeAttacked = null;
         pet.AllowableAttacking = true;
         pet.GetComponent<SmoothFollow>().Target = petFollowPoint;
     }

@@ -10,13 +10,9 @@ public class StoryMapBossItem : StoryMapNormalItem
         ShowBossIcon(false);
     }
 
-    /// <summary>
-    /// Does nothing when there is no icon or when it is already active, so an icon already showing
-    /// is not hidden by this call.
-    /// </summary>
     public void ShowBossIcon(bool show)
     {
-        if (bossIcon == null || bossIcon.activeSelf)
+        if (bossIcon == null || bossIcon.activeSelf == show)
         {
             return;
         }

@@ -1,7 +1,9 @@
 // Stand-in for the game's online server (the hosts under *.example that the game names, reached
 // through the WWW stand-in at GAME_SERVER): an HTTP server on 127.0.0.1 answering the game's routes
 // under /api/swordman/ —
-//   setting                          server settings (settings.json) with the server clock's time
+//   setting                          server settings (settings.json) with the server clock's time;
+//                                    SetSetting changes a value until the next Start (a new
+//                                    version, a notice, or a fixed "Time" in place of the clock)
 //   config                           remote configuration (remoteconfig.json)
 //   giftcode?code=C                  gift codes (giftcodes.json): a reward once, then "already used"
 //                                    (-1); an unknown code is invalid (0); a status 2 code makes
@@ -89,6 +91,15 @@ public static class GameServer
         Task.Run(() => Serve(running));
         Environment.SetEnvironmentVariable("GAME_SERVER", baseUrl);
         return baseUrl;
+    }
+
+    /// <summary>Serves this value under the name in the server settings until the next Start.</summary>
+    public static void SetSetting(string name, object value)
+    {
+        lock (gate)
+        {
+            settings[name] = JToken.FromObject(value);
+        }
     }
 
     public static void Stop()
@@ -194,7 +205,7 @@ public static class GameServer
         {
             case "setting":
                 JObject setting = (JObject)settings.DeepClone();
-                setting["Time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                setting["Time"] = setting["Time"] ?? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                 return Ok(setting);
             case "config":
                 return Ok(remoteConfig);
