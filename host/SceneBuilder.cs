@@ -27,12 +27,21 @@ namespace Host
             ("UI/Menu", new[] { typeof(Menu) }, true),
             ("UI/HomeScene", new[] { typeof(HomeScene) }, true),
             ("UI/HomeScene/CoinInfo", new[] { typeof(ButtonBase), typeof(CoinInfo) }, true),
-            ("UI/Popup", new[] { typeof(Popup), typeof(Canvas) }, true),
-            ("UI/MenuEndGame", new[] { typeof(MenuEndGame) }, true),
-            ("UI/NotificationText", new[] { typeof(NotificationText) }, true),
-            ("UI/LoadingIcon", new[] { typeof(LoadingIcon) }, true),
-            ("UI/CanvasLoading", new[] { typeof(CanvasLoading) }, true),
+
             ("UI/CanvasIntro", new[] { typeof(CanvasIntro) }, false),
+            ("Ingame/Player", new[] { typeof(PlayerController) }, true),
+            ("Ingame/BackgroundManager", new[] { typeof(BackgroundManager) }, true),
+            ("Ingame/DropItemSystem", new[] { typeof(DropItemSystem) }, true),
+            ("Ingame/EffectManager", new[] { typeof(EffectManager) }, true),
+            ("Ingame/TextDamageController", new[] { typeof(TextDamageController) }, true),
+            ("Ingame/GameStats", new[] { typeof(GameStats) }, true),
+            ("Ingame/SpecCharacterManager", new[] { typeof(SpecCharacterManager) }, true),
+            ("Ingame/ButtonController", new[] { typeof(ButtonController) }, true),
+            ("MenuEndGame", new[] { typeof(MenuEndGame) }, true),
+            ("Popup", new[] { typeof(Popup), typeof(Canvas) }, true),
+            ("NotificationText", new[] { typeof(NotificationText) }, true),
+            ("LoadingIcon", new[] { typeof(LoadingIcon) }, true),
+            ("CanvasLoading", new[] { typeof(CanvasLoading) }, true),
             ("GameLoader", new[] { typeof(GameLoader) }, true),
         };
 
@@ -53,6 +62,19 @@ namespace Host
             ["InventoryStatsContent`1.btnSupportPassive"] = new[] { typeof(ButtonBase), typeof(WeaponPassiveItem) },
             ["MaterialLeftExtractPanel.extractSlotPrefab"] = new[] { typeof(ButtonBase) },
             ["ScrollListInventory`1.btnInventory"] = new[] { typeof(ButtonBase), typeof(InventoryWeaponItem) },
+            ["GameManager.enemyPrefab"] = new[] { typeof(Enemy), typeof(BoxCollider2D) },
+            ["GameManager.bossPrefab"] = new[] { typeof(Boss), typeof(BoxCollider2D) },
+            ["GameManager.gatePrefab"] = new[] { typeof(LevelGate), typeof(SpriteRenderer), typeof(BoxCollider2D) },
+            ["GameManager.finishGatePrefab"] = new[] { typeof(LevelGate), typeof(FinishGateAnimation), typeof(SpriteRenderer), typeof(BoxCollider2D) },
+            ["PlayerController.petPrefab"] = new[] { typeof(PetBase), typeof(SmoothFollow) },
+            ["DropItemSystem.coinPrefab"] = new[] { typeof(SpriteRenderer) },
+            ["DropItemSystem.materialPrefab"] = new[] { typeof(SpriteRenderer) },
+            ["DropItemSystem.hpPrefab"] = new[] { typeof(SpriteRenderer) },
+            ["DropItemSystem.candyPrefab"] = new[] { typeof(SpriteRenderer) },
+            ["DropItemSystem.miniModeItemPrefab"] = new[] { typeof(SpriteRenderer) },
+            ["EffectManager.hitEffect"] = new[] { typeof(ParticleSystem) },
+            ["EffectManager.hitBloodEffect"] = new[] { typeof(ParticleSystem) },
+            ["EffectManager.appearEffect"] = new[] { typeof(ParticleSystem) },
             ["GamePausePanel.missionItemPrefab"] = new[] { typeof(MissionItem) },
             ["GameWinPanel.missionItemPrefab"] = new[] { typeof(MissionItem) },
             ["GameWinPanel.rewardItemPrefab"] = new[] { typeof(MaterialRewardItem) },
@@ -85,6 +107,15 @@ namespace Host
         /// <summary>Scene objects (Type.field) that carry more than the field's own component.</summary>
         private static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
         {
+            ["Boss.CanvasAppear"] = new[] { typeof(CanvasBossAppear), typeof(Animator) },
+            ["CanvasBossAppear._imgBoss"] = new[] { typeof(FitSizeTool) },
+            ["CanvasBossAppear.imgBoss"] = new[] { typeof(FitSizeTool) },
+            ["LevelGate.GetInsideButton"] = new[] { typeof(GateButton), typeof(CircleCollider2D), typeof(Button) },
+            ["GameWinPanel.rewardListContent"] = new[] { typeof(GridLayoutGroup) },
+            ["BrokeEffect._piece1"] = new[] { typeof(SpriteRenderer) },
+            ["BrokeEffect._piece2"] = new[] { typeof(SpriteRenderer) },
+            ["BrokeEffect._piece3"] = new[] { typeof(SpriteRenderer) },
+            ["BrokeEffect._piece4"] = new[] { typeof(SpriteRenderer) },
             ["EquipmentPanel.imgSword1"] = new[] { typeof(FitSizeTool) },
             ["EquipmentPanel.imgSword2"] = new[] { typeof(FitSizeTool) },
             ["EquipWeaponItem.imgSword"] = new[] { typeof(FitSizeTool) },
@@ -139,6 +170,8 @@ namespace Host
             ["PetStatsContent.petSkinsImg"] = (new[] { "skin1", "skin2", "skin3" }, null),
             ["PetStatsContent.petSkinsNames"] = (new[] { "skinName1", "skinName2", "skinName3" }, null),
             ["CanvasIntro.images"] = (new[] { "Intro1", "Intro2", "Intro3" }, null),
+            ["StoryMapNormalItem.stars"] = (new[] { "Star1", "Star2", "Star3" }, null),
+            ["StoryMapBossItem.stars"] = (new[] { "Star1", "Star2", "Star3" }, null),
             ["LeftEquipmentPanel.monsters"] = (new[] { "Monster1", "Monster2", "Monster3" }, null),
             ["PetStatsContent.incrementDetail"] = (new[] { "HP", "CritPercent", "CritDmg", "ExtraDmg", "Dmg" }, "Value"),
         };
@@ -334,7 +367,7 @@ namespace Host
                     {
                         WithComponents(Child(c.transform, array.label, "").gameObject, new[] { typeof(TMPro.TextMeshProUGUI) });
                     }
-                    items.SetValue(typeof(Transform).IsAssignableFrom(element) ? c.transform : (object)(c.GetComponent(element) ?? c.AddComponent(element)), i);
+                    items.SetValue(element == typeof(GameObject) ? c : typeof(Transform).IsAssignableFrom(element) ? c.transform : (object)(c.GetComponent(element) ?? c.AddComponent(element)), i);
                 }
                 return items;
             }
@@ -394,10 +427,7 @@ namespace Host
             {
                 g.AddComponent(t);
             }
-            foreach (Component c in g.GetComponents<Component>())
-            {
-                FillFields(c, new List<GameObject> { g });
-            }
+            Fill(new List<GameObject> { g });
             return fieldType == typeof(GameObject) ? g : (object)g.GetComponent(fieldType);
         }
     }

@@ -139,11 +139,11 @@ namespace Host
             return true;
         }
 
-        /// <summary>The active UI: each active object under the UI roots, with its text, button, toggle and input values.</summary>
+        /// <summary>The active UI: each active object under the roots that hold UI, with its text, button, toggle and input values.</summary>
         public static string Screen()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (GameObject root in Engine.Roots().Where(g => g.activeInHierarchy && g.tag == "UI"))
+            foreach (GameObject root in Engine.Roots().Where(g => g.activeInHierarchy && g.GetComponentsInChildren<Graphic>().Length + g.GetComponentsInChildren<Selectable>().Length > 0))
             {
                 Describe(root.transform, 0, sb);
             }

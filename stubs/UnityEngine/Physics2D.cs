@@ -85,7 +85,14 @@ namespace UnityEngine
     {
         [field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
 
-        public override Bounds bounds => new Bounds(Center, Vector3.Scale(size, transform.lossyScale));
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 scale = transform.lossyScale;
+                return new Bounds(Center, new Vector3(size.x * Math.Abs(scale.x), size.y * Math.Abs(scale.y), 0));
+            }
+        }
     }
 
     public class CircleCollider2D : Collider2D

@@ -36,15 +36,11 @@ namespace Game.Tests
 
         private static int Material(string id) => DataManager.instance.OwnedMaterials.GetNoOfItem(id);
 
-        private void Tap(GameObject button)
-        {
-            button.GetComponent<Button>().Tap();
-            game.Execute("wait 0.5");
-        }
-
+        /// <summary>The gem and coin cells all carry the same names, so a pack's button is found by its data id.</summary>
         private void TapPack(string id, string button = "BtnBuy")
         {
-            Tap(Session.Find(button, g => g.transform.parent.GetComponent<GemCoinItem>()?.information.Id == id));
+            Session.Find(button, g => g.transform.parent.GetComponent<GemCoinItem>()?.information.Id == id).GetComponent<Button>().Tap();
+            game.Execute("wait 0.5");
         }
 
         [Theory]
