@@ -101,6 +101,7 @@ namespace Host
             ["ShopPanel.characterItemPrefab"] = new[] { typeof(CharacterItem) },
             ["ShopPanel.chestItemPrefab"] = new[] { typeof(ChestItem) },
             ["ShopPanel.gemCoinItemPrefab"] = new[] { typeof(GemCoinItem) },
+            ["ShopPanel.salePackItemPrefab"] = new[] { typeof(SalePackItem) },
             ["ShopPanel.noAdsItemPrefab"] = new[] { typeof(NoAdsCell) },
         };
 

@@ -985,6 +985,7 @@ public class DataManager : MonoBehaviour {
             try
             {
                 ServerSetting = JsonUtility.FromJson<ServerSetting>(www.text);
+                ShopPackData.UpdateFromServer(ServerSetting.Packs);
                 if(ServerSetting != null && callback != null && callback.Count > 0)
                 {
                     // Runs callbacks newest first and removes each after it runs; on a network

@@ -31,4 +31,5 @@ public class ServerSetting
     public bool ForceUpdate;
     public string AppAndroidID;
     public string AppIosID;
+    public PackSetting[] Packs;
 }

@@ -35,6 +35,8 @@ public class ShopPanel : MonoFrame
     private GameObject gemCoinItemPrefab;
     [SerializeField]
     private GameObject noAdsItemPrefab;
+    [SerializeField]
+    private GameObject salePackItemPrefab;
     private GemCoinItem[] gemCoinItems;
 
     //=== Character ===
@@ -141,6 +143,10 @@ public class ShopPanel : MonoFrame
         // The no-ads item is spawned first, so it is always child 0 of the gem and coin container.
         var go = ObjectPoolExtensions.Spawn(noAdsItemPrefab, gemCoinContainer);
         go.transform.localScale = Vector3.one;
+        foreach (var pack in DataManager.instance.ShopPackData.limitedPacks)
+        {
+            ObjectPoolExtensions.Spawn(salePackItemPrefab, gemCoinContainer).GetComponent<SalePackItem>().Init(pack);
+        }
 
         var listData = DataManager.instance.ShopBaseData.ListGemCoin;
 

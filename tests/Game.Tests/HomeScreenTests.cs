@@ -82,6 +82,8 @@ namespace Game.Tests
         [Fact]
         public void MailBadgeFollowsUnreadMail()
         {
+            PrefData.UnreadMail = "";
+            Sydelio.Common.EventDispatcher.Dispatch(Sydelio.Common.EventKey.OnGotNewMessage);
             Assert.Null(Session.Find("btnMailBox/notification"));
 
             PrefData.UnreadMail = "1";
