@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -87,12 +88,23 @@ namespace Host
             return Application.isQuitting == false;
         }
 
-        /// <summary>The active object of that name or path (a/b/c), deepest match first among the visible ones.</summary>
+        /// <summary>The active object of that name or path (a/b/c): the last one on screen, or the Nth with NAME[N].</summary>
         public static GameObject Find(string nameOrPath, Func<GameObject, bool> wanted = null)
         {
-            return Engine.AllObjects()
-                .Where(g => g.activeInHierarchy && Matches(g.transform, nameOrPath) && (wanted == null || wanted(g)))
-                .LastOrDefault();
+            int nth = 0;
+            Match m = Regex.Match(nameOrPath, @"^(.*)\[(\d+)\]$");
+            if (m.Success)
+            {
+                nameOrPath = m.Groups[1].Value;
+                nth = int.Parse(m.Groups[2].Value);
+            }
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject root in Engine.Roots())
+            {
+                found.AddRange(root.GetComponentsInChildren<Transform>().Select(t => t.gameObject)
+                    .Where(g => Matches(g.transform, nameOrPath) && (wanted == null || wanted(g))));
+            }
+            return nth == 0 ? found.LastOrDefault() : found.ElementAtOrDefault(nth - 1);
         }
 
         private static bool Matches(Transform t, string nameOrPath)
@@ -122,13 +134,23 @@ namespace Host
 
         public bool Type(string name, string text)
         {
-            GameObject g = Find(name, x => x.GetComponent<TMP_InputField>() != null || x.GetComponent<InputField>() != null);
+            GameObject g = Find(name, x => x.GetComponent<TMP_InputField>() != null || x.GetComponent<InputField>() != null || x.GetComponent<Dropdown>() != null);
             if (g == null)
             {
                 output.WriteLine($"? no active input {name}");
                 return false;
             }
-            if (g.GetComponent<TMP_InputField>() is TMP_InputField tmp)
+            if (g.GetComponent<Dropdown>() is Dropdown dropdown)
+            {
+                int option = dropdown.options.FindIndex(o => string.Equals(o.text, text, StringComparison.OrdinalIgnoreCase));
+                if (option < 0)
+                {
+                    output.WriteLine($"? no option {text} in {name}");
+                    return false;
+                }
+                dropdown.value = option;
+            }
+            else if (g.GetComponent<TMP_InputField>() is TMP_InputField tmp)
             {
                 tmp.text = text;
             }
@@ -180,6 +202,10 @@ namespace Host
             if (t.GetComponent<Toggle>() is Toggle tg)
             {
                 facts.Add(tg.isOn ? "[on]" : "[off]");
+            }
+            if (t.GetComponent<Dropdown>() is Dropdown dd && dd.options.Count > 0)
+            {
+                facts.Add($"[{dd.options[dd.value].text} of {string.Join(", ", dd.options.Select(o => o.text))}]");
             }
             if (t.GetComponent<Slider>() is Slider sl)
             {
