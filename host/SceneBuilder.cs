@@ -42,6 +42,7 @@ namespace Host
             ("NotificationText", new[] { typeof(NotificationText) }, true),
             ("LoadingIcon", new[] { typeof(LoadingIcon) }, true),
             ("CanvasLoading", new[] { typeof(CanvasLoading) }, true),
+            ("Tutorial", new[] { typeof(TutorialControlUI) }, true),
             ("GameLoader", new[] { typeof(GameLoader) }, true),
         };
 
@@ -128,12 +129,31 @@ namespace Host
             ["WeaponCraftContent.successPanel"] = new[] { typeof(AudioSource) },
             ["ShopPanel.chestGroup"] = new[] { typeof(ScrollRect) },
             ["ShopPanel.gemCoinGroup"] = new[] { typeof(ScrollRect) },
+            ["StoryMapSelection.currentCharacter"] = new[] { typeof(Canvas) },
+            ["HomeScene.btnMailBox"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["HomeScene.btnMaterialBag"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["HomeScene.btnSwordBag"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["MailContentPanel.btnClaimGift"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["MonoFrame.closeButton"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["DetailMaterialPanel.btnExtract"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["MaterialLeftExtractPanel.btnWeaponSpells"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["MaterialLeftExtractPanel.btnExtract"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["MaterialLeftExtractPanel.btnCloseRefund"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["WeaponCraftContent.btnCraft"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["StoryMapItem.mainButton"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["EquipmentPanel.btnStartBattle"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
         };
 
         /// <summary>Scene objects (Type.field) that sit inside a parent object of their own, with its components.</summary>
         private static readonly Dictionary<string, (string name, Type[] components)> Nested = new Dictionary<string, (string, Type[])>
         {
             ["EquipmentPanel.leftEquipmentPanel"] = ("leftPanel", new Type[0]),
+            ["CanvasBossAppear._txtBossName"] = ("bossContent", new Type[0]),
+            ["CanvasBossAppear._imgBoss"] = ("bossContent", new Type[0]),
+            ["CanvasBossAppear._imgBG"] = ("bossContent", new Type[0]),
+            ["CanvasBossAppear.characterContainer"] = ("dialogContent", new Type[0]),
+            ["CanvasBossAppear.imgBoss"] = ("dialogContent", new Type[0]),
+            ["CanvasBossAppear.txtDialogContent"] = ("dialogContent", new Type[0]),
             ["EquipmentMinimodePanel.miniModeScrollRect"] = ("miniModeDescription", new Type[0]),
             ["EquipmentMinimodePanel.txtName"] = ("miniModeDescription", new Type[0]),
             ["EquipmentMinimodePanel.txtLevel"] = ("miniModeDescription", new Type[0]),
@@ -153,6 +173,7 @@ namespace Host
             ["MaterialShowUpPanel.btnMaterialTab_B"] = "Selected",
             ["MaterialShowUpPanel.btnMaterialTab_A"] = "Selected",
             ["MaterialShowUpPanel.btnMaterialTab_S"] = "Selected",
+            ["TutorialControlUI.arrowDirect"] = "Arrow",
         };
 
         /// <summary>Fields (Type.field) of a component type that have their own object, though the scene holds one of that type elsewhere.</summary>
@@ -160,6 +181,7 @@ namespace Host
         {
             "DetailWeaponPanel.upgradeMaterials", "WeaponCraftContent.materialPackContent", "PetCraftContent.materialPackContent",
             "PetStatsContent.materialPackContent", "WeaponBagPanel.InventoryLeftPanelInfo", "PetBagPanel.InventoryLeftPanelInfo",
+            "GamePausePanel.settingIngamePanel",
         };
 
         /// <summary>Array fields (Type.field) that the scene fills: one child per name, and a text label inside each where one is named.</summary>
@@ -175,6 +197,7 @@ namespace Host
             ["StoryMapBossItem.stars"] = (new[] { "Star1", "Star2", "Star3" }, null),
             ["LeftEquipmentPanel.monsters"] = (new[] { "Monster1", "Monster2", "Monster3" }, null),
             ["PetStatsContent.incrementDetail"] = (new[] { "HP", "CritPercent", "CritDmg", "ExtraDmg", "Dmg" }, "Value"),
+            ["PrefabCache.Backgrounds"] = (new[] { "Z1BG", "Z2BG", "Z3BG", "Z4BG", "MINI1BG" }, null),
         };
 
         /// <summary>Scene objects (Type.field) that the scene holds hidden until the code shows them.</summary>
@@ -182,6 +205,27 @@ namespace Host
         {
             "ButtonBase.notification", "ButtonBase.txtNotification",
             "EquipmentMinimodePanel.miniModeDescription",
+            "TutorialControlUI.blackMask", "TutorialControlUI.arrowDirect",
+        };
+
+        /// <summary>Fields (Type.field) that point at an object the scene holds elsewhere, by its path from a root.</summary>
+        private static readonly Dictionary<string, string> Links = new Dictionary<string, string>
+        {
+            ["TutorialControlUI.mailBoxIcon"] = "UI/HomeScene/btnMailBox",
+            ["TutorialControlUI.claimGiftIcon"] = "UI/Menu/MailBoxPanel/mailContent/btnClaimGift",
+            ["TutorialControlUI.closeMailBox"] = "UI/Menu/MailBoxPanel/closeButton",
+            ["TutorialControlUI.bagIcon"] = "UI/HomeScene/btnMaterialBag",
+            ["TutorialControlUI.extractDetail"] = "UI/Menu/MaterialBagPanel/showUpPanel/detailMaterialPanel/btnExtract",
+            ["TutorialControlUI.btnWeaponSpells"] = "UI/Menu/MaterialBagPanel/showUpPanel/extractPanel/btnWeaponSpells",
+            ["TutorialControlUI.extractField"] = "UI/Menu/MaterialBagPanel/showUpPanel/extractPanel/btnExtract",
+            ["TutorialControlUI.closeRefund"] = "UI/Menu/MaterialBagPanel/showUpPanel/extractPanel/refundPanel/btnCloseRefund",
+            ["TutorialControlUI.closeMaterialBag"] = "UI/Menu/MaterialBagPanel/closeButton",
+            ["TutorialControlUI.weaponBagIcon"] = "UI/HomeScene/btnSwordBag",
+            ["TutorialControlUI.craftWeapon"] = "UI/Menu/WeaponBagPanel/WeaponExtendContent/BeganContent/btnCraft",
+            ["TutorialControlUI.closeWeaponBag"] = "UI/Menu/WeaponBagPanel/closeButton",
+            ["TutorialControlUI.btnplay"] = "UI/Menu/EquipmentPanel/btnStartBattle",
+            ["TutorialControlUI.characterPosition"] = "UI/Menu/MapSelection/currentCharacter",
+            ["TutorialControlUI.btnLevel11"] = "UI/Menu/MapSelection/levelContainer/Level1-1/mainButton",
         };
 
         /// <summary>The art models named after each hero's and pet's skins (PrefabCache looks them up by name).</summary>
@@ -242,10 +286,47 @@ namespace Host
             made["UI"].tag = "UI";
             made["Ingame"].tag = "Ingame";
             Fill(roots);
-            foreach (GameObject root in roots)
+            List<GameObject> waiting = Link(roots);
+            foreach (GameObject root in roots.Except(waiting))
             {
                 root.SetActive(Layout.First(l => l.path == root.name).active);
             }
+            if (waiting.Count > 0)
+            {
+                Engine.Post(() =>
+                {
+                    Link(roots);
+                    waiting.ForEach(r => r.SetActive(true));
+                });
+            }
+        }
+
+        /// <summary>
+        /// Points the Links fields at their objects. The roots holding a field whose object does not exist
+        /// yet (the game makes it in its first frame) are returned: they wake once it does.
+        /// </summary>
+        private static List<GameObject> Link(List<GameObject> roots)
+        {
+            List<GameObject> waiting = new List<GameObject>();
+            foreach (Component c in roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).ToList())
+            {
+                foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!Links.TryGetValue(c.GetType().Name + "." + f.Name, out string path))
+                    {
+                        continue;
+                    }
+                    int slash = path.IndexOf('/');
+                    Transform target = roots.FirstOrDefault(r => r.name == path.Substring(0, slash))?.transform.Find(path.Substring(slash + 1));
+                    if (target == null)
+                    {
+                        waiting.Add(c.transform.root.gameObject);
+                        continue;
+                    }
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? target.gameObject : (object)(target.GetComponent(f.FieldType) ?? target.gameObject.AddComponent(f.FieldType)));
+                }
+            }
+            return waiting.Distinct().ToList();
         }
 
         /// <summary>Fills every null serialized field of every component under the roots, as the scene file would.</summary>
@@ -296,6 +377,10 @@ namespace Host
         {
             Type type = f.FieldType;
             string key = f.DeclaringType.Name + "." + f.Name;
+            if (Links.ContainsKey(key))
+            {
+                return null;
+            }
             if (Prefabs.TryGetValue(key, out Type[] parts))
             {
                 return Template(f.Name, parts, type);

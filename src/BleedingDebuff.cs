@@ -12,6 +12,7 @@ public class BleedingDebuff : MonoBehaviour
     bool _started;
     GameObject _particleGameobject;
     ParticleSystem _particle;
+    Coroutine _bleedingRoutine;
 
     /// <summary>
     /// Calling again destroys the current particle after 0.1 s and starts a new bleeding run.
@@ -19,7 +20,7 @@ public class BleedingDebuff : MonoBehaviour
     public void SetInfor(float duration, float rate, float hpPerRate)
     {
         Reset();
-        StartCoroutine(OnBleeding(duration, rate, hpPerRate));
+        _bleedingRoutine = StartCoroutine(OnBleeding(duration, rate, hpPerRate));
     }
 
     void Reset()
@@ -28,12 +29,12 @@ public class BleedingDebuff : MonoBehaviour
         {
             Destroy(_particleGameobject.gameObject, 0.1f);
         }
-        StopCoroutine(OnBleeding(0, 0, 0));
+        if (_bleedingRoutine != null) StopCoroutine(_bleedingRoutine);
     }
 
     public void EndOnBleeding()
     {
-        StopCoroutine(OnBleeding(0, 0, 0));
+        if (_bleedingRoutine != null) StopCoroutine(_bleedingRoutine);
     }
 
     IEnumerator OnBleeding(float duration, float rate, float hpPerRate)

@@ -21,7 +21,7 @@ public class Bullet2Pet : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reactivating from a pool replays the move with the stored data.
+	/// Reactivated before it arrived, it replays the move with the stored data.
 	/// </summary>
 	void OnEnable()
 	{
@@ -30,7 +30,7 @@ public class Bullet2Pet : MonoBehaviour
 
 	void OnAttack()
 	{
-		if (!allowableMove && Target == null) return;
+		if (!allowableMove || Target == null) return;
 		// Move
 		transform.DOMove(Target.position, durationMoveToTarget).OnComplete(() =>
 		{

@@ -10,34 +10,49 @@ using UnityEngine.UI;
 public class ButtonTutorial : MonoBehaviour
 {
     private Button button;
+    private Canvas canvas;
 
     private void Awake()
     {
-        button = GetComponent<Button>();
-        if (button != null)
+        // A bag item is lifted as a whole and tapped on its select button inside it.
+        button = GetComponent<Button>() ?? GetComponentInChildren<Button>(true);
+        canvas = GetComponent<Canvas>();
+    }
+
+    /// <summary>
+    /// The tap is heard only while the step is shown, and after the button's own listeners: the
+    /// panel a step opens is built before the next step looks into it. Listening anew each frame
+    /// also outlives an owner that clears the button's listeners when it redraws (StoryMapItem).
+    /// </summary>
+    private void LateUpdate()
+    {
+        if (button == null)
+        {
+            return;
+        }
+        button.onClick.RemoveListener(OnButtonClicked);
+        if (IsShown())
         {
             button.onClick.AddListener(OnButtonClicked);
         }
     }
 
-    private void OnDestroy()
+    private bool IsShown()
     {
-        if (button != null)
+        if (canvas == null)
         {
-            button.onClick.RemoveListener(OnButtonClicked);
+            canvas = GetComponent<Canvas>();
         }
+        return canvas != null && canvas.overrideSorting;
     }
 
     private void OnButtonClicked()
     {
-        // The canvas is looked up at tap time because AddButtonTutorial adds it after this
-        // component. Once the tutorial is played, the same buttons are ordinary buttons again.
-        var canvas = GetComponent<Canvas>();
-        if (canvas == null || !canvas.overrideSorting || PrefData.PlayedTutorial)
+        // Once the tutorial is played, the same buttons are ordinary buttons again.
+        if (!IsShown() || PrefData.PlayedTutorial)
         {
             return;
         }
-
         EventDispatcher.Dispatch(EventKey.OnButtonStepClicked, canvas);
     }
 }

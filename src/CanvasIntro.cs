@@ -101,8 +101,8 @@ public class CanvasIntro : MonoBehaviour
 
     void GotoHomeScene()
     {
-        // Marks the tutorial as played; the scene change happens elsewhere.
         PrefData.PlayedTutorial = true;
+        Global.Instance.GoHomeScene();
 
         Destroy(gameObject, .1f);
     }

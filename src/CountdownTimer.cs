@@ -23,7 +23,7 @@ public class CountdownTimer : MonoBehaviour
         if (remaining <= 0f)
         {
             running = false;
-            MenuEndGame.Instance.ShowMiniResultPanel(MiniResultPanel.ShowType.UnComplete);
+            GameManager.Instance.EndMiniMode(false);
         }
     }
 

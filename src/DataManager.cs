@@ -708,10 +708,11 @@ public class DataManager : MonoBehaviour {
 
     public void UnlockLevel(int currentLevel)
     {
-        // At 10 or more the next zone is unlocked and the index resets to 0, but the lookup still
-        // uses PrefData.CurrentZone, not the newly unlocked zone.
+        // At 10 or more the next zone is unlocked and the index resets to 0, its first level; the
+        // last zone has no next one, and its levels stay open.
         if (currentLevel >= 10)
         {
+            if (PrefData.CurrentZone >= MapData.ListMap.Count) return;
             UnlockZone(PrefData.CurrentZone + 1);
             currentLevel = 0;
         }
@@ -719,7 +720,7 @@ public class DataManager : MonoBehaviour {
         // Uses currentLevel as a zero-based index into LevelInfomation while storing currentLevel
         // + 1 as UnlockedLevel; for example, finishing level 3 unlocks index 3 (the fourth level)
         // and stores 4.
-        var level = MapData.ListMap[PrefData.CurrentZone - 1].
+        var level = MapData.ListMap[PrefData.UnlockedZone - 1].
             LevelInfomation[currentLevel > 0 ? currentLevel : 0];
         if (!level.Unlocked)
         {

@@ -9,6 +9,7 @@ public class FreezeDebuff : MonoBehaviour
     bool _started;
     Enemy enemy;
     GameObject _particle;
+    Coroutine _freezeRoutine;
 
     /// <summary>
     /// Listens for enemy deaths so the ice effect can be removed early.
@@ -30,7 +31,7 @@ public class FreezeDebuff : MonoBehaviour
     public void SetInfor(float duration)
     {
         Reset();
-        StartCoroutine(Freeze(duration));
+        _freezeRoutine = StartCoroutine(Freeze(duration));
     }
 
     void OnEnemyDie(object value)
@@ -49,7 +50,7 @@ public class FreezeDebuff : MonoBehaviour
         {
             Destroy(_particle.gameObject, 0.1f);
         }
-        StopCoroutine(Freeze(0));
+        if (_freezeRoutine != null) StopCoroutine(_freezeRoutine);
     }
 
     IEnumerator Freeze(float duration)

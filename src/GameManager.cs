@@ -347,6 +347,12 @@ public class GameManager : MonoBehaviour
         var boss = bossObject.GetComponent<Boss>();
         boss.id = id;
         boss._collider = box;
+        // Its banner announces the zone's boss; the dialog form is for story talks.
+        var banner = boss.CanvasAppear ? boss.CanvasAppear.GetComponent<CanvasBossAppear>() : null;
+        if (banner)
+        {
+            banner.isBoss = true;
+        }
         return boss;
     }
 
@@ -586,7 +592,11 @@ public class GameManager : MonoBehaviour
         MenuEndGame.Instance.ShowGameWinPanel();
     }
 
-    private void EndMiniMode(bool complete)
+    /// <summary>
+    /// Ends a mini-mode run with its result: complete when the target was reached, time up
+    /// otherwise (the countdown ran out).
+    /// </summary>
+    public void EndMiniMode(bool complete)
     {
         gameState = GameState.WinGame;
         if (complete)

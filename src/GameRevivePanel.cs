@@ -49,7 +49,7 @@ public class GameRevivePanel : MonoFrame
         }
         else if (StaticParam.CountRevive <= 1)
         {
-            btnGem.SetState(true);
+            btnGem.SetState(PrefData.CurrentGem >= 15);
             btnVideoAds.SetState(false);
             txtGemValue.text = $"Revive {"<sprite=\"text_icon\" name=\"gem\"/>"}{15}";
         }

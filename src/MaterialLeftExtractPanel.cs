@@ -59,11 +59,9 @@ public class MaterialLeftExtractPanel : MonoBehaviour
 
     public void ShowTab(InventoryPageType tab)
     {
+        // The chosen kind shows in the spells label. Its tab stays tappable: the tutorial has the
+        // player tap the sword tab that the bag opens on.
         currentTab = tab;
-        // The chosen tab's button is switched off, which is how it shows as selected.
-        btnWeaponSpells.interactable = tab != InventoryPageType.Sword;
-        btnHeroSpells.interactable = tab != InventoryPageType.Hero;
-        btnPetSpells.interactable = tab != InventoryPageType.Pet;
         UpdateSpellsValue();
     }
 

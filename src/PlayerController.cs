@@ -357,10 +357,20 @@ public class PlayerController : MonoBehaviour
         StartCoroutine(OfferRevive());
     }
 
+    /// <summary>
+    /// A run offers two revives (5 gems, then 15); the third death ends it.
+    /// </summary>
     private IEnumerator OfferRevive()
     {
         yield return new WaitForSeconds(reviveOfferDelay);
-        MenuEndGame.Instance.ShowGameRevivePanel();
+        if (StaticParam.CountRevive >= 2)
+        {
+            MenuEndGame.Instance.ShowGameOverPanel();
+        }
+        else
+        {
+            MenuEndGame.Instance.ShowGameRevivePanel();
+        }
     }
 
     /// <summary>
