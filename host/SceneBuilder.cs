@@ -197,7 +197,6 @@ namespace Host
             ["StoryMapBossItem.stars"] = (new[] { "Star1", "Star2", "Star3" }, null),
             ["LeftEquipmentPanel.monsters"] = (new[] { "Monster1", "Monster2", "Monster3" }, null),
             ["PetStatsContent.incrementDetail"] = (new[] { "HP", "CritPercent", "CritDmg", "ExtraDmg", "Dmg" }, "Value"),
-            ["PrefabCache.Backgrounds"] = (new[] { "Z1BG", "Z2BG", "Z3BG", "Z4BG", "MINI1BG" }, null),
         };
 
         /// <summary>Scene objects (Type.field) that the scene holds hidden until the code shows them.</summary>
@@ -237,10 +236,14 @@ namespace Host
                     return Resources.Load<GCharacterData>("Data/CharacterData").ListData.Datas
                         .SelectMany(h => h.ListSkin.Select(k => Template($"character_{h.ID}_{k.Id}", new[] { typeof(Spine.Unity.SkeletonGraphic) }, typeof(GameObject)))).Cast<GameObject>().ToArray();
                 case "petUIs":
-                case "petIngames":
-                    Type model = field == "petUIs" ? typeof(Spine.Unity.SkeletonGraphic) : typeof(Spine.Unity.SkeletonAnimation);
                     return Resources.Load<GPetData>("Data/PetData").ListData.Datas
-                        .SelectMany(p => p.ListSkin.Select(k => Template($"pet_{p.ID}_{k.ID}", new[] { model }, typeof(GameObject)))).Cast<GameObject>().ToArray();
+                        .SelectMany(p => p.ListSkin.Select(k => Template($"pet_{p.ID}_{k.ID}", new[] { typeof(Spine.Unity.SkeletonGraphic) }, typeof(GameObject)))).Cast<GameObject>().ToArray();
+                case "petIngames":
+                    // The in-game model holds the point its shots leave from (first child of its first child).
+                    return Resources.Load<GPetData>("Data/PetData").ListData.Datas
+                        .SelectMany(p => p.ListSkin.Select(k => WithShotPoint((GameObject)Template($"pet_{p.ID}_{k.ID}", new[] { typeof(Spine.Unity.SkeletonAnimation) }, typeof(GameObject))))).ToArray();
+                case "Backgrounds":
+                    return new[] { "Z1BG", "Z2BG", "Z3BG", "Z4BG", "MINI1BG" }.Select(n => (GameObject)Template(n, new Type[0], typeof(GameObject))).ToArray();
                 default:
                     return null;
             }
@@ -466,6 +469,12 @@ namespace Host
                 return Activator.CreateInstance(type);
             }
             return null;
+        }
+
+        private static GameObject WithShotPoint(GameObject model)
+        {
+            Child(Child(model.transform, "body", ""), "shotPoint", "");
+            return model;
         }
 
         private static GameObject WithParts(GameObject g, string key)
