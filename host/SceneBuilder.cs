@@ -243,7 +243,9 @@ namespace Host
                     return Resources.Load<GPetData>("Data/PetData").ListData.Datas
                         .SelectMany(p => p.ListSkin.Select(k => WithShotPoint((GameObject)Template($"pet_{p.ID}_{k.ID}", new[] { typeof(Spine.Unity.SkeletonAnimation) }, typeof(GameObject))))).ToArray();
                 case "Backgrounds":
-                    return new[] { "Z1BG", "Z2BG", "Z3BG", "Z4BG", "MINI1BG" }.Select(n => (GameObject)Template(n, new Type[0], typeof(GameObject))).ToArray();
+                    return new[] { "Z1BG", "Z2BG", "Z3BG", "Z4BG", "MINI1BG" }
+                        .Select(n => (GameObject)Template(n, new Type[0], typeof(GameObject)))
+                        .Select(art => art.name.StartsWith("Z") ? WithBreakables(art) : art).ToArray();
                 default:
                     return null;
             }
@@ -469,6 +471,35 @@ namespace Host
                 return Activator.CreateInstance(type);
             }
             return null;
+        }
+
+        /// <summary>A zone's background art holds a barrel, a gold pile and an ad box before the first enemies, with the values the art sets on them.</summary>
+        private static GameObject WithBreakables(GameObject art)
+        {
+            RewardSetting Loot(int coins)
+            {
+                RewardSetting loot = new RewardSetting();
+                loot.Items.Add(new RewardSetting.Item { Type = DropItemType.COIN, Value = coins, Percent = 100 });
+                loot.Items.Add(new RewardSetting.Item { Type = DropItemType.MATERIAL, Value = 1, Percent = 100 });
+                return loot;
+            }
+            Place(art, "Barrel", 5f, typeof(Barrel)).GetComponent<Barrel>().RewardSetting = Loot(5);
+            BigGold gold = Place(art, "GoldPile", 6.5f, typeof(BigGold)).GetComponent<BigGold>();
+            (gold.dropRate, gold.totalHit) = (100f, 2);
+            AdsBox box = Place(art, "AdsBox", 7.5f, typeof(Spine.Unity.SkeletonAnimation), typeof(AdsBox)).GetComponent<AdsBox>();
+            box.RewardSetting = Loot(10);
+            Fill(new List<GameObject> { art });
+            FieldInfo egg = typeof(AdsBox).GetField("_eggPrefab", BindingFlags.Instance | BindingFlags.NonPublic);
+            ((GameObject)egg.GetValue(box)).GetComponent<AdsEgg>().CoinValue = 10;
+            return art;
+        }
+
+        private static GameObject Place(GameObject art, string name, float x, params Type[] parts)
+        {
+            GameObject g = WithComponents(Child(art.transform, name, "").gameObject, parts);
+            g.transform.localPosition = new Vector3(x, 0.5f, 0f);
+            g.AddComponent<BoxCollider2D>().isTrigger = true;
+            return g;
         }
 
         private static GameObject WithShotPoint(GameObject model)

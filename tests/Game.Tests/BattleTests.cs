@@ -100,10 +100,14 @@ namespace Game.Tests
             return Active<Boss>().Single();
         }
 
-        /// <summary>A breakable as a level's art holds one, in level 1-10 just in front of the hero: built inactive, shown by the caller.</summary>
+        /// <summary>A breakable as a level's art holds one, in level 1-10 just in front of the hero, in place of the art's own: built inactive, shown by the caller.</summary>
         private GameObject PlaceInFrontOfTheHero(string name, bool trigger)
         {
             Play(1, 10);
+            foreach (Transform artBreakable in Session.Find("Z1BG(Clone)").transform)
+            {
+                artBreakable.gameObject.SetActive(false);
+            }
             GameObject thing = new GameObject(name);
             thing.SetActive(false);
             thing.transform.SetParent(Session.Find("Section 1").transform);
