@@ -138,7 +138,7 @@ namespace Game.Tests
             game.Execute("wait 2");
             Assert.Null(Session.Find("CanvasAppear"));
             int full = boss.info.Hp;
-            Assert.Equal(boss.info.Name, Text("BossHPBar/txtName"));
+            Assert.Equal("Grumpy Bear", Text("BossHPBar/txtName"));
             Assert.Equal($"{full}/{full}", Text("BossHPBar/txtHP"));
 
             MoveTo(219.5f);
