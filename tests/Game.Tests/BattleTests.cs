@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DG.Tweening;
 using Host;
@@ -11,22 +10,11 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class BattleTests : SceneTest
+    public class BattleTests : GameTest
     {
-        private readonly StringWriter output = new StringWriter();
-        private readonly Session game;
-
-        public BattleTests()
+        public BattleTests() : base(server: false)
         {
-            PrefData.PlayedTutorial = true;
             PrefData.UnlockedLevel = 10;
-            game = new Session(output);
-        }
-
-        public override void Dispose()
-        {
-            game.Stop();
-            base.Dispose();
         }
 
         private static PlayerController Hero => PlayerController.Instance;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Host;
 using Sydelio.SwordMan.UI;
@@ -10,17 +9,12 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Daily login, achievements, mailbox, server notice and settings, each from the home screen.</summary>
-    public class HomeJobsTests : SceneTest
+    public class HomeJobsTests : GameTest
     {
-        private readonly StringWriter output = new StringWriter();
-        private readonly Session game;
         private string storeOpened;
 
         public HomeJobsTests()
         {
-            GameServer.Start();
-            PrefData.PlayedTutorial = true;
-            game = new Session(output);
             Application.URLOpened += OnUrl;
         }
 
@@ -28,11 +22,9 @@ namespace Game.Tests
 
         public override void Dispose()
         {
-            game.Stop();
             Application.URLOpened -= OnUrl;
             Utilities.ShowDebugLogPanel = false;
             base.Dispose();
-            GameServer.Stop();
         }
 
         private void Play(bool waitForMail = false)

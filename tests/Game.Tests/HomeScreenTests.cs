@@ -1,27 +1,13 @@
-using System.IO;
 using Host;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class HomeScreenTests : SceneTest
+    public class HomeScreenTests : GameTest
     {
-        private readonly StringWriter output = new StringWriter();
-        private readonly Session game;
-
         public HomeScreenTests()
         {
-            GameServer.Start();
-            PrefData.PlayedTutorial = true;
-            game = new Session(output);
             game.Start();
-        }
-
-        public override void Dispose()
-        {
-            game.Stop();
-            base.Dispose();
-            GameServer.Stop();
         }
 
         [Fact]

@@ -1,30 +1,12 @@
 using System;
-using System.IO;
 using Host;
 using TMPro;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class InventoryTests : SceneTest
+    public class InventoryTests : GameTest
     {
-        private readonly StringWriter output = new StringWriter();
-        private readonly Session game;
-
-        public InventoryTests()
-        {
-            GameServer.Start();
-            PrefData.PlayedTutorial = true;
-            game = new Session(output);
-        }
-
-        public override void Dispose()
-        {
-            game.Stop();
-            base.Dispose();
-            GameServer.Stop();
-        }
-
         private static DataManager Data => DataManager.instance;
 
         private static string Text(string path) => Session.Find(path).GetComponentInChildren<TMP_Text>().text;
@@ -37,14 +19,6 @@ namespace Game.Tests
                 {
                     Data.OwnedMaterials.AddItem(id, count);
                 }
-            }
-        }
-
-        private void Run(params string[] commands)
-        {
-            foreach (string command in commands)
-            {
-                game.Execute(command);
             }
         }
 

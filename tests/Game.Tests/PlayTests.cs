@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Host;
 using TMPro;
@@ -9,21 +8,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class PlayTests : SceneTest
+    public class PlayTests : GameTest
     {
-        private readonly StringWriter output = new StringWriter();
-        private readonly Session game;
-
-        public PlayTests()
+        public PlayTests() : base(server: false)
         {
-            PrefData.PlayedTutorial = true;
-            game = new Session(output);
-        }
-
-        public override void Dispose()
-        {
-            game.Stop();
-            base.Dispose();
         }
 
         private static PlayerController Hero => PlayerController.Instance;
@@ -31,8 +19,6 @@ namespace Game.Tests
         private static string Text(string path) => Session.Find(path).GetComponent<TMP_Text>()?.text ?? Session.Find(path).GetComponent<Text>().text;
 
         private static string Title() => Session.Find("MiniResultPanel/imgTitle").GetComponent<Image>().sprite.name;
-
-        private void Run(params string[] commands) => Array.ForEach(commands, c => game.Execute(c));
 
         /// <summary>From the home screen: the story map's level, then Start Battle.</summary>
         private void StartLevel(string level = "Level1-1")

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using Host;
 using TMPro;
 using UnityEngine;
@@ -8,21 +7,10 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class PreBattleTests : SceneTest
+    public class PreBattleTests : GameTest
     {
-        private readonly StringWriter output = new StringWriter();
-        private readonly Session game;
-
-        public PreBattleTests()
+        public PreBattleTests() : base(server: false)
         {
-            PrefData.PlayedTutorial = true;
-            game = new Session(output);
-        }
-
-        public override void Dispose()
-        {
-            game.Stop();
-            base.Dispose();
         }
 
         private static string Text(string path) => Session.Find(path).GetComponent<TMP_Text>().text;

@@ -58,4 +58,38 @@ namespace Game.Tests
             return cam;
         }
     }
+
+    /// <summary>A test that plays through the host's own session, with the server stand-in where asked; the player data it needs is set before game.Start().</summary>
+    public abstract class GameTest : SceneTest
+    {
+        protected readonly StringWriter output = new StringWriter();
+        protected readonly Host.Session game;
+        private readonly bool server;
+
+        protected GameTest(bool server = true, bool playedTutorial = true)
+        {
+            this.server = server;
+            if (server)
+            {
+                GameServer.Start();
+            }
+            if (playedTutorial)
+            {
+                PrefData.PlayedTutorial = true;
+            }
+            game = new Host.Session(output);
+        }
+
+        public override void Dispose()
+        {
+            game.Stop();
+            base.Dispose();
+            if (server)
+            {
+                GameServer.Stop();
+            }
+        }
+
+        protected void Run(params string[] commands) => Array.ForEach(commands, c => game.Execute(c));
+    }
 }

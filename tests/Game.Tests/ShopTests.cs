@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Host;
 using TMPro;
@@ -11,25 +10,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ShopTests : SceneTest
+    public class ShopTests : GameTest
     {
-        private readonly StringWriter output = new StringWriter();
-        private readonly Session game;
-
         public ShopTests()
         {
-            GameServer.Start();
-            PrefData.PlayedTutorial = true;
-            game = new Session(output);
             game.Start();
             game.Execute("tap btnShop");
-        }
-
-        public override void Dispose()
-        {
-            game.Stop();
-            base.Dispose();
-            GameServer.Stop();
         }
 
         private static int AllMaterials => DataManager.instance.OwnedMaterials.items.Sum(m => m.Count);
