@@ -504,7 +504,7 @@ public class GameManager : MonoBehaviour
         }
         if (gameMode == GameMode.MiniMode && runMiniModeItems > 0 && DataManager.instance.CurrentSeason != null)
         {
-            PrefData.AddCurrentSeasonAmount($"TARGET{(int)Menu.Instance.MinimodePanel.currentMode + 1}_AMOUNT", runMiniModeItems);
+            PrefData.AddCurrentSeasonAmount(MiniModeSeason.TargetKey(Menu.Instance.MinimodePanel.currentMode), runMiniModeItems);
         }
     }
 
@@ -513,19 +513,7 @@ public class GameManager : MonoBehaviour
         get
         {
             var season = DataManager.instance.CurrentSeason;
-            if (season == null)
-            {
-                return int.MaxValue;
-            }
-            switch (Menu.Instance.MinimodePanel.currentMode)
-            {
-                case MiniModeType.DEFEND:
-                    return season.Target1No;
-                case MiniModeType.MATRIX:
-                    return season.Target2No;
-                default:
-                    return season.Target3No;
-            }
+            return season == null ? int.MaxValue : season.GetTarget(Menu.Instance.MinimodePanel.currentMode);
         }
     }
 

@@ -62,13 +62,13 @@ public class MiniModeRewardDialog : MonoBehaviour
         }
 
         txtDuration.text = $"Time: {GetDuration(season, mode):0}s";
-        txtTarget.text = $"Target: {PrefData.GetCurrentSeasonAmount(GetTargetKey(mode))}/{GetTarget(season, mode)}";
+        txtTarget.text = $"Target: {PrefData.GetCurrentSeasonAmount(MiniModeSeason.TargetKey(mode))}/{season.GetTarget(mode)}";
         txtReward.text = "Season reward: " + GetRewardName(season.Reward);
 
         var met = 0;
         foreach (MiniModeType m in System.Enum.GetValues(typeof(MiniModeType)))
         {
-            if (PrefData.GetCurrentSeasonAmount(GetTargetKey(m)) >= GetTarget(season, m))
+            if (PrefData.GetCurrentSeasonAmount(MiniModeSeason.TargetKey(m)) >= season.GetTarget(m))
             {
                 met++;
             }
@@ -93,36 +93,6 @@ public class MiniModeRewardDialog : MonoBehaviour
                 return "Sky Labyrinth";
             default:
                 return "Frosty Leap";
-        }
-    }
-
-    /// <summary>
-    /// Defend counts for target 1, Matrix for target 2 and Jump Quest for target 3, as in the game's
-    /// collect counter.
-    /// </summary>
-    private static string GetTargetKey(MiniModeType mode)
-    {
-        switch (mode)
-        {
-            case MiniModeType.DEFEND:
-                return "TARGET1_AMOUNT";
-            case MiniModeType.MATRIX:
-                return "TARGET2_AMOUNT";
-            default:
-                return "TARGET3_AMOUNT";
-        }
-    }
-
-    private static int GetTarget(MiniModeSeason season, MiniModeType mode)
-    {
-        switch (mode)
-        {
-            case MiniModeType.DEFEND:
-                return season.Target1No;
-            case MiniModeType.MATRIX:
-                return season.Target2No;
-            default:
-                return season.Target3No;
         }
     }
 
