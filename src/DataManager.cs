@@ -925,13 +925,16 @@ public class DataManager : MonoBehaviour {
             return false;
         }
 
-        // CheckCraftable verifies spells and materials, but only spells are deducted below.
         if (!CheckCraftable(petInfor))
         {
            return false;
         }
         var nextLevelData = temp.NextLevelInfor;
         PrefData.UpdateSpellsPet(-nextLevelData.Cost);
+        var matNeed = petInfor.MaterialNeedNext;
+        OwnedMaterials.DecreaseAmount(matNeed.FirstMatId, matNeed.FirstMatQuantity);
+        OwnedMaterials.DecreaseAmount(matNeed.SecondMatId, matNeed.SecondMatQuantity);
+        OwnedMaterials.DecreaseAmount(matNeed.ThirdMatId, matNeed.ThirdMatQuantity);
             temp.currentLevel++;
             SavePetData();
         Events.BuildItem(petInfor.Name, Events.Category.Pet, 1);

@@ -86,7 +86,7 @@ public class EquipPetItem : MonoBehaviour
     void OnButtonSelectClicked()
     {
         // The pet id is saved before the event so the panel can place the border.
-        PrefData.CurrentPetID = petInfo.ID;
+        DataManager.instance.SetSkinWasEquiped(petInfo.ID);
         EventDispatcher.Dispatch(EventID.OnEquippedPet, this);
     }
 }

@@ -98,8 +98,7 @@ public class GiftCodeRewardPopup : MonoFrame
                 if (materialItem)
                 {
                     MaterialInfor m = DataManager.instance.OwnedMaterials.GetItem(material.Id);
-                    // Shows the total owned count after the addition, not just the amount granted.
-                    materialItem.Init(m, m.Count);
+                    materialItem.Init(m, material.Amount);
                     materialItem.SetInteractable(false);
                 }
             }

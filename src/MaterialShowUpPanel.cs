@@ -355,12 +355,14 @@ public class MaterialShowUpPanel : MonoBehaviour
                 detailMaterialPanel.gameObject.SetActive(false);
             }));
 
-            // A sold-out entry is dropped from both maps, but its bag item object stays in the
-            // container until the next reload.
+            // A sold-out entry is dropped from both maps and its bag item leaves the container.
             if (dicQuantityMaterials.ContainsKey(id))
             {
                 if (dicQuantityMaterials[id] == 0)
                 {
+                    selectedBorder.SetParent(materialContainer_All);
+                    selectedBorder.gameObject.SetActive(false);
+                    Destroy(dicMaterials[mat]);
                     dicQuantityMaterials.Remove(id);
                     dicMaterials.Remove(mat);
                     return;

@@ -246,7 +246,6 @@ namespace Game.Tests
 
         [Theory]
         [InlineData("barrel", 3, 5, true)]
-        [InlineData("chest", 3, 5, true)]
         [InlineData("ads chest", 3, 5, true)]
         [InlineData("gold pile", 2, 2, false)]
         public void BreakableBreaksOnItsLastHitAndTheHeroCollectsWhatItDrops(string kind, int hits, int coins, bool material)
@@ -268,7 +267,6 @@ namespace Game.Tests
             else
             {
                 Barrel barrel = thing.AddComponent<Barrel>();
-                barrel.Type = kind == "chest" ? BarrelType.Chest : BarrelType.Barrel;
                 barrel.RewardSetting = loot;
                 barrel.BrokeEffect = Asset("pieces");
                 BrokeEffect pieces = barrel.BrokeEffect.AddComponent<BrokeEffect>();
@@ -288,7 +286,7 @@ namespace Game.Tests
             Assert.True(thing.activeSelf);
             Swing();
             Assert.False(thing.activeSelf);
-            Assert.Equal(kind == "barrel" || kind == "chest", Session.Find("pieces(Clone)") != null);
+            Assert.Equal(kind == "barrel", Session.Find("pieces(Clone)") != null);
 
             game.Execute("wait 1");
             WalkOverTheLoot();

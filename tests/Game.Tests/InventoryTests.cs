@@ -189,6 +189,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASoldOutStackLeavesTheBag()
+        {
+            game.Start();
+            Data.OwnedMaterials.AddItem("m1-3", 2);
+            Run("tap btnMaterialBag", "tap m1-3/btnSelect", "tap btnMax", "tap btnSell");
+
+            Assert.Equal(0, Data.GetOwnedMaterialCount("m1-3"));
+            Assert.Null(Session.Find("materialContainer_All/m1-3"));
+            Run("tap btnMaterialTab_S");
+            Assert.Null(Session.Find("materialContainer_All/m1-3"));
+        }
+
+        [Fact]
         public void ExtractorTurnsTheMaterialsMovedIntoItIntoSpellsOfTheChosenKind()
         {
             game.Start();
@@ -276,11 +289,27 @@ namespace Game.Tests
             Run("tap successPanel(Clone)/closeButton", "tap btnFeed");
             Assert.Equal("LEVEL 2/" + pet.LevelInfos.Count, Text("StatsContent/levelProgress"));
             Assert.Equal(0, PrefData.CurrentSpellsPet);
+            Assert.Empty(Data.OwnedMaterials.items);
 
             Run("tap TabSkins", "tap SkinItem1");
             Assert.Equal(1, PrefData.CurrentPetID);
             Assert.Equal(pet.LevelInfos[1].HP, PrefData.HpExtraPet);
             Assert.Equal(pet.LevelInfos[1].Dmg, PrefData.DmgExtraPet);
+        }
+
+        [Fact]
+        public void APetPickedInTheEquipmentPanelBringsItsBonuses()
+        {
+            game.Start();
+            PetInfor second = Data.UserPetData.GetPetInfor(2);
+            (Data.UserPetData.GetPetInfor(1).currentLevel, second.currentLevel) = (0, 1);
+            Data.SetSkinWasEquiped(1);
+            Run("tap Level1-1/mainButton", "tap btnSelectPet");
+            Session.Find("mainButton", g => g.transform.parent.GetComponent<EquipPetItem>()?.petInfo == second).GetComponent<UnityEngine.UI.Button>().Tap();
+            Run("tap btnEquip");
+
+            PetLevelInfor level = second.LevelInfos[1];
+            Assert.Equal((2, level.HP, level.Dmg, level.CritPercent, level.DmgCrit), (PrefData.CurrentPetID, PrefData.HpExtraPet, PrefData.DmgExtraPet, PrefData.CritPercentExtraPet, PrefData.DmgCritExtraPet));
         }
     }
 }

@@ -258,6 +258,17 @@ namespace Game.Tests
             Assert.Null(Popup.Instance.CurrentFrame);
         }
 
+        [Fact]
+        public void AMiniModeRunThatCollectsTheTargetCompletesAndCountsAClear()
+        {
+            StartMiniMode();
+            Play();
+
+            Assert.Equal("completeSprite", Title());
+            Assert.Equal(1, PrefData.MiniModeClearTimes);
+            Assert.Equal(DataManager.instance.CurrentSeason.Target1No, PrefData.GetCurrentSeasonAmount("TARGET1_AMOUNT"));
+        }
+
         [Theory]
         [InlineData(false, true)]
         [InlineData(true, false)]

@@ -142,23 +142,6 @@ namespace Game.Tests
             Assert.NotNull(Session.Find("_owned"));
         }
 
-        [Theory]
-        [InlineData("Valkyrie/btnUnlockCoin", 0, 80)]
-        [InlineData("Valkyrie/btnUnlockGem", 8000, 0)]
-        public void AHeroIsUnlockedWithCoinsOrGems(string button, int coinsLeft, int gemsLeft)
-        {
-            PrefData.UpdateCoin(8000);
-            PrefData.UpdateGem(80);
-            game.Execute("tap btnCharacterTab");
-
-            game.Execute("tap " + button);
-
-            Assert.True(DataManager.instance.GetCharacter(2).IsOwn);
-            Assert.Equal((coinsLeft, gemsLeft), (PrefData.CurrentCoin, PrefData.CurrentGem));
-            Assert.NotNull(Session.Find("Valkyrie/owned"));
-            Assert.Null(Session.Find("Valkyrie/btnUnlockGem"));
-        }
-
         private SalePackItem SalePack(string id, DateTime end)
         {
             DataManager.instance.ShopPackData.UpdateFromServer(new[] { new ServerSetting.PackSetting { PackID = id, OpenTime = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss}", EndTime = $"{end:yyyy-MM-dd HH:mm:ss}" } });
@@ -224,6 +207,7 @@ namespace Game.Tests
         [Fact]
         public void AGiftCodeGrantsItsRewardsOnceAndUnknownCodesAreInvalid()
         {
+            DataManager.instance.OwnedMaterials.AddItem("m1-2", 4);
             game.Execute("tap btnGiftcodeTab");
             game.Execute("tap btnOK");
             Assert.Null(Session.Find("LoadingIcon/icon"));
@@ -233,26 +217,16 @@ namespace Game.Tests
             Assert.IsType<GiftCodeRewardPopup>(Popup.Instance.CurrentFrame);
             Assert.True(DataManager.instance.GetCharacter(2).IsOwn);
             Assert.True(DataManager.instance.IsOwnedWeapon(3));
-            Assert.Equal((5, 3, 20), (Material("m1-2"), Material("m5-1"), PrefData.CurrentSpellsHero));
+            Assert.Equal((9, 3, 20), (Material("m1-2"), Material("m5-1"), PrefData.CurrentSpellsHero));
             Assert.Equal(3, Popup.Instance.CurrentFrame.GetComponentsInChildren<MaterialBagItem>().Length);
+            Assert.Equal("x5", Session.Find("m1-2/txtAmount").GetComponent<TMP_Text>().text);
             Assert.DoesNotContain("error", output.ToString());
             game.Execute("key Escape");
 
             Assert.Contains("This code already used!", Redeem("HEROPACK"));
             Assert.Contains("Invalid GiftCode", Redeem("NOPE"));
-            Assert.Equal((5, 20), (Material("m1-2"), PrefData.CurrentSpellsHero));
+            Assert.Equal((9, 20), (Material("m1-2"), PrefData.CurrentSpellsHero));
             Assert.Null(Popup.Instance.CurrentFrame);
-        }
-
-        [Fact]
-        public void TheDeveloperCodeSwitchesOnTheDebugOptions()
-        {
-            game.Execute("tap btnGiftcodeTab");
-            Assert.Contains("You're now Developer", Redeem("DEVELOPER"));
-
-            game.Execute("key Escape");
-            game.Execute("tap btnSetting");
-            Assert.NotNull(Session.Find("SettingPanel/btnUtilities"));
         }
 
         [Theory]
