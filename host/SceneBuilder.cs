@@ -142,6 +142,8 @@ namespace Host
             ["WeaponCraftContent.btnCraft"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
             ["StoryMapItem.mainButton"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
             ["EquipmentPanel.btnStartBattle"] = new[] { typeof(Canvas), typeof(GraphicRaycaster), typeof(ButtonTutorial) },
+            ["RiverController.BG1Ren"] = new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ScrollingObject), typeof(RepeatingBackground) },
+            ["RiverController.BG2Ren"] = new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ScrollingObject), typeof(RepeatingBackground) },
         };
 
         /// <summary>Scene objects (Type.field) that sit inside a parent object of their own, with its components.</summary>
@@ -197,6 +199,7 @@ namespace Host
             ["StoryMapBossItem.stars"] = (new[] { "Star1", "Star2", "Star3" }, null),
             ["LeftEquipmentPanel.monsters"] = (new[] { "Monster1", "Monster2", "Monster3" }, null),
             ["PetStatsContent.incrementDetail"] = (new[] { "HP", "CritPercent", "CritDmg", "ExtraDmg", "Dmg" }, "Value"),
+            ["Parallaxing.backgrounds"] = (new[] { "Far", "Near" }, null),
         };
 
         /// <summary>Scene objects (Type.field) that the scene holds hidden until the code shows them.</summary>
@@ -244,7 +247,7 @@ namespace Host
                         .SelectMany(p => p.ListSkin.Select(k => WithShotPoint((GameObject)Template($"pet_{p.ID}_{k.ID}", new[] { typeof(Spine.Unity.SkeletonAnimation) }, typeof(GameObject))))).ToArray();
                 case "Backgrounds":
                     return new[] { "Z1BG", "Z2BG", "Z3BG", "Z4BG", "MINI1BG" }
-                        .Select(n => (GameObject)Template(n, new Type[0], typeof(GameObject)))
+                        .Select(n => WithLayers((GameObject)Template(n, new[] { typeof(Parallaxing) }, typeof(GameObject))))
                         .Select(art => art.name.StartsWith("Z") ? WithBreakables(art) : art).ToArray();
                 default:
                     return null;
@@ -471,6 +474,35 @@ namespace Host
                 return Activator.CreateInstance(type);
             }
             return null;
+        }
+
+        /// <summary>
+        /// A background's layers: a far one that follows the camera by half its move and a near one that goes
+        /// against it by half; below the ground a river strip that follows the camera, whose two water tiles
+        /// flow left and repeat, and whose waves scroll by the flow.
+        /// </summary>
+        private static GameObject WithLayers(GameObject art)
+        {
+            Parallaxing parallax = art.GetComponent<Parallaxing>();
+            parallax.smoothing = 1f / Session.Frame;
+            for (int i = 0; i < parallax.backgrounds.Length; i++)
+            {
+                parallax.backgrounds[i].localPosition = new Vector3(0f, 0f, 0.5f - i);
+                parallax.backgrounds[i].gameObject.AddComponent<ParallaxOption>();
+            }
+            RiverController river = WithComponents(Child(art.transform, "River", "").gameObject, new[] { typeof(RiverController) }).GetComponent<RiverController>();
+            river.transform.localPosition = new Vector3(0f, -3f, 0f);
+            Fill(new List<GameObject> { art });
+            foreach (SpriteRenderer water in new[] { river.BG1Ren, river.BG2Ren })
+            {
+                water.GetComponent<Rigidbody2D>().isKinematic = true;
+                water.GetComponent<BoxCollider2D>().size = new Vector2(24f, 1f);
+                water.GetComponent<ScrollingObject>().scrollSpeed = -2f;
+            }
+            river.BG2Ren.transform.localPosition = new Vector3(24f, 0f, 0f);
+            ScrollBackground waves = WithComponents(Child(river.transform, "Waves", "").gameObject, new[] { typeof(SpriteRenderer), typeof(ScrollBackground) }).GetComponent<ScrollBackground>();
+            (waves.target, waves.speed) = (river.BG1Ren.GetComponent<Rigidbody2D>(), 0.5f);
+            return art;
         }
 
         /// <summary>A zone's background art holds a barrel, a gold pile and an ad box before the first enemies, with the values the art sets on them.</summary>

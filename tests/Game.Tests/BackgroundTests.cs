@@ -1,68 +1,65 @@
+using System.Linq;
+using Host;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class BackgroundTests : SceneTest
+    /// <summary>The zone background's own layers in a started level 1-1.</summary>
+    public class BackgroundTests : GameTest
     {
-        [Fact]
-        public void ParallaxLayerMovesAgainstTheCamera()
+        public BackgroundTests() : base(server: false)
         {
-            GameObject cam = MainCamera();
-            GameObject near = new GameObject("near");
-            near.transform.position = new Vector3(0, 0, -2);
-            GameObject holder = new GameObject("parallax");
-            holder.SetActive(false);
-            Parallaxing p = holder.AddComponent<Parallaxing>();
-            p.backgrounds = new[] { near.transform };
-            p.smoothing = 60;
-            holder.SetActive(true);
-            Engine.Step(1f / 60f);
+            PrefData.ImmortalMode = true;
+            game.Start();
+            Run("tap Level1-1/mainButton", "tap btnStartBattle", "wait 2");
+        }
 
-            cam.transform.position = new Vector3(1, 0, 0);
-            Engine.Step(1f / 60f);
+        private static Transform Layer(string path) => Session.Find(path).transform;
 
-            Assert.Equal(-2f, near.transform.position.x, 3);
+        [Fact]
+        public void RunningRightMovesTheFarLayerWithTheCameraAndTheNearOneAgainstIt()
+        {
+            float camera = Camera.main.transform.position.x;
+            float far = Layer("Far").position.x;
+            float near = Layer("Near").position.x;
+
+            Run("tap btnRight", "tap btnRight");
+
+            float moved = Camera.main.transform.position.x - camera;
+            Assert.True(moved > 1f);
+            Assert.Equal(far + moved * 0.5f, Layer("Far").position.x, 3);
+            Assert.Equal(near - moved * 0.5f, Layer("Near").position.x, 3);
         }
 
         [Fact]
-        public void ScrollingBackgroundTilesAndWrapsByItsWidth()
+        public void WavesTileByTheirWidthAndScrollWithTheFlowWithinIt()
         {
-            GameObject player = new GameObject("player");
-            Rigidbody2D body = player.AddComponent<Rigidbody2D>();
-            body.bodyType = RigidbodyType2D.Kinematic;
-            body.velocity = new Vector2(10, 0);
-            GameObject bg = new GameObject("bg");
-            bg.SetActive(false);
-            bg.AddComponent<SpriteRenderer>().sprite = new Sprite { rect = new Rect(0, 0, 200, 100) };
-            ScrollBackground scroll = bg.AddComponent<ScrollBackground>();
-            scroll.target = body;
-            scroll.speed = 1;
-            bg.SetActive(true);
+            Transform waves = Layer("River/Waves");
+            Assert.Equal(1, waves.childCount);
+            Assert.Null(waves.GetChild(0).GetComponent<ScrollBackground>());
+            Assert.Equal(1f, waves.GetChild(0).localPosition.x, 3);
 
-            Engine.Run(0.05f);
-            Assert.Equal(1, bg.transform.childCount);
-            Assert.Null(bg.transform.GetChild(0).GetComponent<ScrollBackground>());
-            Assert.Equal(2f, bg.transform.GetChild(0).localPosition.x, 3);
-
-            for (int i = 0; i < 60; i++)
+            float[] xs = Enumerable.Range(0, 60).Select(_ =>
             {
-                Engine.Step(1f / 60f);
-                Assert.InRange(bg.transform.localPosition.x, -2.2f, 0.01f);
-            }
+                Engine.Step(Session.Frame);
+                return waves.localPosition.x;
+            }).ToArray();
+            Assert.All(xs, x => Assert.InRange(x, -1.01f, 0.01f));
+            Assert.Contains(xs.Zip(xs.Skip(1), (a, b) => b - a), step => step < -0.5f);
         }
 
         [Fact]
-        public void RepeatingGroundJumpsAheadOfItsPartner()
+        public void WaterTilesFlowLeftAndTheOneOutOfSightJumpsAheadOfItsPartner()
         {
-            GameObject ground = new GameObject("ground");
-            ground.AddComponent<BoxCollider2D>().size = new Vector2(10, 1);
-            ground.AddComponent<RepeatingBackground>();
-            ground.transform.localPosition = new Vector3(-10.1f, 0, 0);
+            Transform first = Layer("River/BG1Ren");
+            Transform second = Layer("River/BG2Ren");
+            Assert.Equal(-24f, first.localPosition.x - second.localPosition.x, 2);
 
-            Engine.Step();
+            game.Execute("wait 13");
 
-            Assert.Equal(9.9f, ground.transform.localPosition.x, 3);
+            Assert.Equal(24f, first.localPosition.x - second.localPosition.x, 2);
+            Assert.InRange(second.localPosition.x, -24f, 0f);
         }
     }
 }

@@ -282,21 +282,17 @@ namespace Game.Tests
         public void RiverFollowsTheCameraAndScrollingStopsAtGameOver()
         {
             StartLevel();
-            GameObject river = new GameObject("river", typeof(RiverController));
-            river.transform.SetParent(Session.Find("Ingame").transform, false);
-            river.transform.position = new Vector3(0, -3, 0);
-            Rigidbody2D cloud = new GameObject("cloud", typeof(ScrollingObject), typeof(Rigidbody2D)).GetComponent<Rigidbody2D>();
-            cloud.bodyType = RigidbodyType2D.Kinematic;
-            cloud.transform.SetParent(river.transform, false);
+            Transform river = Session.Find("River").transform;
+            Rigidbody2D water = Session.Find("River/BG1Ren").GetComponent<Rigidbody2D>();
 
             Run("tap btnRight", "tap btnRight");
-            Assert.Equal((Camera.main.transform.position.x, -3f), (river.transform.position.x, river.transform.position.y));
-            Assert.Equal(cloud.GetComponent<ScrollingObject>().scrollSpeed, cloud.velocity.x);
+            Assert.Equal((Camera.main.transform.position.x, -3f), (river.position.x, river.position.y));
+            Assert.Equal(-2f, water.velocity.x);
 
             Die();
             game.Execute("wait 5");
             Assert.Equal(GameState.GameOver, Global.Instance.GameState);
-            Assert.Equal(0f, cloud.velocity.x);
+            Assert.Equal(0f, water.velocity.x);
         }
     }
 }

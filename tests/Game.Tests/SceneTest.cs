@@ -50,13 +50,6 @@ namespace Game.Tests
             }
             f.SetValue(target, value);
         }
-
-        protected static GameObject MainCamera()
-        {
-            GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
-            cam.AddComponent<Camera>();
-            return cam;
-        }
     }
 
     /// <summary>A test that plays through the host's own session, with the server stand-in where asked; the player data it needs is set before game.Start().</summary>
