@@ -207,7 +207,7 @@ namespace Host
         {
             "ButtonBase.notification", "ButtonBase.txtNotification",
             "EquipmentMinimodePanel.miniModeDescription",
-            "TutorialControlUI.blackMask", "TutorialControlUI.arrowDirect",
+            "TutorialControlUI.blackMask", "TutorialControlUI.arrowDirect", "StoryMapNormalItem.stars",
         };
 
         /// <summary>Fields (Type.field) that point at an object the scene holds elsewhere, by its path from a root.</summary>
@@ -457,6 +457,7 @@ namespace Host
                 for (int i = 0; i < items.Length; i++)
                 {
                     GameObject c = Child(owner, array.names[i], "").gameObject;
+                    c.SetActive(c.activeSelf && !Hidden.Contains(key));
                     if (array.label != null)
                     {
                         WithComponents(Child(c.transform, array.label, "").gameObject, new[] { typeof(TMPro.TextMeshProUGUI) });

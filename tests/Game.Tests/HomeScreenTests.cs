@@ -79,6 +79,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALockedLevelOnTheStoryMapShowsNoStar()
+        {
+            Assert.NotNull(Session.Find("Level1-2/lockGroup"));
+            Assert.Null(Session.Find("Level1-2/Star1"));
+        }
+
+        [Fact]
         public void EscapeOnTheBareHomeScreenAsksToQuit()
         {
             game.Execute("key Escape");
