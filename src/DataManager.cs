@@ -377,6 +377,7 @@ public class DataManager : MonoBehaviour {
             PrefData.SetSpecialPurchasedTimesToday((ZoneName)zone, 0);
             
         }
+        EventDispatcher.Dispatch(EventKey.OnTicketChange);
     }
 
     public void LoadCurrentSwords()
@@ -989,7 +990,7 @@ public class DataManager : MonoBehaviour {
             try
             {
                 ServerSetting = JsonUtility.FromJson<ServerSetting>(www.text);
-                ShopPackData.UpdateFromServer(ServerSetting.Packs);
+                ShopPackData.UpdateFromServer(ServerSetting?.Packs);
                 if(ServerSetting != null && callback != null && callback.Count > 0)
                 {
                     // Runs callbacks newest first and removes each after it runs; on a network

@@ -65,9 +65,7 @@ public class SalePackItem : MonoBehaviour
 
     private void UpdateTotalTimeLeft()
     {
-        // Counts down by one per tick and never re-reads the clock, so pauses or lag make it
-        // drift.
-        totalTimeLeft -= 1;
+        totalTimeLeft = info.endTime.ToDateTime().Subtract(System.DateTime.Now).TotalSeconds;
         txtTimeLeftCoundown.text = "<sprite=\"text_icon\" name=\"clock\"/>" + Utilities.ConvertToTimeFormat3(totalTimeLeft);
     }
 

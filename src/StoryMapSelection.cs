@@ -35,6 +35,7 @@ public class StoryMapSelection : MonoBehaviour
         btnNextZone.onClick.AddListener(OnButtonNextZoneClicked);
         EventDispatcher.AddListener((int) GameEvent.OnUnlockNewLevel, MarkDirty);
         EventDispatcher.AddListener(EventID.OnEquippedCharacter, MarkDirty);
+        EventDispatcher.AddListener(EventKey.OnTicketChange, MarkDirty);
         // Start runs after every Awake, so the boot has loaded the map and mission data by now.
         started = true;
         ShowZone(PrefData.CurrentZone);
@@ -56,6 +57,7 @@ public class StoryMapSelection : MonoBehaviour
     {
         EventDispatcher.RemoveListener((int) GameEvent.OnUnlockNewLevel, MarkDirty);
         EventDispatcher.RemoveListener(EventID.OnEquippedCharacter, MarkDirty);
+        EventDispatcher.RemoveListener(EventKey.OnTicketChange, MarkDirty);
     }
 
     /// <summary>

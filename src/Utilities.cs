@@ -46,7 +46,7 @@ public static class Utilities
 
     public static bool IsNetworkAvailable()
     {
-        return true;
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 
     /// <summary>The game cannot start itself again: it quits, with the prefs saved, and is opened anew.</summary>

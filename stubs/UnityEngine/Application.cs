@@ -10,8 +10,16 @@ namespace UnityEngine
         IPhonePlayer
     }
 
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaLocalAreaNetwork
+    }
+
     public static class Application
     {
+        /// <summary>This machine's network state: reachable while a network interface other than loopback is up.</summary>
+        public static NetworkReachability internetReachability => System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static bool isPlaying => true;
         public static bool isEditor => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;

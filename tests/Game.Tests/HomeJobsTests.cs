@@ -215,6 +215,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANewerCloudCopyIsRestoredAndShownOnTheHomeScreen()
+        {
+            GooglePlayGames.PlayGamesPlatform platform = GooglePlayGames.PlayGamesPlatform.Activate();
+            platform.Authenticate(null);
+            string cloud = JsonUtility.ToJson(new Sydelio.CloudData.UserData { DVerion = PrefData.DataVersion + 1, Coin = 777, UnlockedLevel = 3, PlayedTut = true });
+            using (var http = new System.Net.Http.HttpClient())
+            {
+                http.GetStringAsync($"{Environment.GetEnvironmentVariable("GAME_SERVER")}api/swordman/userdata/save?device={platform.GetUserId()}&data={Uri.EscapeDataString(cloud)}").Wait();
+            }
+
+            Play();
+            Assert.True(RunUntil(() => PrefData.CurrentCoin == 777));
+            Engine.Step(Session.Frame);
+            Assert.Equal("777", Session.Find("CoinInfo/txtValue").GetComponent<TMPro.TMP_Text>().text);
+            Assert.True(Session.Find("Level1-3/mainButton").GetComponent<Button>().IsInteractable());
+        }
+
+        [Fact]
         public void SettingsSwitchMusicAndSoundAndHideTheDebugOptions()
         {
             Play();

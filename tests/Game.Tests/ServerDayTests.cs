@@ -19,15 +19,20 @@ namespace Game.Tests
         [Fact]
         public void ANewServerDayGivesBackTheSpecialTicketsOnceADay()
         {
-            PrefData.LastOpenTime = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+            DateTime server = DateTime.Now.AddDays(10);
+            GameServer.SetSetting("Time", server.ToString("yyyy-MM-dd HH:mm:ss"));
+            PrefData.PlayedTutorial = true;
+            PrefData.LastOpenTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             PrefData.MinusPlaySpecialTimes(ZoneName.Forest);
             PrefData.SetSpecialPurchasedTimesToday(ZoneName.Forest, 2);
             Assert.Equal(0, PrefData.GetTotalSpecialTicket(ZoneName.Forest));
 
             StartGame();
             Assert.True(RunUntil(() => PrefData.GetTotalSpecialTicket(ZoneName.Forest) == 1));
+            UnityEngine.Engine.Step(Host.Session.Frame);
+            Assert.Equal("Tickets: 1", Host.Session.Find("txtTicket").GetComponent<TMPro.TMP_Text>().text);
             Assert.Equal(0, PrefData.GetSpecialPurchasedTimesToday(ZoneName.Forest));
-            Assert.Equal(DateTime.Now.Date, DateTime.Parse(PrefData.LastOpenTime).Date);
+            Assert.Equal(server.Date, DateTime.Parse(PrefData.LastOpenTime).Date);
 
             PrefData.MinusPlaySpecialTimes(ZoneName.Forest);
             StartGame();

@@ -14,6 +14,7 @@ namespace Game.Tests
     {
         public ShopTests()
         {
+            GameServer.SetSetting("Packs", new[] { new { PackID = "material_pack", OpenTime = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss}", EndTime = $"{DateTime.Now.AddHours(2):yyyy-MM-dd HH:mm:ss}" } });
             game.Start();
             game.Execute("tap btnShop");
         }
@@ -21,6 +22,9 @@ namespace Game.Tests
         private static int AllMaterials => DataManager.instance.OwnedMaterials.items.Sum(m => m.Count);
 
         private static int Material(string id) => DataManager.instance.OwnedMaterials.GetNoOfItem(id);
+
+        /// <summary>A part of one of the shop's sale pack cells, the starter pack (1) or the material pack (2).</summary>
+        private static string SalePack(int pack, string part) => $"salePackItemPrefab(Clone)/{part}[{pack}]";
 
         /// <summary>The gem and coin cells all carry the same names, so a pack's button is found by its data id.</summary>
         private void TapPack(string id, string button = "BtnBuy")
@@ -142,36 +146,20 @@ namespace Game.Tests
             Assert.NotNull(Session.Find("_owned"));
         }
 
-        private SalePackItem SalePack(string id, DateTime end)
-        {
-            DataManager.instance.ShopPackData.UpdateFromServer(new[] { new ServerSetting.PackSetting { PackID = id, OpenTime = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss}", EndTime = $"{end:yyyy-MM-dd HH:mm:ss}" } });
-            GameObject cell = new GameObject("SalePack");
-            cell.transform.SetParent(Session.Find("chestContainer").transform, false);
-            SalePackItem item = cell.AddComponent<SalePackItem>();
-            // No scene object holds a sale pack cell: it is made with the parts its fields name.
-            foreach (var (field, type) in new[] { ("mainIcon", typeof(Image)), ("txtName", typeof(TextMeshProUGUI)), ("txtValue", typeof(TextMeshProUGUI)), ("txtTimeLeftCoundown", typeof(TextMeshProUGUI)), ("btnBuy", typeof(ButtonBase)), ("bonusObj", null) })
-            {
-                GameObject part = new GameObject(field);
-                part.transform.SetParent(cell.transform, false);
-                Set(item, field, type == null ? part : (object)part.AddComponent(type));
-            }
-            item.Init(DataManager.instance.ShopPackData.GetLimitedPack(id));
-            return item;
-        }
-
         [Fact]
         public void AGemSalePackCountsDownToTheServersEndAndGrantsItsMaterial()
         {
             PrefData.UpdateGem(150);
-            SalePack("material_pack", DateTime.Now.AddHours(2));
-            game.Execute("wait 3");
-            Assert.Contains("01:59:5", Session.Find("SalePack/txtTimeLeftCoundown").GetComponent<TMP_Text>().text);
+            Assert.True(RunUntil(() => DataManager.instance.ServerSetting != null));
+            game.Execute("tap btnGemCoinTab");
+            game.Execute("wait 1");
+            Assert.Contains("01:59:5", Session.Find(SalePack(2, "txtTimeLeftCoundown")).GetComponent<TMP_Text>().text);
 
-            game.Execute("tap SalePack/btnBuy");
+            game.Execute("tap " + SalePack(2, "btnBuy"));
             Assert.Equal((50, 10), (PrefData.CurrentGem, Material("m3-2")));
             Assert.Contains("Buy Material Pack Successfully", Session.Screen());
 
-            game.Execute("tap SalePack/btnBuy");
+            game.Execute("tap " + SalePack(2, "btnBuy"));
             Assert.Equal((50, 10), (PrefData.CurrentGem, Material("m3-2")));
             Assert.Contains("You don't have enough", Session.Screen());
         }
@@ -179,21 +167,20 @@ namespace Game.Tests
         [Fact]
         public void AStoreSalePackIsRefusedUnpaidAndOnceOwnedShowsOwned()
         {
-            SalePack("starter_pack", DateTime.Now.AddDays(1));
-
-            game.Execute("tap SalePack/btnBuy");
+            game.Execute("tap btnGemCoinTab");
+            game.Execute("tap " + SalePack(1, "btnBuy"));
             Assert.Contains("Failure", Session.Screen());
             Assert.Equal(0, Material("m1-3"));
             Assert.False(DataManager.instance.GetCharacter(2).IsOwn);
 
             StandIn.ApproveNextPurchase();
-            game.Execute("tap SalePack/btnBuy");
+            game.Execute("tap " + SalePack(1, "btnBuy"));
             Assert.Equal(5, Material("m1-3"));
             Assert.True(DataManager.instance.GetCharacter(2).IsOwn);
             Assert.IsType<OpenChestPopup>(Popup.Instance.CurrentFrame);
             Assert.True(PrefData.IsOwnedPack("starter_pack"));
-            Assert.Contains("OWNED", Session.Find("SalePack/btnBuy").GetComponentInChildren<TMP_Text>().text);
-            Assert.False(Session.Find("SalePack/btnBuy").GetComponent<Button>().interactable);
+            Assert.Contains("OWNED", Session.Find(SalePack(1, "btnBuy")).GetComponentInChildren<TMP_Text>().text);
+            Assert.False(Session.Find(SalePack(1, "btnBuy")).GetComponent<Button>().interactable);
         }
 
         private string Redeem(string code)

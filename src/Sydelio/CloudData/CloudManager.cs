@@ -98,6 +98,7 @@ namespace Sydelio.CloudData
                 {
                     DataManager.instance.InitData(null);
                 }
+                Common.EventDispatcher.Dispatch(Common.EventKey.OnCoinChange);
             }
         }
 
