@@ -25,14 +25,21 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
-        /// <summary>A player's tap: the click reaches the listeners only on an active, interactable button.</summary>
+        /// <summary>A player's tap: the click reaches the listeners only on an active, interactable button; what they throw is logged, as the engine's event system does.</summary>
         public bool Tap()
         {
             if (!IsActive() || !IsInteractable())
             {
                 return false;
             }
-            onClick.Invoke();
+            try
+            {
+                onClick.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
             return true;
         }
     }

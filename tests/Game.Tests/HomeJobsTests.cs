@@ -264,6 +264,8 @@ namespace Game.Tests
                 }
                 game.Execute("tap " + button);
             }
+            Choose("dropdownCurrency", 1, "btnAddCurrency");
+            Assert.Contains("! error: System.FormatException", output.ToString());
             Choose("dropdownCurrency", 1, "btnAddCurrency", "inputCurrencyValue 500");
             Choose("dropdownCurrency", 1, "btnRemoveCurrency", "inputCurrencyValue 200");
             Assert.Equal(300, PrefData.CurrentCoin);
