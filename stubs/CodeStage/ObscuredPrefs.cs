@@ -18,10 +18,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static void SetBool(string key, bool value) => PlayerPrefs.SetInt(key, value ? 1 : 0);
 
-        public static float GetFloat(string key, float defaultValue = 0) => PlayerPrefs.GetFloat(key, defaultValue);
-
-        public static void SetFloat(string key, float value) => PlayerPrefs.SetFloat(key, value);
-
         public static bool HasKey(string key) => PlayerPrefs.HasKey(key);
 
         public static void DeleteKey(string key) => PlayerPrefs.DeleteKey(key);

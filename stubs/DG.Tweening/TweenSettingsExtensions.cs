@@ -19,12 +19,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops) where T : Tween
-        {
-            t.loops = loops;
-            return t;
-        }
-
         /// <summary>Runs once when the tween reaches its end (never for an infinite loop, unless it is killed with complete).</summary>
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {

@@ -9,26 +9,6 @@ namespace Spine
         public T[] Items = new T[4];
         public int Count;
 
-        public T this[int index]
-        {
-            get
-            {
-                if (index < 0 || index >= Count)
-                {
-                    throw new ArgumentOutOfRangeException(nameof(index));
-                }
-                return Items[index];
-            }
-            set
-            {
-                if (index < 0 || index >= Count)
-                {
-                    throw new ArgumentOutOfRangeException(nameof(index));
-                }
-                Items[index] = value;
-            }
-        }
-
         public void Add(T item)
         {
             if (Count == Items.Length)
@@ -36,12 +16,6 @@ namespace Spine
                 Array.Resize(ref Items, Math.Max(4, Items.Length * 2));
             }
             Items[Count++] = item;
-        }
-
-        public void Clear()
-        {
-            Array.Clear(Items, 0, Count);
-            Count = 0;
         }
     }
 }

@@ -4,6 +4,5 @@ namespace Spine
     public class Skeleton
     {
         public bool flipX;
-        public bool flipY;
     }
 }

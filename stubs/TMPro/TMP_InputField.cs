@@ -1,5 +1,5 @@
 // Stand-in for the TextMesh Pro plug-in's TMP_InputField: keeps the text; setting a different text
-// sends onValueChanged, and EndEdit (the player leaving the field) sends onEndEdit.
+// sends onValueChanged.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -14,15 +14,9 @@ namespace TMPro
         {
         }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
         [SerializeField] private string m_Text = "";
 
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 
         /// <summary>The field's text; never null (null is kept as ""). A change sends onValueChanged.</summary>
         public string text
@@ -37,12 +31,6 @@ namespace TMPro
                     onValueChanged.Invoke(v);
                 }
             }
-        }
-
-        /// <summary>The player finishes editing (the field loses focus or is submitted): sends onEndEdit with the text.</summary>
-        public void EndEdit()
-        {
-            onEndEdit.Invoke(m_Text);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the TextMesh Pro plug-in (TMPro): TMP_Text, TextMeshProUGUI and TextMeshPro keep the
+// Stand-in for the TextMesh Pro plug-in (TMPro): TMP_Text and TextMeshProUGUI keep the
 // text and font size the code sets; nothing is laid out or drawn.
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,11 +26,6 @@ namespace TMPro
 
     /// <summary>The UI (canvas) text component.</summary>
     public class TextMeshProUGUI : TMP_Text
-    {
-    }
-
-    /// <summary>The world-space text component.</summary>
-    public class TextMeshPro : TMP_Text
     {
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the engine's UnityEngine.UI controls: Selectable, Button (a tap is onClick.Invoke on an
 // active, interactable button), Toggle, Slider, Scrollbar, Dropdown, InputField, ScrollRect; and the
-// layout components (LayoutGroup, GridLayoutGroup, AspectRatioFitter, GraphicRaycaster, CanvasScaler).
+// layout components (LayoutGroup, GridLayoutGroup, AspectRatioFitter, GraphicRaycaster).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -100,7 +100,6 @@ namespace UnityEngine.UI
     public class Scrollbar : Selectable
     {
         [field: SerializeField] public float size { get; set; } = 1;
-        [field: SerializeField] public float value { get; set; }
     }
 
     public class Dropdown : Selectable
@@ -156,10 +155,6 @@ namespace UnityEngine.UI
             options.Clear();
             m_Value = 0;
         }
-
-        public void AddOptions(List<OptionData> more) => options.AddRange(more);
-
-        public void AddOptions(List<string> more) => more.ForEach(s => options.Add(new OptionData(s)));
     }
 
     public class InputField : Selectable
@@ -171,7 +166,6 @@ namespace UnityEngine.UI
 
         [SerializeField] private string m_Text = "";
 
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public SubmitEvent onValueChanged { get; set; } = new SubmitEvent();
 
         public string text
@@ -191,11 +185,8 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        [field: SerializeField] public RectTransform content { get; set; }
         [field: SerializeField] public float horizontalNormalizedPosition { get; set; }
         [field: SerializeField] public float verticalNormalizedPosition { get; set; } = 1;
-        [field: SerializeField] public bool horizontal { get; set; } = true;
-        [field: SerializeField] public bool vertical { get; set; } = true;
     }
 
     public class LayoutGroup : UIBehaviour
@@ -204,16 +195,6 @@ namespace UnityEngine.UI
     }
 
     public class GridLayoutGroup : LayoutGroup
-    {
-        [field: SerializeField] public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        [field: SerializeField] public Vector2 spacing { get; set; }
-    }
-
-    public class HorizontalLayoutGroup : LayoutGroup
-    {
-    }
-
-    public class VerticalLayoutGroup : LayoutGroup
     {
     }
 
@@ -229,14 +210,9 @@ namespace UnityEngine.UI
         }
 
         [field: SerializeField] public AspectMode aspectMode { get; set; }
-        [field: SerializeField] public float aspectRatio { get; set; } = 1;
     }
 
     public class GraphicRaycaster : UIBehaviour
-    {
-    }
-
-    public class CanvasScaler : UIBehaviour
     {
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the engine's UnityEngine.EventSystems.UIBehaviour and UnityEngine.UI.Graphic,
-// MaskableGraphic, Image, Text and RawImage: nothing is drawn; what the code sets is kept.
+// MaskableGraphic, Image and Text: nothing is drawn; what the code sets is kept.
 using System;
 using UnityEngine.EventSystems;
 
@@ -30,34 +30,17 @@ namespace UnityEngine.UI
             set => m_Material = value;
         }
 
-        [field: SerializeField] public bool raycastTarget { get; set; } = true;
-
         public RectTransform rectTransform => (RectTransform)transform;
-
-        public virtual void SetAllDirty()
-        {
-        }
     }
 
     public class MaskableGraphic : Graphic
     {
-        [field: SerializeField] public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled,
-            Filled
-        }
-
         [field: SerializeField] public Sprite sprite { get; set; }
         [field: SerializeField] public float fillAmount { get; set; } = 1;
-        [field: SerializeField] public bool preserveAspect { get; set; }
-        [field: SerializeField] public Type type { get; set; }
 
         public void SetNativeSize()
         {
@@ -66,11 +49,6 @@ namespace UnityEngine.UI
                 rectTransform.sizeDelta = sprite.rect.size;
             }
         }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        [field: SerializeField] public Texture texture { get; set; }
     }
 
     public class Text : MaskableGraphic
@@ -82,9 +60,6 @@ namespace UnityEngine.UI
             get => m_Text;
             set => m_Text = value ?? "";
         }
-
-        [field: SerializeField] public int fontSize { get; set; } = 14;
-        [field: SerializeField] public TextAnchor alignment { get; set; }
     }
 }
 

@@ -8,15 +8,8 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase
-    {
-        public abstract void RemoveAllListeners();
-
-        public abstract int GetListenerCount();
-    }
-
     [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         [NonSerialized] private readonly List<UnityAction> listeners = new List<UnityAction>();
 
@@ -24,9 +17,7 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
-        public override void RemoveAllListeners() => listeners.Clear();
-
-        public override int GetListenerCount() => listeners.Count;
+        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()
         {
@@ -38,17 +29,11 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
+    public class UnityEvent<T0>
     {
         [NonSerialized] private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-
-        public override void RemoveAllListeners() => listeners.Clear();
-
-        public override int GetListenerCount() => listeners.Count;
 
         public void Invoke(T0 arg0)
         {

@@ -12,12 +12,9 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "game";
-        public static int targetFrameRate { get; set; } = 60;
         public static bool isQuitting { get; private set; }
 
         /// <summary>What OpenURL opened, in order (a log line is written too).</summary>

@@ -46,21 +46,6 @@ namespace UnityEngine
         public TextAreaAttribute()
         {
         }
-
-        public TextAreaAttribute(int minLines, int maxLines)
-        {
-        }
-    }
-
-    public class TooltipAttribute : PropertyAttribute
-    {
-        public TooltipAttribute(string tooltip)
-        {
-        }
-    }
-
-    public class MultilineAttribute : PropertyAttribute
-    {
     }
 
     public class RequireComponent : Attribute
@@ -75,14 +60,6 @@ namespace UnityEngine
         public ContextMenu(string itemName)
         {
         }
-    }
-
-    public class ExecuteInEditMode : Attribute
-    {
-    }
-
-    public class DisallowMultipleComponent : Attribute
-    {
     }
 
     public class CreateAssetMenuAttribute : Attribute

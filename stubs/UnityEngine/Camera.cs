@@ -11,7 +11,6 @@ namespace UnityEngine
         public static Camera main => Engine.AllObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 
         [field: SerializeField] public float orthographicSize { get; set; } = 5;
-        [field: SerializeField] public bool orthographic { get; set; } = true;
         [field: SerializeField] public Color backgroundColor { get; set; } = Color.black;
         public float aspect => (float)Screen.width / Screen.height;
 
@@ -21,14 +20,6 @@ namespace UnityEngine
             float w = h * aspect;
             Vector3 p = transform.position;
             return new Vector3(p.x + (position.x / Screen.width - 0.5f) * w, p.y + (position.y / Screen.height - 0.5f) * h, position.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            float h = orthographicSize * 2;
-            float w = h * aspect;
-            Vector3 p = transform.position;
-            return new Vector3(((position.x - p.x) / w + 0.5f) * Screen.width, ((position.y - p.y) / h + 0.5f) * Screen.height, position.z);
         }
     }
 
@@ -50,7 +41,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; } = 1;
     }
 
     public class AudioSource : Behaviour
@@ -58,7 +48,6 @@ namespace UnityEngine
         [field: SerializeField] public AudioClip clip { get; set; }
         [field: SerializeField] public float volume { get; set; } = 1;
         [field: SerializeField] public bool loop { get; set; }
-        [field: SerializeField] public bool mute { get; set; }
         public bool isPlaying { get; private set; }
 
         /// <summary>Every clip played by any source, in order (no sound device here).</summary>
@@ -84,19 +73,13 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c, float volumeScale) => PlayOneShot(c);
 
         public void Stop() => isPlaying = false;
-
-        public void Pause() => isPlaying = false;
     }
 
     public class Animator : Behaviour
     {
         private readonly HashSet<string> triggers = new HashSet<string>();
 
-        public bool GetTriggerSet(string name) => triggers.Contains(name);
-
         public void SetTrigger(string name) => triggers.Add(name);
-
-        public void ResetTrigger(string name) => triggers.Remove(name);
     }
 
     public class ParticleSystem : Component
@@ -108,8 +91,6 @@ namespace UnityEngine
         public MainModule main => mainModule;
 
         public void Play() => isPlaying = true;
-
-        public void Stop() => isPlaying = false;
 
         [Serializable]
         public class MainModule

@@ -199,12 +199,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
-            invocations.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invocations.Any(i => i.target == target && i.method == method);
+            invocations.RemoveAll(i => i.target == target && i.method == method);
         }
 
         internal static void Register(GameObject g)

@@ -1,4 +1,4 @@
-// Stand-in for the engine's UnityEngine.Input: keys and taps pressed by host/ or a test last for one frame.
+// Stand-in for the engine's UnityEngine.Input: keys pressed by host/ or a test last for one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,16 +38,6 @@ namespace UnityEngine
             down.Add(key);
             up.Add(key);
         }
-
-        /// <summary>A tap at a screen position during the next frame.</summary>
-        public static void Tap(Vector3 position, int button = 0)
-        {
-            mousePosition = position;
-            mouseDown.Add(button);
-        }
-
-        /// <summary>Holds an axis ("Horizontal", "Vertical") at a value until it is set again.</summary>
-        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         internal static void EndFrame()
         {

@@ -13,8 +13,6 @@ namespace UnityEngine
         [NonSerialized] internal bool enableSent;
         [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
@@ -26,11 +24,6 @@ namespace UnityEngine
             coroutines.Add(c);
             c.Advance();
             return c;
-        }
-
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine((IEnumerator)Engine.Call(this, methodName));
         }
 
         public void StopCoroutine(IEnumerator routine)
@@ -62,12 +55,6 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
 
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

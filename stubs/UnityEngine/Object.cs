@@ -20,8 +20,6 @@ namespace UnityEngine
             set => m_Name = value;
         }
 
-        public int GetInstanceID() => instanceId;
-
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
@@ -43,15 +41,11 @@ namespace UnityEngine
             return clone;
         }
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null);
-
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0);
 
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
 
         public static void DestroyObject(Object obj) => Engine.Destroy(obj, 0);
-
-        public static void DestroyObject(Object obj, float t) => Engine.Destroy(obj, t);
 
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 

@@ -27,11 +27,6 @@ namespace UnityEngine
         [field: SerializeField] public float mass { get; set; } = 1;
         [field: SerializeField] public RigidbodyType2D bodyType { get; set; }
         [field: SerializeField] public bool simulated { get; set; } = true;
-        public bool isKinematic
-        {
-            get => bodyType == RigidbodyType2D.Kinematic;
-            set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
-        }
 
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
 
@@ -40,16 +35,12 @@ namespace UnityEngine
             float m = mass <= 0 ? 1 : mass;
             velocity += mode == ForceMode2D.Impulse ? force / m : force * (Time.fixedDeltaTime / m);
         }
-
-        public void MovePosition(Vector2 position) => transform.position = new Vector3(position.x, position.y, transform.position.z);
     }
 
     public class Collider2D : Behaviour
     {
         [field: SerializeField] public bool isTrigger { get; set; }
         [field: SerializeField] public Vector2 offset { get; set; }
-
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
         public Vector2 Center => (Vector2)transform.position + (Vector2)Vector3.Scale(offset, transform.lossyScale);
 
@@ -113,8 +104,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit2D
@@ -122,7 +111,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform => collider?.transform;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -205,11 +193,6 @@ namespace UnityEngine
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
         {
             return Colliders(layerMask).Where(c => c.Overlaps(point, radius)).ToArray();
-        }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-        {
-            return OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
         }
 
         public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance, int layerMask = DefaultRaycastLayers)

@@ -49,29 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            Vector2 parentSize = parent is RectTransform p ? p.rect.size : Vector2.zero;
-            Vector2 d = sizeDelta;
-            int i = (int)axis;
-            float span = i == 0 ? parentSize.x * (anchorMax.x - anchorMin.x) : parentSize.y * (anchorMax.y - anchorMin.y);
-            if (i == 0)
-            {
-                d.x = size - span;
-            }
-            else
-            {
-                d.y = size - span;
-            }
-            sizeDelta = d;
-        }
-
         private static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the engine's renderers and art: Renderer, SpriteRenderer, MeshRenderer, Material,
-// Sprite, Texture2D. Nothing is drawn; the values the code sets are kept.
+// Sprite. Nothing is drawn; the values the code sets are kept.
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         [field: SerializeField] public bool enabled { get; set; } = true;
         [field: SerializeField] public Material material { get; set; } = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
         [field: SerializeField] public int sortingOrder { get; set; }
         [field: SerializeField] public string sortingLayerName { get; set; } = "Default";
 
@@ -22,8 +21,6 @@ namespace UnityEngine
     {
         [field: SerializeField] public Sprite sprite { get; set; }
         [field: SerializeField] public Color color { get; set; } = Color.white;
-        [field: SerializeField] public bool flipX { get; set; }
-        [field: SerializeField] public bool flipY { get; set; }
         [field: SerializeField] public Vector2 size { get; set; } = Vector2.one;
 
         protected override Vector3 LocalSize() => sprite != null ? (Vector3)sprite.bounds.size : (Vector3)size;
@@ -39,44 +36,9 @@ namespace UnityEngine
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
-        public Material()
-        {
-        }
-
-        public Material(Material source)
-        {
-            name = source.name;
-            foreach (var f in source.floats)
-            {
-                floats[f.Key] = f.Value;
-            }
-            foreach (var c in source.colors)
-            {
-                colors[c.Key] = c.Value;
-            }
-        }
-
-        public Color color
-        {
-            get => GetColor("_Color");
-            set => SetColor("_Color", value);
-        }
-
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0;
         public void SetColor(string name, Color value) => colors[name] = value;
         public Color GetColor(string name) => colors.TryGetValue(name, out Color v) ? v : Color.white;
-        public bool HasProperty(string name) => true;
-    }
-
-    public class Texture : Object
-    {
-        public int width { get; set; } = 100;
-        public int height { get; set; } = 100;
-    }
-
-    public class Texture2D : Texture
-    {
     }
 
     [Serializable]
@@ -84,7 +46,6 @@ namespace UnityEngine
     {
         [field: SerializeField] public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
         public float pixelsPerUnit { get; set; } = 100;
-        public Texture2D texture { get; set; } = new Texture2D();
         public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
     }
 }

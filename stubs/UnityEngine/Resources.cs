@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         public static Object Load(string path, Type type)
         {
             if (loaded.TryGetValue((path, type), out Object found))
@@ -70,25 +68,6 @@ namespace UnityEngine
             return art;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            List<T> all = new List<T>();
-            string dir = Path.Combine(Root, path);
-            if (Directory.Exists(dir))
-            {
-                foreach (string f in Directory.GetFiles(dir, "*.json"))
-                {
-                    if (Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f))) is T t)
-                    {
-                        all.Add(t);
-                    }
-                }
-            }
-            return all.ToArray();
-        }
-
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-
-        internal static void Clear() => loaded.Clear();
     }
 }

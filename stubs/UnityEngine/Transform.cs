@@ -99,8 +99,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => parentValue == null ? 0 : parentValue.children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (parentValue == null)
@@ -129,19 +127,7 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) => position += translation;
 
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-
         public void Rotate(Vector3 axis, float angle) => localRotation = Quaternion.Euler(localRotation.eulerAngles + axis.normalized * angle);
-
-        public void Rotate(Vector3 eulers) => localRotation = Quaternion.Euler(localRotation.eulerAngles + eulers);
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray())
-            {
-                c.SetParent(null);
-            }
-        }
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public string url { get; }
         public string text { get; private set; } = "";
         public string error { get; private set; }
-        public bool isDone => task.IsCompleted;
         public override bool keepWaiting => !task.IsCompleted;
 
         public WWW(string url)

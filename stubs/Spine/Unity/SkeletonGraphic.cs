@@ -10,10 +10,7 @@ namespace Spine.Unity
         [SpineAnimation] public string startingAnimation;
         public bool startingLoop;
 
-        private readonly Skeleton skeleton = new Skeleton();
         private AnimationState state;
-
-        public Skeleton Skeleton => skeleton;
 
         public AnimationState AnimationState => state ??= new AnimationState(null);
 
