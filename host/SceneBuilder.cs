@@ -496,7 +496,7 @@ namespace Host
             Fill(new List<GameObject> { art });
             foreach (SpriteRenderer water in new[] { river.BG1Ren, river.BG2Ren })
             {
-                water.GetComponent<Rigidbody2D>().isKinematic = true;
+                water.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
                 water.GetComponent<BoxCollider2D>().size = new Vector2(24f, 1f);
                 water.GetComponent<ScrollingObject>().scrollSpeed = -2f;
             }
