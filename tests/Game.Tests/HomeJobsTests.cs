@@ -215,14 +215,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ANewerCloudCopyIsRestoredAndShownOnTheHomeScreen()
+        public async System.Threading.Tasks.Task ANewerCloudCopyIsRestoredAndShownOnTheHomeScreen()
         {
             GooglePlayGames.PlayGamesPlatform platform = GooglePlayGames.PlayGamesPlatform.Activate();
             platform.Authenticate(null);
             string cloud = JsonUtility.ToJson(new Sydelio.CloudData.UserData { DVerion = PrefData.DataVersion + 1, Coin = 777, UnlockedLevel = 3, PlayedTut = true });
             using (var http = new System.Net.Http.HttpClient())
             {
-                http.GetStringAsync($"{Environment.GetEnvironmentVariable("GAME_SERVER")}api/swordman/userdata/save?device={platform.GetUserId()}&data={Uri.EscapeDataString(cloud)}").Wait();
+                await http.GetStringAsync($"{Environment.GetEnvironmentVariable("GAME_SERVER")}api/swordman/userdata/save?device={platform.GetUserId()}&data={Uri.EscapeDataString(cloud)}");
             }
 
             Play();
