@@ -932,10 +932,7 @@ public class DataManager : MonoBehaviour {
         }
         var nextLevelData = temp.NextLevelInfor;
         PrefData.UpdateSpellsPet(-nextLevelData.Cost);
-        var matNeed = petInfor.MaterialNeedNext;
-        OwnedMaterials.DecreaseAmount(matNeed.FirstMatId, matNeed.FirstMatQuantity);
-        OwnedMaterials.DecreaseAmount(matNeed.SecondMatId, matNeed.SecondMatQuantity);
-        OwnedMaterials.DecreaseAmount(matNeed.ThirdMatId, matNeed.ThirdMatQuantity);
+        OwnedMaterials.DecreaseAmount(petInfor.MaterialNeedNext);
             temp.currentLevel++;
             SavePetData();
         Events.BuildItem(petInfor.Name, Events.Category.Pet, 1);

@@ -192,7 +192,11 @@ public class OwnedMaterialData
 
     public void DecreaseAmount(WeaponInfor weapon, int level = 0)
     {
-        var materialNeed = weapon.GetMaterialNeed(level);
+        DecreaseAmount(weapon.GetMaterialNeed(level));
+    }
+
+    public void DecreaseAmount(MaterialCraftInfo materialNeed)
+    {
         // A material slot counts as unused only when its id is exactly empty.
         if (materialNeed.FirstMatId != string.Empty)
         {
