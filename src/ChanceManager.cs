@@ -4,9 +4,9 @@ using UnityEngine;
 public class ChanceManager {
     //Get chance %
     public static bool GetChance(int percent) {
-        // Range(0,101) with ints returns 0..100, so 50 gives 50 winners out of 101, and 100 still
-        // fails when the result is 100.
-        int factor = UnityEngine.Random.Range(0, 101);
+        // Range(0,100) with ints returns 0..99, so 50 gives 50 winners out of 100, and 100 always
+        // wins.
+        int factor = UnityEngine.Random.Range(0, 100);
         return factor < percent;
     }
 }

@@ -562,13 +562,15 @@ public class DataManager : MonoBehaviour {
             // restart from the base values.
             if (PrefData.HasMapMission(i+1) && PrefData.GetMapMission(i+1) != string.Empty)
             {
-                // The loops walk the saved data's counts, so saved data with more levels or
-                // missions than the base asset would index past the base lists.
+                // The loops walk only the levels and missions that both the saved data and the
+                // base asset hold, so saved data from a longer layout merges what still fits.
                 var oldData = JsonUtility.FromJson<SMMissionData>(PrefData.GetMapMission(i+1));
-                for (int j = 0; j < oldData.ListLevelMission.Count; j++)
+                for (int j = 0; j < oldData.ListLevelMission.Count &&
+                                j < MissionData.ListMissionData[i].ListLevelMission.Count; j++)
                 {
 
-                    for (int k = 0; k < oldData.ListLevelMission[j].ListMission.Count; k++)
+                    for (int k = 0; k < oldData.ListLevelMission[j].ListMission.Count &&
+                                    k < MissionData.ListMissionData[i].ListLevelMission[j].ListMission.Count; k++)
                     {
                         if (oldData.ListLevelMission[j].ListMission[k].Type ==
                             MissionData.ListMissionData[i].ListLevelMission[j].ListMission[k].Type)
@@ -699,9 +701,9 @@ public class DataManager : MonoBehaviour {
 
     void UnlockZone(int zone)
     {
-        // Zone numbers are 1-based; only 1 to 4 pass, and only when higher than the stored
-        // UnlockedZone, so this call never lowers progress.
-        if (zone >= 5 || zone <= 0 || zone <= PrefData.UnlockedZone) return;
+        // Zone numbers are 1-based; only zones that have a map pass, and only when higher than
+        // the stored UnlockedZone, so this call never lowers progress.
+        if (zone > MapData.ListMap.Count || zone <= 0 || zone <= PrefData.UnlockedZone) return;
 
         PrefData.UnlockedZone = zone;
         MapData.ListMap[zone - 1].Unlocked = true;
@@ -990,14 +992,15 @@ public class DataManager : MonoBehaviour {
                 ShopPackData.UpdateFromServer(ServerSetting?.Packs);
                 if(ServerSetting != null && callback != null && callback.Count > 0)
                 {
-                    // Runs callbacks newest first and removes each after it runs; on a network
-                    // error they stay queued for the next fetch.
+                    // Runs callbacks newest first and removes each before it runs, so one that
+                    // fetches again stays queued for that fetch; on a network error they stay
+                    // queued for the next fetch.
                     for (int i = callback.Count - 1; i >= 0; i--)
                     {
                         var c = callback[i];
+                        callback.RemoveAt(i);
                         if (c != null)
                             c();
-                        callback.RemoveAt(i);
                         ieUpdateServer = null;
                     }
                 }

@@ -10,7 +10,7 @@ public class GWeaponData : ScriptableObject
     public SharpBladeData SharpBladeData;
     public AttackingData AttackingData;
     public BiggerOneData BiggerOneData;
-    public GoldenBoomerang GoldenBoomerangData;
+    public GoldenBoomerangData GoldenBoomerangData;
     public BurnItAllData BurnItAllData;
     public FreezeData FreezeData;
     public CritBoyData CritBoyData;
@@ -174,7 +174,7 @@ public class GWeaponData : ScriptableObject
     /// <summary>
     /// Resolves the type by the name "&lt;passiveType&gt;Data", creates a throwaway instance only
     /// to test its class, then returns the matching field. Passive classes lack parameterless
-    /// constructors, so CreateInstance throws if a type is found.
+    /// constructors, so the instance is made without running one.
     /// </summary>
     public PassiveWeaponDataBase GetPassiveWeapon(WeaponPassiveType passiveType)
     {
@@ -185,7 +185,7 @@ public class GWeaponData : ScriptableObject
         Type type = Type.GetType(className);
         if (type != null)
         {
-            object instanceOfMyType = Activator.CreateInstance(type);
+            object instanceOfMyType = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 
             {
                 var passiveWeaponStructure = instanceOfMyType as BasicOneData;
@@ -228,9 +228,7 @@ public class GWeaponData : ScriptableObject
             }
 
             {
-                // GoldenBoomerang has no "Data" suffix, so the name built above never resolves to
-                // it.
-                var passiveWeaponStructure = instanceOfMyType as GoldenBoomerang;
+                var passiveWeaponStructure = instanceOfMyType as GoldenBoomerangData;
                 if (passiveWeaponStructure != null)
                 {
                     return GoldenBoomerangData;
@@ -498,8 +496,7 @@ public class WeaponInfor : WeaponBaseInfo
 
     public MaterialCraftInfo GetMaterialNeed(int level)
     {
-        // Level equal to LevelInfors.Count still passes, so this accepts one past the last index.
-        if (level > LevelInfors.Count)
+        if (level >= LevelInfors.Count)
         {
             return null;
         }
@@ -575,10 +572,10 @@ public class WeaponInfor : WeaponBaseInfo
             return 0;
         }
 
-        // Crit always deals DmgMax; float Random.Range includes both ends, so a normal hit can
-        // still reach DmgMax.
+        // Crit always deals DmgMax; a normal hit rolls DmgMin to DmgMax, both included, as the int
+        // Random.Range excludes its upper bound.
         float dmg = crit ? LevelInfors[currentLevel].DmgMax :
-            UnityEngine.Random.Range(LevelInfors[currentLevel].DmgMin, LevelInfors[currentLevel].DmgMax);
+            UnityEngine.Random.Range(LevelInfors[currentLevel].DmgMin, LevelInfors[currentLevel].DmgMax + 1);
 
         return dmg;
     }
@@ -868,9 +865,9 @@ public class BiggerOneData : PassiveWeaponDataBase
 }
 
 [Serializable]
-public class GoldenBoomerang : PassiveWeaponDataBase
+public class GoldenBoomerangData : PassiveWeaponDataBase
 {
-    public GoldenBoomerang(int initialId, string imgName, string name, string description, WeaponPassiveType type,
+    public GoldenBoomerangData(int initialId, string imgName, string name, string description, WeaponPassiveType type,
         List<float> passiveLevel, bool isExceptBoss) :
         base(initialId, imgName, name, description, type, passiveLevel, isExceptBoss)
     {

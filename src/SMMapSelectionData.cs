@@ -28,6 +28,8 @@ public class SMMapSelectionData : ScriptableObject
                 var path = "level" + (ListMap.IndexOf(map) + 1) + "-" + (map.LevelInfomation.IndexOf(level) + 1);
                 var temppath = "Data/MapData/" + path;
                 var getMapInformation = Resources.Load<MapInformation>(temppath);
+                // A level with no map asset yet keeps its list.
+                if (getMapInformation == null) continue;
                 // The list is rebuilt each run, so removed enemies disappear.
                 level.MapEnemies.Clear();
                 foreach (var section in getMapInformation.Sections)

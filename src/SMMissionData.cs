@@ -93,7 +93,7 @@ public class SMMission
 
     public SMMission(int level, int id)
     {
-        Id = 0;
+        Id = id;
         Zone = 1;
         Level = level;
         Name = "Name";

@@ -41,6 +41,7 @@ namespace Game.Tests
             Assert.Equal("Basic Sword", Text("InventoryLeftPanelInfo/txtName"));
             Assert.Equal($"{now.DmgMin}-{now.DmgMax} > {next.DmgMin}-{next.DmgMax}", Text("detailWeaponPanel/txtDamage"));
             Assert.StartsWith(Data.UserWeaponData.GetPassiveWeapon(1).Name + ":", Text("detailWeaponPanel/txtPassive"));
+            Assert.Same(Data.UserWeaponData.GoldenBoomerangData, Data.UserWeaponData.GetPassiveWeapon(WeaponPassiveType.GoldenBoomerang));
             Assert.DoesNotContain("error", output.ToString());
         }
 

@@ -61,12 +61,17 @@ namespace Game.Tests
             data.SaveCurrentSkin(1, skin);
             data.MissionData.ListMissionData[0].ListLevelMission[0].ListMission[0].CurrentAmount = 2;
             data.SaveAllMissionData();
+            SMMissionData saved = JsonUtility.FromJson<SMMissionData>(PrefData.GetMapMission(1));
+            saved.ListLevelMission[0].ListMission.Add(new SMMission());
+            saved.ListLevelMission.Add(new SMLevelMission());
+            PrefData.SetMapMission(1, JsonUtility.ToJson(saved));
             PrefData.UnlockedZone = 2;
             PrefData.UnlockedLevel = 3;
 
             StartGame();
             data = DataManager.instance;
 
+            Assert.Equal(2, PrefData.OpenTimes);
             Assert.Equal(3, data.GetWeaponDataWithID(1).currentLevel);
             Assert.Equal(skin, data.OwnedCharacterData.GetCharacter(1).CurrentSkinId);
             Assert.Equal(2, data.MissionData.ListMissionData[0].ListLevelMission[0].ListMission[0].CurrentAmount);
