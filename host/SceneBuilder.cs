@@ -522,8 +522,6 @@ namespace Host
             AdsBox box = Place(art, "AdsBox", 7.5f, typeof(Spine.Unity.SkeletonAnimation), typeof(AdsBox)).GetComponent<AdsBox>();
             box.RewardSetting = Loot(10);
             Fill(new List<GameObject> { art });
-            FieldInfo egg = typeof(AdsBox).GetField("_eggPrefab", BindingFlags.Instance | BindingFlags.NonPublic);
-            ((GameObject)egg.GetValue(box)).GetComponent<AdsEgg>().CoinValue = 10;
             return art;
         }
 

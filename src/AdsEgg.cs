@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Launched upward at speed 6, then drops its reward when it touches Ground.
+/// Launched upward at speed 6, then drops its reward when it touches Ground: a gift drops its
+/// RewardSetting, any other type its own drop.
 /// </summary>
 public class AdsEgg : MonoBehaviour {
     [HideInInspector]
@@ -13,12 +14,14 @@ public class AdsEgg : MonoBehaviour {
     public void ShowGiftReward(IngameRewardType rewardType, RewardSetting rewardSetting)
     {
         RewardSetting = rewardSetting;
+        RewardType = rewardType;
         GetComponent<Rigidbody2D>().velocity = new Vector2(0, 6f);
     }
 
     public void Show(RewardSetting rewardSetting)
     {
         RewardSetting = rewardSetting;
+        RewardType = IngameRewardType.Gift;
         GetComponent<Rigidbody2D>().velocity = new Vector2(0, 6f);
     }
     /// <summary>
@@ -35,8 +38,10 @@ public class AdsEgg : MonoBehaviour {
         if (coll.gameObject.layer == LayerMask.NameToLayer("Ground"))
         {
             EffectManager.Instance.ShowAppearEffect(transform.position);
-            // The drop is built from RewardType and CoinValue.
-            DropItemSystem.Instance.DropIngameReward(RewardType, transform.position, CoinValue);
+            if (RewardType == IngameRewardType.Gift)
+                DropItemSystem.Instance.DropRewards(transform.position, RewardSetting);
+            else
+                DropItemSystem.Instance.DropIngameReward(RewardType, transform.position, CoinValue);
             gameObject.Recycle();
         }
     }

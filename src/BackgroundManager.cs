@@ -59,12 +59,12 @@ public class BackgroundManager : MonoBehaviour
         // Tutorial always uses the zone 1 background.
         if (_currentPath.Equals(_zonePath[0])) 
         {
-            _currentBG.SetActive(false);
+            _currentBG.SetActive(true);
             return;
         }
 
-        _currentPath = _zonePath[0];
         ReleaseBackground();
+        _currentPath = _zonePath[0];
         
         var prefab = Global.Instance.PrefabCache.GetPrefab(Global.Instance.PrefabCache.Backgrounds, _zonePath[0]);
         // A missing prefab leaves the manager with no background.
@@ -79,15 +79,16 @@ public class BackgroundManager : MonoBehaviour
 
         if (zone < 1) zone = 1;
 
-        // When the requested background is already loaded, it is hidden rather than spawned again.
+        // When the requested background is already loaded, it is shown again rather than spawned
+        // again.
         if (_currentPath.Equals(_zonePath[zone - 1]))
         {
-            _currentBG.SetActive(false);
+            _currentBG.SetActive(true);
             return;
         }
 
-        _currentPath = _zonePath[zone - 1];
         ReleaseBackground();
+        _currentPath = _zonePath[zone - 1];
 
         var prefab = Global.Instance.PrefabCache.GetPrefab(Global.Instance.PrefabCache.Backgrounds, _zonePath[zone - 1]);
         if (!prefab) return;
@@ -101,12 +102,12 @@ public class BackgroundManager : MonoBehaviour
 
         if (_currentPath.Equals(path))
         {
-            _currentBG.SetActive(false);
+            _currentBG.SetActive(true);
             return;
         }
 
-        _currentPath = path;
         ReleaseBackground();
+        _currentPath = path;
 
         var prefab = Global.Instance.PrefabCache.GetPrefab(Global.Instance.PrefabCache.Backgrounds, path);
         if (!prefab) return;

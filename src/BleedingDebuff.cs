@@ -15,7 +15,8 @@ public class BleedingDebuff : MonoBehaviour
     Coroutine _bleedingRoutine;
 
     /// <summary>
-    /// Calling again destroys the current particle after 0.1 s and starts a new bleeding run.
+    /// Calling again destroys the current particle after 0.1 s and starts a new bleeding run with a
+    /// new one.
     /// </summary>
     public void SetInfor(float duration, float rate, float hpPerRate)
     {
@@ -28,6 +29,7 @@ public class BleedingDebuff : MonoBehaviour
         if (_particleGameobject)
         {
             Destroy(_particleGameobject.gameObject, 0.1f);
+            _particleGameobject = null;
         }
         if (_bleedingRoutine != null) StopCoroutine(_bleedingRoutine);
     }

@@ -21,9 +21,11 @@ public class BossCrutch : BossWeapon
 
     public bool goRight;
 
-    void Start()
+    void OnEnable()
     {
-        // Gravity stays off until the drop, so only the set velocity moves it.
+        // Runs at each spawn, so a crutch taken again from the pool flies anew. Gravity stays off
+        // until the drop, so only the set velocity moves it.
+        moveUp = drop = dropped = false;
         m_Rigidbody.gravityScale = 0;
         NormalVelocity = goRight ? rHorizontalVelocity : HorizontalVelocity;
         rotationAnim.DOPlay();

@@ -57,7 +57,10 @@ public class GameOverPanel : MonoFrame
 
     public override void Hide(bool animate = true)
     {
-        // Time is restored before leaving, so the home or replay scene does not start frozen.
+        // Time is restored before leaving, and a slide-in still running is stopped so that its end
+        // cannot freeze the home or replay scene.
+        _topTransf.DOKill();
+        _botTransf.DOKill();
         Time.timeScale = 1f;
         ResetDefaultPosition();
         GameManager.Instance.SetCameraGray(false);

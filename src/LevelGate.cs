@@ -52,8 +52,8 @@ public class LevelGate : MonoBehaviour {
 	void Update ()
 	{
 	    // GetInsideButton must be assigned on every other gate type, since Update reads it without
-	    // a check.
-	    if (Type == GateType.Finish || Type == GateType.AutoTranferArea)
+	    // a check; as in Start, a scene without a game manager has no hero to look for.
+	    if (Type == GateType.Finish || Type == GateType.AutoTranferArea || GameManager.Instance == null)
 	        return;
 
 	    // While hidden, the button is forced off and no proximity check runs.
@@ -112,6 +112,8 @@ public class LevelGate : MonoBehaviour {
 
         _isShowed = false;
         _rendeder.enabled = false;
+        // A fade-in still running is stopped, so its end cannot show the button again.
+        _rendeder.DOKill();
         // Alpha is set to zero at once, so the next Show fades in from transparent.
         _rendeder.DOFade(0, 0);
         if (GetInsideButton)

@@ -196,6 +196,16 @@ namespace Game.Tests
             game.Execute("wait 1");
             Assert.Equal(hp - 2 * boss.info.Damage, Hero.HP);
             Assert.True(crutchObject.transform.position.x < 205f);
+
+            GameObject enemyBody = new GameObject("enemyBody") { layer = LayerMask.NameToLayer("Enemy") };
+            enemyBody.transform.position = crutchObject.transform.position + Vector3.left * 3f;
+            enemyBody.AddComponent<BoxCollider2D>();
+            game.Execute("wait 0.5");
+            Assert.False(crutchObject.activeSelf);
+            crutchObject.transform.position = new Vector3(216f, 1f, 0f);
+            crutchObject.SetActive(true);
+            game.Execute("wait 0.3");
+            Assert.True(crutchObject.transform.position.x < 212f);
         }
 
         [Theory]
@@ -217,6 +227,7 @@ namespace Game.Tests
 
             Engine.Run(1.9f, Session.Frame);
             Assert.Equal(freezes ? 0f : 1f, boss._animation.timeScale);
+            Assert.Equal(sword == "Assassin Blade", Session.Find("BleedingDebuff(Clone)") != null);
             Engine.Run(1.3f, Session.Frame);
             Assert.Equal(afterHit - tick * ticksAfterHit, BossHp());
             Assert.Equal(1f, boss._animation.timeScale);
@@ -305,6 +316,8 @@ namespace Game.Tests
             egg.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
             egg.AddComponent<AdsEgg>().CoinValue = 10;
             Set(adsBox, "_eggPrefab", egg);
+            adsBox.RewardSetting = new RewardSetting();
+            adsBox.RewardSetting.Items.Add(new RewardSetting.Item { Type = DropItemType.COIN, Value = 25, Percent = 100 });
             thing.SetActive(true);
 
             Swing();
@@ -318,7 +331,7 @@ namespace Game.Tests
             Assert.Null(Session.Find("egg(Clone)"));
             Assert.False(thing.activeSelf);
             WalkOverTheLoot();
-            Assert.Equal(10, Coins());
+            Assert.Equal(25, Coins());
         }
 
         [Theory]

@@ -179,8 +179,8 @@ namespace Game.Tests
             Play(() => Text("CollectUI/_txtValue") != "0");
             int coins = int.Parse(Text("CollectUI/_txtValue"));
             Die();
-            game.Execute("wait 5");
-            Assert.IsType<GameOverPanel>(MenuEndGame.Instance.CurrentFrame);
+            Assert.True(RunUntil(() => MenuEndGame.Instance.CurrentFrame is GameOverPanel));
+            game.Execute("wait 0.1");
             Assert.Equal(coins, PrefData.CurrentCoin);
 
             Run("tap btnReplay", "wait 2");
