@@ -48,7 +48,7 @@ public class CharacterSkinsContent : InventorySkinsContent
         // While the panel is inactive only the character is stored, and OnEnable rebuilds the
         // buttons from it.
         if (!gameObject.activeInHierarchy) return;
-        if (listBtnSkinItem == null || infor.ListSkin == null) return;
+        if (listBtnSkinItem == null || infor == null || infor.ListSkin == null) return;
         var dif = charInfor.ListSkin.Count - listBtnSkinItem.Count;
 
         if (dif > 0)
@@ -59,7 +59,7 @@ public class CharacterSkinsContent : InventorySkinsContent
         {
             // When dif is 0 or less, buttons are hidden from the end of the list downward; the
             // loop below then re-activates the first ListSkin.Count buttons.
-            for (int i = listBtnSkinItem.Count - 1; i >= listBtnSkinItem.Count - 1 + dif; i--)
+            for (int i = listBtnSkinItem.Count - 1; i >= listBtnSkinItem.Count + dif; i--)
             {
                 listBtnSkinItem[i].gameObject.SetActive(false);
             }

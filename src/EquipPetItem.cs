@@ -22,20 +22,18 @@ public class EquipPetItem : MonoBehaviour
 
     private void OnEnable()
     {
-        // Subscribes to OnEquippedCharacter, not OnEquippedPet.
-        EventDispatcher.AddListener(EventID.OnEquippedCharacter, OnPetSelectedChange);
+        EventDispatcher.AddListener(EventID.OnEquippedPet, OnPetSelectedChange);
     }
 
     void OnDisable()
     {
-        EventDispatcher.RemoveListener(EventID.OnEquippedCharacter, OnPetSelectedChange);
+        EventDispatcher.RemoveListener(EventID.OnEquippedPet, OnPetSelectedChange);
     }
 
-    void OnPetSelectedChange(object characterItem)
+    void OnPetSelectedChange(object petItem)
     {
-        // Handler casts the payload to PetInfor.
-        PetInfor charItem = characterItem as PetInfor;
-        UpdateSelectedState(charItem);
+        // The payload is the pet card that was picked.
+        UpdateSelectedState((petItem as EquipPetItem).petInfo);
     }
 
     public void Init(PetInfor petInfo)

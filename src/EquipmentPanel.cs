@@ -64,13 +64,13 @@ public class EquipmentPanel : MonoFrame
             originMarginRightPanel = new[] { leftMarging, rightMarging };
         }
 
+        // Only a normal story map item fills the left panel and sets mapItemSelected, so start
+        // battle dispatches OnPreStartBattle only after it.
+        mapItemSelected = data as StoryMapNormalItem;
         // current argument is StoryMapNormalItem
         if (data is StoryMapNormalItem)
         {
-            // Only a normal story map item fills the left panel, so mapItemSelected is set only on
-            // this path and start battle dispatches OnPreStartBattle only after it.
             HideLeftPanel(false);
-            mapItemSelected = data as StoryMapNormalItem;
             leftEquipmentPanel.SetUpDisplayPreBattle(mapItemSelected.data);
         }
         else if (data is MiniModeType)
@@ -118,8 +118,7 @@ public class EquipmentPanel : MonoFrame
         else
         {
             rightPanel.offsetMin = new Vector2(originMarginRightPanel[0], rightPanel.offsetMin.y);
-            // Reuses offsetMin.y for the top offset as well, so the vertical offsets end up equal.
-            rightPanel.offsetMax = new Vector2(originMarginRightPanel[1], rightPanel.offsetMin.y);
+            rightPanel.offsetMax = new Vector2(originMarginRightPanel[1], rightPanel.offsetMax.y);
             closeButton.rectTransform().anchoredPosition = Vector2.zero;
         }
     }

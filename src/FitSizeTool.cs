@@ -94,10 +94,11 @@ public class FitSizeTool : MonoBehaviour
 				rec.sizeDelta = new Vector2(ratio * recSize.x,ratio*recSize.y);
 				
 				// test lai lan nua
-
+				recSize = rec.sizeDelta;
 				tempSize = Mathf.Sqrt(recSize.x*recSize.x + recSize.y*recSize.y);
 				ratio = parentSize.y / tempSize;
-				if(ratio > 1)
+				// Shrink further only if the width fit left the diagonal longer than the parent's height.
+				if(ratio < 1)
 				{
 					rec.sizeDelta = new Vector2(ratio * recSize.x,ratio*recSize.y);
 				}

@@ -105,6 +105,7 @@ public class ScrollListWeapon : ScrollListInventory<WeaponInfor>
                 }
                 InventoryWeaponItem inventoryWeaponItem = listBtnInventory[i].GetComponent<InventoryWeaponItem>();
                 inventoryWeaponItem.OnItemSelected(true, selectCard.GetComponent<RectTransform>());
+                preCenterItem = inventoryWeaponItem;
                 var weaponInfor = DataManager.instance.UserWeaponData.Datas.Find(w => w.n_Id == inventoryWeaponItem.Data.n_Id);
                 // Shown level is currentLevel + 1, capped at the number of levels; an uncrafted
                 // weapon (-1) shows as 0.
@@ -127,10 +128,9 @@ public class ScrollListWeapon : ScrollListInventory<WeaponInfor>
     
     void OpenTabFlexiableWithLevelWeapon(WeaponInfor weaponInfor, InventoryWeaponItem inventoryWeaponItem)
     {
-        // Only the Sword page updates the tabs and remembers the centered item.
+        // Only the Sword page updates the tabs.
         if (weaponBagPanel.InventoryPageType == InventoryPageType.Sword)
         {
-            preCenterItem = inventoryWeaponItem;
             // mean crafted!
             if (weaponInfor.currentLevel > -1)
             {

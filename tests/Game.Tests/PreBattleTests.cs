@@ -69,9 +69,12 @@ namespace Game.Tests
         {
             PrefData.UnlockedLevel = 3;
             game.Start();
+            RectTransform right = (RectTransform)Session.Find("Menu").GetComponentInChildren<EquipmentPanel>(true).transform.Find("rightPanel");
+            Vector2 size = right.rect.size;
 
             game.Execute("tap Level1-2/mainButton");
 
+            Assert.Equal(size, right.rect.size);
             Assert.IsType<EquipmentPanel>(Menu.Instance.CurrentFrame);
             Assert.Equal("Zone 1 : Forest\n<size=80%>Level 2</size>", Text("leftEquipmentPanel/label"));
             SMLevelMission level = DataManager.instance.MissionData.ListMissionData[0].ListLevelMission[1];
@@ -84,6 +87,19 @@ namespace Game.Tests
             Assert.Equal(GameMode.StoryMode, Global.Instance.GameMode);
             Assert.Equal(GameState.Playing, Global.Instance.GameState);
             Assert.Equal((1, 2), (PrefData.CurrentZone, PrefData.CurrentLevel));
+        }
+
+        [Fact]
+        public void APanelOpenedWithoutALevelAfterAClosedOneStartsTheSavedLevel()
+        {
+            PrefData.UnlockedLevel = 3;
+            game.Start();
+            Run("tap Level1-2/mainButton", "key Escape");
+
+            Menu.Instance.ShowEquipmentPanel();
+            game.Execute("tap btnStartBattle");
+
+            Assert.Equal((GameState.Playing, 1, 1), (Global.Instance.GameState, PrefData.CurrentZone, PrefData.CurrentLevel));
         }
 
         [Theory]

@@ -42,6 +42,11 @@ namespace Game.Tests
             child.GetComponent<Image>().sprite = new Sprite { rect = new Rect(0, 0, 100, 200) };
             child.GetComponent<FitSizeTool>().OnFitSize();
             Assert.Equal(new Vector2(150, 300), ((RectTransform)child.transform).sizeDelta);
+
+            ((RectTransform)parent.transform).sizeDelta = new Vector2(100, 400);
+            child.GetComponent<Image>().sprite = new Sprite { rect = new Rect(0, 0, 30, 40) };
+            child.GetComponent<FitSizeTool>().OnFitSizeDiagonal();
+            Assert.Equal(new Vector2(60, 80), ((RectTransform)child.transform).sizeDelta);
         }
 
         [Fact]
