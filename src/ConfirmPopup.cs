@@ -70,7 +70,7 @@ public class ConfirmPopup : MonoFrame
     
     /// <summary>
     /// Single-button form. The remaining button is titled OK; with useOnlyOKButton false it is the
-    /// No button, so clicking it runs noAction, not yesAction.
+    /// No button, which then runs the given action.
     /// </summary>
     public void Init(Action yesAction, string content, bool useOnlyOKButton = true, string title = "", bool hideWhenClick = true)
     {
@@ -87,6 +87,8 @@ public class ConfirmPopup : MonoFrame
             noBtn.rectTransform().anchoredPosition = new Vector2(0f, noBtn.rectTransform().anchoredPosition.y);
             noBtn.SetTitle("OK", ButtonBase.TitleType.TMP);
             noBtn.gameObject.SetActive(true);
+            this.noAction = yesAction;
+            hideOnClickNo = hideWhenClick;
         }
 
         hideOnClickYes = hideWhenClick;
@@ -94,8 +96,6 @@ public class ConfirmPopup : MonoFrame
         
         contentText.text = content;
 
-        // noAction and hideOnClickNo are left unchanged, so values from an earlier two-button Init
-        // stay in effect.
         this.yesAction = yesAction;
     }
 

@@ -120,12 +120,13 @@ public class DailyRewardItem : MonoBehaviour
     void GetReward()
     {
         // Without server time the claim cannot be dated, so the settings are fetched again and the
-        // claim is retried through the callback.
+        // claim is retried through the callback, after the panel has dated its items again (the
+        // callbacks run newest first).
         if (DataManager.instance.ServerSetting == null)
         {
             Popup.Instance.ShowConfirmPopup(
                 null, "Oops! Please check your connection!", true, string.Empty, true);
-            DataManager.instance.UpdateServerSetting(GetReward);
+            DataManager.instance.UpdateServerSetting(GetReward, Menu.Instance.DailyRewardPanel.UpdateData);
             return;
         }
 

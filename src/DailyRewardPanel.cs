@@ -118,6 +118,12 @@ public class DailyRewardPanel : MonoFrame
             for (int i = 0; i < rewardItems.Length; i++)
             {
                 rewardItems[i].Init(rewardData.lsDailyReward[i],savedCheckedDay + 1, savedCheckedDay, savedDate);
+                if (rewardItems[i].IsCurrentDay)
+                {
+                    // The border keeps the local place and scale it was given on the first build.
+                    selectedBorder.SetParent(rewardItems[i].transform, false);
+                    selectedBorder.SetAsFirstSibling();
+                }
             }
         }
     }

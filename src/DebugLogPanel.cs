@@ -41,8 +41,9 @@ public class DebugLogPanel : MonoBehaviour {
 
     private void Start() {
         _buttonClose.onClick.AddListener(Hide);
-        // Starts hidden; only ShowLog shows the canvas again.
-        Hide();
+        // Starts hidden unless a ShowLog already came before this first frame; only ShowLog shows the
+        // canvas again.
+        if (!_show) Hide();
     }
 
     public void ShowLog(string content) {

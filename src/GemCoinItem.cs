@@ -39,11 +39,11 @@ public class GemCoinItem : MonoBehaviour
         imageMain.sprite = Global.Instance.SpriteCache.GetShopUISprite(information.Image);
         imageMain.SetNativeSize();
         imageMain.rectTransform.anchoredPosition = new Vector2(imageMain.rectTransform.anchoredPosition.x, information.yPos);
-        // Inserts only one separator, three digits from the end: 1500 becomes "1,500", but 1500000
-        // becomes "1500,000".
+        // A separator between each group of three digits: 1500 becomes "1,500", 1500000 becomes
+        // "1,500,000".
         var text = infor.receiveValue.ToString();
-        if (text.Length > 3)
-            text = text.Insert(text.Length - 3, ",");
+        for (var i = text.Length - 3; i > 0; i -= 3)
+            text = text.Insert(i, ",");
         txtValue.text = text;
         txtValue.color = isGem ? gemTextColor : coinTextColor;
         // Ad-reward types get the watch button and every other type gets the buy button, so
@@ -133,7 +133,10 @@ public class GemCoinItem : MonoBehaviour
     {
         Ads.ShowRewardVideo("free_gem", () =>
         {
-            PrefData.UpdateGem(information.receiveValue, false);
+            if (information.type == CoinGemType.CoinAds)
+                PrefData.UpdateCoin(information.receiveValue, false);
+            else
+                PrefData.UpdateGem(information.receiveValue, false);
         }, null, 0.0f, 0.05f);
     }
     

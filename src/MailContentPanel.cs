@@ -229,7 +229,7 @@ public class MailContentPanel : MonoBehaviour
             giftIcon.sprite = giftUnlock;
             giftIcon.SetNativeSize();
         }
-        NotificationText.Instance.Show("Successfully", NotificationText.NoticeType.Error);
+        NotificationText.Instance.Show("Successfully", NotificationText.NoticeType.Info);
         SaveMailBoxCached();
     }
     
@@ -248,7 +248,7 @@ public class MailContentPanel : MonoBehaviour
             giftIcon.sprite = giftUnlock;
             giftIcon.SetNativeSize();
         }
-        NotificationText.Instance.Show("Successfully", NotificationText.NoticeType.Error);
+        NotificationText.Instance.Show("Successfully", NotificationText.NoticeType.Info);
         SaveMailBoxCached();
     }
 

@@ -123,10 +123,9 @@ public class MinimodePanel : MonoFrame
             }
             else if (DataManager.instance.CurrentSeason.Reward.Type == RewardType.CHEST)
             {
-                // Find returns null for an unknown chest id, and the next line reads from the
-                // result without a check.
+                // An unknown chest id shows the egg picture.
                 var chestInfo = DataManager.instance.ChestBaseData.ListChest.Find(c => c.Id.Equals(DataManager.instance.CurrentSeason.Reward.RewardId));
-                var chestSprite = Global.Instance.SpriteCache.GetShopUISprite(chestInfo.ImageName);
+                var chestSprite = chestInfo != null ? Global.Instance.SpriteCache.GetShopUISprite(chestInfo.ImageName) : null;
                 UpdateRewardImage(chestSprite ?? _eggRewardSprite);
             }
         }

@@ -45,7 +45,14 @@ public class PanelGiftCode : MonoBehaviour
 
             // The response is parsed whatever the request outcome, so an empty or non-JSON body
             // lands in the invalid branches.
-            var result = JsonUtility.FromJson<GiftCodeRewardData>(www.text);
+            GiftCodeRewardData result = null;
+            try
+            {
+                result = JsonUtility.FromJson<GiftCodeRewardData>(www.text);
+            }
+            catch (System.Exception)
+            {
+            }
 
             if (result == null)
             {

@@ -15,13 +15,14 @@ public class Popup : HUD
 
     protected override void OnAwake()
     {
-        // Only the first instance becomes Instance; later copies stay in the scene but are never
-        // registered.
+        // Only the first instance becomes Instance and stays across scene loads; later copies
+        // destroy themselves.
         if (Instance == null)
         {
             Instance = this;
             DontDestroyOnLoad(this);
         }
+        else Destroy(gameObject);
     }
 
     protected override void OnUpdate()

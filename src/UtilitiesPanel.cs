@@ -95,6 +95,8 @@ public class UtilitiesPanel : MonoBehaviour
 
     private void AddAllMaterial()
     {
+        // An empty amount adds nothing, as for the single material above.
+        if (inputNumberMat.text.Length == 0) return;
         var num = int.Parse(inputNumberMat.text);
         foreach (var mat in DataManager.instance.MaterialBaseData.Datas)
         {

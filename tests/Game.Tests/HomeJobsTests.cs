@@ -63,6 +63,9 @@ namespace Game.Tests
             Assert.Contains("Oops! You can get it next days. Be patient!", Session.Screen());
             Assert.Equal(100, PrefData.CurrentCoin);
             Assert.Equal(1, PrefData.DailyRewardChecked);
+
+            Run("key Escape", "tap btnDailyReward");
+            Assert.NotNull(days[1].transform.Find("selectedBorder"));
         }
 
         [Theory]
@@ -271,6 +274,7 @@ namespace Game.Tests
             game.Execute("tap btnSetting");
             game.Execute("tap btnDebugLog");
             Assert.Contains("\"Debug Log: ON\"", Session.Screen());
+            Assert.True(Session.Find("DebugLogPanel(Clone)").GetComponentInChildren<Canvas>().enabled);
             game.Execute("tap btnUtilities");
 
             void Choose(string dropdown, int option, string button, string input = "")

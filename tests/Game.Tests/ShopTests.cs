@@ -106,6 +106,8 @@ namespace Game.Tests
 
             TapPack("free_gem", "BtnWatch");
             Assert.Equal(65, PrefData.CurrentGem);
+            TapPack("free_coin", "BtnWatch");
+            Assert.Equal((65, 200), (PrefData.CurrentGem, PrefData.CurrentCoin));
         }
 
         [Fact]

@@ -191,9 +191,8 @@ namespace Sydelio.SwordMan.UI
         {
             txtName.text = _achievementInfo.lsState[_achievementInfo.lsState.Count - 1].name;
             txtDes.text = _achievementInfo.lsState[_achievementInfo.lsState.Count - 1].description;
-            // Passes currentValue as the star count, unlike SetUpUncomplete, which passes the step
-            // index.
-            sGroup.SetStar(currentValue, _achievementInfo.lsState.Count);
+            // Every step is done, so every star is lit.
+            sGroup.SetStar(_achievementInfo.lsState.Count, _achievementInfo.lsState.Count);
             OnComplete(false);
             OnComplete(true);
             if (isLastItem)
