@@ -64,11 +64,11 @@ public class BackgroundManager : MonoBehaviour
         }
 
         ReleaseBackground();
-        _currentPath = _zonePath[0];
         
         var prefab = Global.Instance.PrefabCache.GetPrefab(Global.Instance.PrefabCache.Backgrounds, _zonePath[0]);
-        // A missing prefab leaves the manager with no background.
+        // A missing prefab leaves the manager with no background and no path.
         if (!prefab) return;
+        _currentPath = _zonePath[0];
         _currentBG = ObjectPoolExtensions.Spawn(prefab, this.transform);
     }
 
@@ -88,10 +88,10 @@ public class BackgroundManager : MonoBehaviour
         }
 
         ReleaseBackground();
-        _currentPath = _zonePath[zone - 1];
 
         var prefab = Global.Instance.PrefabCache.GetPrefab(Global.Instance.PrefabCache.Backgrounds, _zonePath[zone - 1]);
         if (!prefab) return;
+        _currentPath = _zonePath[zone - 1];
         _currentBG = ObjectPoolExtensions.Spawn(prefab, this.transform, pos);
     }
 
@@ -107,10 +107,10 @@ public class BackgroundManager : MonoBehaviour
         }
 
         ReleaseBackground();
-        _currentPath = path;
 
         var prefab = Global.Instance.PrefabCache.GetPrefab(Global.Instance.PrefabCache.Backgrounds, path);
         if (!prefab) return;
+        _currentPath = path;
         _currentBG = ObjectPoolExtensions.Spawn(prefab, this.transform, Vector3.zero);
     }
 }
