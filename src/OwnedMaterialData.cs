@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Player inventory of crafting materials, one entry per Id once merged. Every add and decrease
-/// saves the whole list and, except RemoveItem, raises GetMaterialResource.
+/// saves the whole list and, except RemoveItem, raises OnMaterialChange.
 /// </summary>
 public class OwnedMaterialData
 {
