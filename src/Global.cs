@@ -84,9 +84,9 @@ public class Global : MonoBehaviour
     /// <summary>
     /// The zone is stored before the mode changes so that GoGameScene can read it.
     /// </summary>
-    public void SetSpecialMode(ZoneName indexZone)
+    public void SetSpecialMode(ZoneName zone)
     {
-        zoneClicked = indexZone;
+        zoneClicked = zone;
         SetGameMode(GameMode.SpecialMode);
     }
 
@@ -127,12 +127,12 @@ public class Global : MonoBehaviour
         camera.UpdateScreenSize(6.5f, 0.1f, EaseType.EaseOut);
         // Only story, mini and default play dispatch OnMissionComplete. Special and tutorial play
         // do not.
-        bool GameClear = false;
+        bool dispatchMissionComplete = false;
         switch (this.GameMode)
         {
             case GameMode.StoryMode:
                 GameManager.Instance.GoToStoryModeGamePlay();
-                GameClear = true;
+                dispatchMissionComplete = true;
                 break;
             case GameMode.SpecialMode:
                 GameManager.Instance.GoToSpecialModeGamePlay((int)zoneClicked);
@@ -141,14 +141,14 @@ public class Global : MonoBehaviour
                 break;
             case GameMode.MiniMode:
                 GameManager.Instance.GoToMiniModeGamePlay();
-                GameClear = true;
+                dispatchMissionComplete = true;
                 break;
             case GameMode.Tutorial:
                 GameManager.Instance.GoTutorialGamePlay();
                 break;
             default:
                 GameManager.Instance.GoToStoryModeGamePlay();
-                GameClear = true;
+                dispatchMissionComplete = true;
                 break;
         }
         uiObj.SetActive(false);
@@ -156,7 +156,7 @@ public class Global : MonoBehaviour
 
         Singleton<SpecCharacterManager>.Instance.Init();
 
-        if (GameClear)
+        if (dispatchMissionComplete)
             EventDispatcher.Dispatch(EventKey.OnMissionComplete);
     }
 

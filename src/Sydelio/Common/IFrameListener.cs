@@ -9,6 +9,6 @@ namespace Sydelio.Common
         void OnShown(MonoFrame frame);
         void OnHide(MonoFrame frame);
         void OnPaused(MonoFrame frame);
-        void OnResumed(MonoFrame frane);
+        void OnResumed(MonoFrame frame);
     }
 }
