@@ -574,10 +574,8 @@ public class WeaponInfor : WeaponBaseInfo
 
         // Crit always deals DmgMax; a normal hit rolls DmgMin to DmgMax, both included, as the int
         // Random.Range excludes its upper bound.
-        float dmg = crit ? LevelInfors[currentLevel].DmgMax :
+        return crit ? LevelInfors[currentLevel].DmgMax :
             UnityEngine.Random.Range(LevelInfors[currentLevel].DmgMin, LevelInfors[currentLevel].DmgMax + 1);
-
-        return dmg;
     }
 
     public float GetDamageMax()

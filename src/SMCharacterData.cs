@@ -53,16 +53,14 @@ public class SMCharacterInfo : SkinBaseInfo
         {
             return 0;
         }
-        var tempCharacter = Array.Find(levelInfo, i => i.level == currentLevel);
-        if (tempCharacter == null)
+        var levelEntry = Array.Find(levelInfo, i => i.level == currentLevel);
+        if (levelEntry == null)
         {
             Debug.LogError("Null currentLevel : " + currentLevel);
             return 0;
         }
 
-        var result = tempCharacter.damage;
-
-        return result;
+        return levelEntry.damage;
     }
 
     /// <summary>

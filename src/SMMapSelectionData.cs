@@ -26,13 +26,13 @@ public class SMMapSelectionData : ScriptableObject
                 // IndexOf gives the first match, so a map or level object listed twice gets the
                 // path of its first position.
                 var path = "level" + (ListMap.IndexOf(map) + 1) + "-" + (map.LevelInfomation.IndexOf(level) + 1);
-                var temppath = "Data/MapData/" + path;
-                var getMapInformation = Resources.Load<MapInformation>(temppath);
+                var assetPath = "Data/MapData/" + path;
+                var mapInformation = Resources.Load<MapInformation>(assetPath);
                 // A level with no map asset yet keeps its list.
-                if (getMapInformation == null) continue;
+                if (mapInformation == null) continue;
                 // The list is rebuilt each run, so removed enemies disappear.
                 level.MapEnemies.Clear();
-                foreach (var section in getMapInformation.Sections)
+                foreach (var section in mapInformation.Sections)
                 {
                     foreach (var enemy in section.Enemies)
                     {
@@ -110,8 +110,7 @@ public class SMMapData
     public int GetTotalStar()
     {
         // Returns a constant 8 for every map.
-        int star = 8;
-        return star;
+        return 8;
     }
 }
 
