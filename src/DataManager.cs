@@ -290,7 +290,7 @@ public class DataManager : MonoBehaviour {
 
         // The server fetch runs even for the copy being destroyed, and SaveToday is queued as its
         // callback.
-        UpdateServerSetting(new Action(SaveToday));
+        UpdateServerSetting(SaveToday);
         RemoteData.Instance.AddDefaultData();
         RemoteData.Instance.LoadAsyncData();
     }
@@ -346,7 +346,7 @@ public class DataManager : MonoBehaviour {
         // time, not the device clock.
         if(ServerSetting == null || string.IsNullOrEmpty(ServerSetting.Time))
         {
-            UpdateServerSetting(new Action(SaveToday));
+            UpdateServerSetting(SaveToday);
             return;
         }
 
@@ -458,8 +458,7 @@ public class DataManager : MonoBehaviour {
 
     public EnemyInfor GetEnemyInfor(EnemyTypeID type)
     {
-        var info = EnemyBaseData.Datas.Find(e => e.SID == type.ToString());
-        return info;
+        return EnemyBaseData.Datas.Find(e => e.SID == type.ToString());
     } 
 
     #endregion
@@ -1305,8 +1304,8 @@ public class DataManager : MonoBehaviour {
         }
         else
         {
-            // Mode 0 equips weapon 6 in slot 2 right after an instant craft.
-            if ((int) GameManager.Instance.gameMode == 0 && userWeapon.n_Id == 6)
+            // The tutorial equips weapon 6 in slot 2 right after an instant craft.
+            if (GameManager.Instance.gameMode == GameMode.Tutorial && userWeapon.n_Id == 6)
             {
                 PrefData.CurrentSword2 = 6;
                 LoadCurrentSwords();
@@ -1502,8 +1501,7 @@ public class DataManager : MonoBehaviour {
 
     public bool IsOwnedWeapon(int id)
     {
-        var weapon = OwnedWeapons.Weapons.Find(i => i.n_Id == id);
-        return weapon != null;
+        return OwnedWeapons.Weapons.Find(i => i.n_Id == id) != null;
     }
 
     public bool UnlockWeaponSkin(int weaponID, int skinID, SMCurreny currency)

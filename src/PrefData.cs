@@ -128,9 +128,9 @@ public class PrefData
     /// <summary>
     /// Keys are "{achievementKey}_{idx}", for example "JUMP_TIMES_2" for state 2.
     /// </summary>
-    public static bool IsPassedAchievement(string AchievementKey, int idx)
+    public static bool IsPassedAchievement(string achievementKey, int idx)
     {
-        var key = String.Format(format, AchievementKey, idx);
+        var key = String.Format(format, achievementKey, idx);
         return ObscuredPrefs.GetBool(key);
     }
 
@@ -1137,8 +1137,7 @@ public class PrefData
         {
             // ToDateTime is an extension whose parse rules must match the DateTime.ToString()
             // output written by SaveLocalToCloud.
-            DateTime dt = tempData.DailyRewardCheckinDate.ToDateTime();
-            DailyRewardCheckinDate = dt;
+            DailyRewardCheckinDate = tempData.DailyRewardCheckinDate.ToDateTime();
         }
 
         // DataVersion is copied unconditionally, unlike the guarded fields above, so a record
