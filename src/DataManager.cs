@@ -685,7 +685,7 @@ public class DataManager : MonoBehaviour {
             {
                 PrefData.UnlockedZone = i + 1;
                 // Stops at the first unlocked level from the top, so UnlockedLevel is 1-based.
-                for (var j = 10; j > 0; j--)
+                for (var j = GameConfig.StoryMapLevelBoss; j > 0; j--)
                 {
                     if (MapData.ListMap[i].LevelInfomation[j - 1].Unlocked)
                     {
@@ -712,7 +712,7 @@ public class DataManager : MonoBehaviour {
     {
         // At 10 or more the next zone is unlocked and the index resets to 0, its first level; the
         // last zone has no next one, and its levels stay open.
-        if (currentLevel >= 10)
+        if (currentLevel >= GameConfig.StoryMapLevelBoss)
         {
             if (PrefData.CurrentZone >= MapData.ListMap.Count) return;
             UnlockZone(PrefData.CurrentZone + 1);
@@ -728,7 +728,7 @@ public class DataManager : MonoBehaviour {
         {
             level.Unlocked = true;
         }
-        PrefData.UnlockedLevel = Mathf.Min(currentLevel + 1, 10);
+        PrefData.UnlockedLevel = Mathf.Min(currentLevel + 1, GameConfig.StoryMapLevelBoss);
         EventDispatcher.Dispatch((int)GameEvent.OnUnlockNewLevel);
     }
     
