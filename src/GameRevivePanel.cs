@@ -31,8 +31,8 @@ public class GameRevivePanel : MonoFrame
         // true runs the full setup.
         if (arrayData != null)
         {
-            var a = (bool)arrayData;
-            if (!a) return;
+            var fullSetup = (bool)arrayData;
+            if (!fullSetup) return;
         }
 
         Global.Instance.SetGameState(GameState.Reviving);
@@ -43,15 +43,15 @@ public class GameRevivePanel : MonoFrame
         // text keep their last state.
         if (StaticParam.CountRevive == 0)
         {
-            txtGemValue.text = $"Revive {"<sprite=\"text_icon\" name=\"gem\"/>"}{5}";
-            btnGem.SetState(PrefData.CurrentGem >= 5);
+            txtGemValue.text = $"Revive {"<sprite=\"text_icon\" name=\"gem\"/>"}{GameConfig.ReviveGemCost1}";
+            btnGem.SetState(PrefData.CurrentGem >= GameConfig.ReviveGemCost1);
             btnVideoAds.SetState(true);
         }
         else if (StaticParam.CountRevive <= 1)
         {
-            btnGem.SetState(PrefData.CurrentGem >= 15);
+            btnGem.SetState(PrefData.CurrentGem >= GameConfig.ReviveGemCost2);
             btnVideoAds.SetState(false);
-            txtGemValue.text = $"Revive {"<sprite=\"text_icon\" name=\"gem\"/>"}{15}";
+            txtGemValue.text = $"Revive {"<sprite=\"text_icon\" name=\"gem\"/>"}{GameConfig.ReviveGemCost2}";
         }
 
         StartCoroutine(IECountdown());
@@ -59,13 +59,12 @@ public class GameRevivePanel : MonoFrame
 
     private IEnumerator IECountdown()
     {
-        var deltaTime = Time.deltaTime;
         var seconds = 0f;
-        while (seconds < 5f)
+        while (seconds < GameConfig.ReviveExpiredTime)
         {
             seconds += Time.deltaTime;
             // The fill drains from 1 to 0 over five seconds. For example, 2.5 s elapsed gives 0.5.
-            var percent = 1 - Mathf.Clamp(seconds / 5f, 0f, 1f);
+            var percent = 1 - Mathf.Clamp(seconds / GameConfig.ReviveExpiredTime, 0f, 1f);
             imageVideoProgress.fillAmount = percent;
             imageGemProgress.fillAmount = percent;
             yield return null;
@@ -111,7 +110,7 @@ public class GameRevivePanel : MonoFrame
         Hide();
         // The amount charged must match the price text set in Show. CountRevive is read here and
         // not changed.
-        PrefData.UpdateGem(-(StaticParam.CountRevive == 0 ? 5 : 15), false, true);
+        PrefData.UpdateGem(-(StaticParam.CountRevive == 0 ? GameConfig.ReviveGemCost1 : GameConfig.ReviveGemCost2), false, true);
         GameManager.Instance.Revive(100, true);
         Events.Log("Revive_Gem");
     }
