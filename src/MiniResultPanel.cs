@@ -43,14 +43,14 @@ public class MiniResultPanel : MonoFrame
         }
 
         // Data must be a ShowType. Any other type throws when unboxed.
-        var a = (ShowType)arrayData;
-        if (a == ShowType.Pause)
+        var showType = (ShowType)arrayData;
+        if (showType == ShowType.Pause)
         {
             ShowPause();
         }
         else
         {
-            Show(a == ShowType.Complete);
+            Show(showType == ShowType.Complete);
         }
     }
 
