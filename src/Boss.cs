@@ -224,7 +224,7 @@ public class Boss : MonoBehaviour
     /// </summary>
     protected virtual void DoMove()
     {
-        // Stops in paused, game-over and initialized states, and when no animation is assigned.
+        // Stops in paused, game-over and home-screen states, and when no animation is assigned.
         if ((GameManager.Instance.gameState == GameState.Pausing || GameManager.Instance.gameState == GameState.GameOver ||
              GameManager.Instance.gameState == GameState.HomeUIs) || !_animation || isDead)
         {
