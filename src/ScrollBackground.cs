@@ -22,12 +22,12 @@ public class ScrollBackground : MonoBehaviour
 
     void FixedUpdate()
     {
-        // Target velocity, shadowing the speed field, which acts as a multiplier.
-        float speed = target.velocity.x;
+        // Target velocity; the speed field acts as a multiplier.
+        float targetSpeed = target.velocity.x;
         // bac ben phai
-        transform.Translate(new Vector3(-this.speed * speed, 0, 0) * Time.deltaTime);
+        transform.Translate(new Vector3(-speed * targetSpeed, 0, 0) * Time.deltaTime);
         float width = getWidth();
-        if (speed > 0)
+        if (targetSpeed > 0)
         {
             // Moving right: once the layer has slid one full width left of its start, jump back by
             // a width.
