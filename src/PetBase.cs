@@ -234,10 +234,9 @@ public class PetBase : Singleton<PetBase> {
     }
 
     public void MoveToPosition(Vector2 target, float duration, Action OnFinish) {
-        // Local bool hides the property; this.IsFlyRight is the property, so setting it flips the
-        // sprite.
-        bool IsFlyRight = target.x > mytrans.position.x;
-        if (this.IsFlyRight != IsFlyRight) this.IsFlyRight = IsFlyRight;
+        // Setting the property flips the sprite.
+        bool flyRight = target.x > mytrans.position.x;
+        if (IsFlyRight != flyRight) IsFlyRight = flyRight;
 
         mytrans.DOMove(target, duration)
             .SetEase(ease)
@@ -251,8 +250,8 @@ public class PetBase : Singleton<PetBase> {
     }
 
     protected void MoveToTarget(Transform target, bool isFollow, float duration, Action OnFinish) {
-        bool IsFlyRight = target.position.x > mytrans.position.x;
-        if (this.IsFlyRight != IsFlyRight) this.IsFlyRight = IsFlyRight;
+        bool flyRight = target.position.x > mytrans.position.x;
+        if (IsFlyRight != flyRight) IsFlyRight = flyRight;
 
         // Following aims at target plus diffFollow; attacking aims half a unit above the target.
         mytrans.DOMove(isFollow ? (Vector2)target.position + diffFollow : (Vector2)target.position + Vector2.up * 0.5f, duration)
