@@ -46,8 +46,8 @@ public class GameResumePanel : MonoFrame
     private IEnumerator PauseWaitResume()
     {
         Time.timeScale = 0.0000001f;
-        txtCount.text = $"{(3 * Time.timeScale)}";
-        yield return new WaitForSeconds(3 * Time.timeScale);
+        txtCount.text = $"{(GameConfig.ResumeCountTime * Time.timeScale)}";
+        yield return new WaitForSeconds(GameConfig.ResumeCountTime * Time.timeScale);
         Global.Instance.SetGameState(GameState.Playing);
         Time.timeScale = 1f;
 
