@@ -31,6 +31,6 @@ public class StoryMapBossItem : StoryMapNormalItem
     {
         this.bossIcon = bossIcon;
         // Passes a null level text, so the boss item keeps whatever txtLevel it already had.
-        SetReferenceObject1(null, stars, mainBtn, lockGr, unlockGr);
+        SetReferenceObjectNormal(null, stars, mainBtn, lockGr, unlockGr);
     }
 }

@@ -59,7 +59,7 @@ public class StoryMapNormalItem : StoryMapItem {
 		base.SetReferenceObject(mainBtn, lockGr, unlockGr);
 	}
 
-	public void SetReferenceObject1 (GameObject txtLvl, GameObject[] stars, GameObject mainBtn, GameObject lockGr, GameObject unlockGr) {
+	public void SetReferenceObjectNormal (GameObject txtLvl, GameObject[] stars, GameObject mainBtn, GameObject lockGr, GameObject unlockGr) {
 		if(txtLvl != null) {
 			txtLevel = txtLvl.GetComponent<TextMeshProUGUI>();
 		}
