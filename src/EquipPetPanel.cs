@@ -16,15 +16,15 @@ public class EquipPetPanel : MonoFrame
     [SerializeField] private Transform selectedBorder;
     [SerializeField] private GameObject itemPrefab;
 
-    List<EquipPetItem> listChar;
+    List<EquipPetItem> listPet;
 
     /// <summary>
     /// The border is reparented only for a real EquipPetItem; otherwise it stays where it is and is
     /// just re-centred and rescaled.
     /// </summary>
-    void OnCharSelected(object CharItem)
+    void OnPetSelected(object petItem)
     {
-        EquipPetItem item = CharItem as EquipPetItem;
+        EquipPetItem item = petItem as EquipPetItem;
 
         if (item != null)
         {
@@ -42,7 +42,7 @@ public class EquipPetPanel : MonoFrame
     {
         base.Start();
         RegisterButtonListener();
-        EventDispatcher.AddListener(EventID.OnEquippedPet, OnCharSelected);
+        EventDispatcher.AddListener(EventID.OnEquippedPet, OnPetSelected);
         EventDispatcher.AddListener(EventID.OnLoadItemsEquipPetPanel, LoadItems);
         // Items are built on Start and again on every Show, so ownership changes appear without
         // other refresh calls.
@@ -57,7 +57,7 @@ public class EquipPetPanel : MonoFrame
 
     private void OnDestroy()
     {
-        EventDispatcher.RemoveListener(EventID.OnEquippedPet, OnCharSelected);
+        EventDispatcher.RemoveListener(EventID.OnEquippedPet, OnPetSelected);
         EventDispatcher.RemoveListener(EventID.OnLoadItemsEquipPetPanel, LoadItems);
     }
 
@@ -69,7 +69,7 @@ public class EquipPetPanel : MonoFrame
         
         itemContainer.ClearChilds();
 
-        listChar = new List<EquipPetItem>();
+        listPet = new List<EquipPetItem>();
 
         var petDatas = DataManager.instance.UserPetData.Datas;
 
@@ -91,10 +91,10 @@ public class EquipPetPanel : MonoFrame
             if (petItem.petInfo.ID == currentPetID)
             {
                 // The equipped pet gets the border while the list is built.
-                OnCharSelected(petItem);
+                OnPetSelected(petItem);
             }
 
-            listChar.Add(petItem);
+            listPet.Add(petItem);
         }
     }
 

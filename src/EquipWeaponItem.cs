@@ -42,8 +42,8 @@ public class EquipWeaponItem : MonoBehaviour
 
     void OnWeaponSelectedChange(object weaponItem)
     {
-        EquipWeaponItem iChar = weaponItem as EquipWeaponItem;
-        UpdateSelectedState(iChar.swordInfo);
+        EquipWeaponItem item = weaponItem as EquipWeaponItem;
+        UpdateSelectedState(item.swordInfo);
     }
 
     public void Init(WeaponInfor swordInfo)
