@@ -376,12 +376,12 @@ public class MaterialShowUpPanel : MonoBehaviour
         }
     }
 
-    IEnumerator Annouce(string text, System.Action beforeAnnouce)
+    IEnumerator Annouce(string text, System.Action afterAnnouce)
     {
         // The notice goes out first and the callback runs after a 0.3 second wait.
         NotificationText.Instance.Show(text, NotificationText.NoticeType.Error);
         yield return Yielder.Get(0.3f);
-        beforeAnnouce();
+        afterAnnouce();
     }
 
 

@@ -79,7 +79,7 @@ public class PetCraftContent : MonoBehaviour
 
     private void ShowSuccess()
     {
-        Sprite iconWeapon = Global.Instance.SpriteCache.GetPetSprite(petInfor.ImgName);
-        Popup.Instance.ShowPopup<SuccessCraftingPanel>(successPanel.gameObject, new SuccessCraftingPanel.Params(iconWeapon, petInfor.Name), null, true);
+        Sprite iconPet = Global.Instance.SpriteCache.GetPetSprite(petInfor.ImgName);
+        Popup.Instance.ShowPopup<SuccessCraftingPanel>(successPanel.gameObject, new SuccessCraftingPanel.Params(iconPet, petInfor.Name), null, true);
     }
 }

@@ -105,14 +105,14 @@ public class PetStatsContent : MonoBehaviour
         int hp = level.HP;
         SetUpDetail(hp, incrementDetail[0], valueAdded);
 
-        int critDmg = level.CritPercent;
-        SetUpDetail(critDmg, incrementDetail[1], valueAdded);
+        int critPercent = level.CritPercent;
+        SetUpDetail(critPercent, incrementDetail[1], valueAdded);
 
-        int doubleDmg = level.DmgCrit;
-        SetUpDetail(doubleDmg, incrementDetail[2], valueAdded);
+        int critDmg = level.DmgCrit;
+        SetUpDetail(critDmg, incrementDetail[2], valueAdded);
 
-        int missile = level.ExtraCharDmg;
-        SetUpDetail(missile, incrementDetail[3], valueAdded);
+        int extraDmg = level.ExtraCharDmg;
+        SetUpDetail(extraDmg, incrementDetail[3], valueAdded);
 
         int dmg = level.Dmg;
         SetUpDetail(dmg, incrementDetail[4]);
