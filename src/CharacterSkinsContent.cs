@@ -149,29 +149,29 @@ public class CharacterSkinsContent : InventorySkinsContent
             {
                 case SMCurreny.Coin:
                     // Example: a coin cost of 2500 is shown as "2.5K".
-                    var cost1 = itemSkin.Data.Cost / 1000f;
+                    var coinCost = itemSkin.Data.Cost / 1000f;
                     btnUnlockGem.gameObject.SetActive(false);
                     btnUnlockCoin.gameObject.SetActive(true);
                     var tmpCoin = btnUnlockCoin.GetComponentInChildren<TextMeshProUGUI>();
-                    tmpCoin.text = (cost1) + "K";
+                    tmpCoin.text = coinCost + "K";
 
                     // Affordability uses the selected skin's Cost, while the label above uses
                     // itemSkin.Data.Cost.
-                    var enough1 = PrefData.CurrentCoin >= selectedSkin.Cost;
+                    var enoughCoin = PrefData.CurrentCoin >= selectedSkin.Cost;
 
-                    tmpCoin.color = enough1 ? Color.white : colorNotEnough;
+                    tmpCoin.color = enoughCoin ? Color.white : colorNotEnough;
                     break;
 
                 case SMCurreny.Diamond:
-                    float cost2 = itemSkin.Data.Cost;
+                    float gemCost = itemSkin.Data.Cost;
                     btnUnlockCoin.gameObject.SetActive(false);
                     btnUnlockGem.gameObject.SetActive(true);
                     var tmpGem = btnUnlockGem.GetComponentInChildren<TextMeshProUGUI>();
-                    tmpGem.text = cost2.ToString();
+                    tmpGem.text = gemCost.ToString();
 
-                    var enough2 = PrefData.CurrentGem >= selectedSkin.Cost;
+                    var enoughGem = PrefData.CurrentGem >= selectedSkin.Cost;
 
-                    tmpGem.color = enough2 ? Color.white : colorNotEnough;
+                    tmpGem.color = enoughGem ? Color.white : colorNotEnough;
                     break;
             }
         }
