@@ -105,22 +105,22 @@ public class MailBoxItem : MonoBehaviour, IComparable<MailBoxItem>
         }
         if (gift.Swords != null)
         {
-            foreach (var ch in gift.Swords)
+            foreach (var sword in gift.Swords)
             {
-                if (ch == null)
+                if (sword == null)
                     continue;
-                DataManager.instance.SaveWeaponOwned(ch.ID, ch.SkinID, ch.CurrentLevel);
+                DataManager.instance.SaveWeaponOwned(sword.ID, sword.SkinID, sword.CurrentLevel);
             }
         }
         if (gift.Materials != null)
         {
-            foreach (var ch in gift.Materials)
+            foreach (var material in gift.Materials)
             {
-                if (ch == null)
+                if (material == null)
                     continue;
-                if (string.IsNullOrEmpty(ch.Id))
+                if (string.IsNullOrEmpty(material.Id))
                     continue;
-                DataManager.instance.OwnedMaterials.AddItem(ch.Id, ch.Amount);
+                DataManager.instance.OwnedMaterials.AddItem(material.Id, material.Amount);
             }
         }
     }

@@ -188,8 +188,8 @@ public class ShopPanel : MonoFrame
             var itemIns = ObjectPoolExtensions.Spawn(characterItemPrefab, characterContainer, Vector3.zero, Quaternion.identity);
             
             itemIns.transform.localScale = Vector3.one;
-            var itemGemcoin = itemIns.gameObject.GetComponent<CharacterItem>();
-            itemGemcoin.Init(info);
+            var itemCharacter = itemIns.gameObject.GetComponent<CharacterItem>();
+            itemCharacter.Init(info);
         }
         
         characterItems = characterContainer.GetComponentsInChildren<CharacterItem>();
@@ -216,7 +216,7 @@ public class ShopPanel : MonoFrame
         base.Show(arrayData, animated);
         // A null argument opens tab 0, the chest tab; any other argument must be a boxed Tab, or
         // the cast throws.
-        ShowTab(arrayData != null ? (Tab) arrayData : 0);
+        ShowTab(arrayData != null ? (Tab) arrayData : Tab.Chest);
     }
 
     public void ShowTab(Tab data)
