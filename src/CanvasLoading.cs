@@ -104,30 +104,30 @@ public class CanvasLoading : MonoBehaviour {
         // X scale -1 mirrors the character so it runs the way that matches the ground scrolling
         // left.
         characterGo.transform.localScale = new Vector3(-1,1,1);
-        SkeletonGraphic os = characterGo.GetComponent<SkeletonGraphic>();
-        os.AnimationState.SetAnimation(0, "Run_00", true);
+        SkeletonGraphic skeleton = characterGo.GetComponent<SkeletonGraphic>();
+        skeleton.AnimationState.SetAnimation(0, "Run_00", true);
     }
 
     /// <summary>
-    /// Marks the UI as busy until Hide. action1 runs right after the fade starts, and the curtain
+    /// Marks the UI as busy until Hide. action runs right after the fade starts, and the curtain
     /// lifts 1.6s later.
     /// </summary>
-    public void LoadingIn(System.Action action1 = null) {
+    public void LoadingIn(System.Action action = null) {
         GameManager.Instance.IsUIBusy = true;
         Com.LuisPedroFonseca.ProCamera2D.ProCamera2DTransitionsFX.Instance.TransitionExit();
 
         gameObject.SetActive(true);
         LoadCharacter();
 
-        StartCoroutine(OnLoadingIn(action1));
+        StartCoroutine(OnLoadingIn(action));
     }
-    IEnumerator OnLoadingIn(System.Action action1) {
+    IEnumerator OnLoadingIn(System.Action action) {
         Reset();
         _showLoading = true;
 
         _imgBlackTop.DOFade(0f, 0.3f).SetEase(Ease.OutBack);
 
-        if (action1 != null) action1.Invoke();
+        if (action != null) action.Invoke();
 
         yield return new WaitForSeconds(1.6f);
 
@@ -146,8 +146,8 @@ public class CanvasLoading : MonoBehaviour {
         GameManager.Instance.IsUIBusy = false;
 
         // Expects the character spawned by LoadCharacter as child 0.
-        SkeletonGraphic os = _character.transform.GetChild(0).GetComponent<SkeletonGraphic>();
-        os.AnimationState.SetAnimation(0, "Idle_000", true);
+        SkeletonGraphic skeleton = _character.transform.GetChild(0).GetComponent<SkeletonGraphic>();
+        skeleton.AnimationState.SetAnimation(0, "Idle_000", true);
 
         gameObject.SetActive(false);
     }
