@@ -40,8 +40,7 @@ public class ConfirmPopup : MonoFrame
         base.Show(data, animated);
         // Non-null data must be a boxed bool, or the cast throws; null means tapping the
         // background hides the popup.
-        var tapToHide = data != null ? (bool) data : true;
-        tapGroundToHide = tapToHide;
+        tapGroundToHide = data != null ? (bool) data : true;
     }
 
     public void Init(Action yesAction, Action noAction, string content, string title = "", string leftBtnTitle = "Yes", string rightBtnTitle = "No", 

@@ -77,7 +77,7 @@ public class GemCoinItem : MonoBehaviour
     {
         // Coin packs are paid for in gems, so the title shows the gem icon followed by the gem
         // cost.
-        string costText = $"<sprite=\"text_icon\" name=\"{"gem"}\"/> {information.cost}";
+        string costText = $"<sprite=\"text_icon\" name=\"gem\"/> {information.cost}";
         BtnBuy.SetTitle(costText, ButtonBase.TitleType.TMP);
     }
 
