@@ -143,13 +143,13 @@ public class MailContentPanel : MonoBehaviour
         for (int i = 0; i < listMailInfo.Count; i++)
         {
             var mailBox = listMailInfo[i];
-            var gameobject = Instantiate(mailBoxItem, mailBoxContainter);
+            var itemButton = Instantiate(mailBoxItem, mailBoxContainter);
             // Rows are named 1-based in spawn order.
-            gameobject.transform.name = (i + 1).ToString();
-            var boxItem = gameobject.GetComponent<MailBoxItem>();
+            itemButton.transform.name = (i + 1).ToString();
+            var boxItem = itemButton.GetComponent<MailBoxItem>();
             boxItem.indexBeforeSort = i;
             boxItem.UpdateMail(mailBox, mailBox.Type == MailType.Gift? giftLock : notiIconSprite);
-            gameobject.onClick.AddListener(() => { OnSelectCard(boxItem); });
+            itemButton.onClick.AddListener(() => { OnSelectCard(boxItem); });
             listMailBoxItem.Add(boxItem);
         }
         currentSelected = listMailBoxItem[0].GetComponent<ButtonBase>();

@@ -94,7 +94,7 @@ public class Popup : HUD
         Show(popup, tapToHide, false, true, false);
     }
     
-    public void ShowConfirmPopup(Action yesAction, string content, bool useOnlyOKButton = true, string title = "", bool hideWhenButton = true)
+    public void ShowConfirmPopup(Action yesAction, string content, bool useOnlyOKButton = true, string title = "", bool hideWhenClick = true)
     {
         ConfirmPopup popup;
         if (Contains(ConfirmPopup))
@@ -107,7 +107,7 @@ public class Popup : HUD
         }
         
         popup.transform.SetAsLastSibling();
-        popup.Init(yesAction, content, useOnlyOKButton, title, hideWhenButton);
+        popup.Init(yesAction, content, useOnlyOKButton, title, hideWhenClick);
         // Passes true as the data, so this single-button prompt always closes on a background tap.
         Show(popup, true, true, true, false);
     }
