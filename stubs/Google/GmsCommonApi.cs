@@ -1,5 +1,5 @@
 // Stand-in for the Google Play services Java API types (Com.Google.Android.Gms.Common.Api) that the
-// game's decompiled plug-in interfaces name: declarations only, there is no Google Play services here.
+// game's plug-in interfaces name: declarations only, there is no Google Play services here.
 namespace Com.Google.Android.Gms.Common.Api
 {
     /// <summary>A connection to Google Play services.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games Java API's player stats types (Com.Google.Android.Gms.Games.Stats)
-// that the game's decompiled Stats interface names; the Stats and Stats_LoadPlayerStatsResult interfaces are in src.
+// that the game's Stats interface names; the Stats and Stats_LoadPlayerStatsResult interfaces are in src.
 using Com.Google.Android.Gms.Common.Api;
 
 namespace Com.Google.Android.Gms.Games.Stats

@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads plug-in's API types (GoogleMobileAds.Api) that the game's decompiled
+// Stand-in for the Google Mobile Ads plug-in's API types (GoogleMobileAds.Api) that the game's
 // ad loader interface names: declarations only, no ads are requested or shown.
 using System;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plug-in's types (GooglePlayGames and its BasicApi, Events, Multiplayer
-// and Native.PInvoke namespaces) that the game's decompiled interfaces name: declarations only.
+// and Native.PInvoke namespaces) that the game's interfaces name: declarations only.
 namespace GooglePlayGames
 {
     /// <summary>Gets sign-in tokens for the player.</summary>
