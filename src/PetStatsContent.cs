@@ -179,7 +179,7 @@ public class PetStatsContent : MonoBehaviour
         float maxWidth = progressInovative.parent.GetComponent<RectTransform>().rect.width;
         // The unfilled share of the bar; at level 3 of 5 it is 0.4, so the right edge moves in by
         // 40% of the parent width.
-        float diff = 1 - ((float)(petInfor.currentLevel + 1) / (float)petInfor.LevelInfos.Count);
+        float diff = 1 - ((float)(petInfor.currentLevel + 1) / petInfor.LevelInfos.Count);
         // The running tween is stopped so two tweens never move the same bar at once.
         if (inovateBarRoutine != null)
             StopCoroutine(inovateBarRoutine);
