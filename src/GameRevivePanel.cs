@@ -37,13 +37,13 @@ public class GameRevivePanel : MonoFrame
 
         Global.Instance.SetGameState(GameState.Reviving);
         GameManager.Instance.ButtonController.Hide();
-        txtCurrentGemValue.text = $"You have: {"<sprite=\"text_icon\" name=\"gem\"/>"}{PrefData.CurrentGem}";
+        txtCurrentGemValue.text = $"You have: <sprite=\"text_icon\" name=\"gem\"/>{PrefData.CurrentGem}";
         // The first revive costs 5 gems and allows the video. The second (CountRevive 1) costs 15
         // and turns the video button off. At 2 or more neither branch runs, so the buttons and
         // text keep their last state.
         if (StaticParam.CountRevive == 0)
         {
-            txtGemValue.text = $"Revive {"<sprite=\"text_icon\" name=\"gem\"/>"}{GameConfig.ReviveGemCost1}";
+            txtGemValue.text = $"Revive <sprite=\"text_icon\" name=\"gem\"/>{GameConfig.ReviveGemCost1}";
             btnGem.SetState(PrefData.CurrentGem >= GameConfig.ReviveGemCost1);
             btnVideoAds.SetState(true);
         }
@@ -51,7 +51,7 @@ public class GameRevivePanel : MonoFrame
         {
             btnGem.SetState(PrefData.CurrentGem >= GameConfig.ReviveGemCost2);
             btnVideoAds.SetState(false);
-            txtGemValue.text = $"Revive {"<sprite=\"text_icon\" name=\"gem\"/>"}{GameConfig.ReviveGemCost2}";
+            txtGemValue.text = $"Revive <sprite=\"text_icon\" name=\"gem\"/>{GameConfig.ReviveGemCost2}";
         }
 
         StartCoroutine(IECountdown());
